@@ -1,0 +1,173 @@
+using Microsoft.Office.Interop.Excel;
+using Newtonsoft.Json;
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using WelraLix.ExcelAddIn.Models;
+
+namespace WelraLix.ExcelAddIn
+{
+    public partial class AccountSingleSelect : Form
+    {
+        private readonly Range _cell;
+        private int _accountpage = 1;
+        private int _accountPages = 0;
+        public AccountSingleSelect(Range cell)
+        {
+            InitializeComponent();
+            _cell = cell;
+            txtAccountsSearchTerm.Text = cell.Value2;
+            LoadTraslation();
+            // Both buttons start disabled, since the page is still 1; a search sets them.
+            btnAccPrev.Enabled = _accountpage > 1 && _accountpage < _accountPages;
+            btnAccNext.Enabled = _accountpage > 1 && _accountpage < _accountPages;
+            if (txtAccountsSearchTerm.Text == "")
+            {
+                txtAccountsSearchTerm.Text = AddInManager.GetTraslated("Search Accounts");
+                txtAccountsSearchTerm.ForeColor = Color.LightGray;
+            }
+        }
+
+        private void LoadTraslation()
+        {
+            if (AddInManager.HaveValidateToken())
+            {
+                this.btnAccountSearch.Text = AddInManager.GetTraslated("Search");
+
+                //Accounts
+                this.gbAccounts.Text = AddInManager.GetTraslated("Accounts");
+                this.lblStatusBar.Text = AddInManager.GetTraslated(lblStatusBar.Text == "" ? "Ready" : lblStatusBar.Text);
+                this.lblStatusLabel1.Text = AddInManager.GetTraslated("Status");
+
+            }
+        }
+
+        private void AccountsSearch(int page)
+        {
+            if (string.IsNullOrEmpty(txtAccountsSearchTerm.Text))
+            {
+                System.Windows.Forms.MessageBox.Show(AddInManager.GetTraslated("Please enter some search term") + ".",
+                                AddInManager.GetTraslated("Validation"),
+                                System.Windows.Forms.MessageBoxButtons.OK);
+            }
+            // The gray placeholder text counts as no term, so it is sent as an empty string; this
+            // only works while the text matches the translation set in the constructor.
+            var term = txtAccountsSearchTerm.Text == AddInManager.GetTraslated("Search Accounts") ? string.Empty : txtAccountsSearchTerm.Text;
+            var result = AddInManager.GetAccountsByTerm(term,
+                             page, 20, false);
+            Globals.ThisAddIn.Application.StatusBar = AddInManager.GetTraslated("Accounts loading") + "..";
+            this.lblStatusBar.Text = AddInManager.GetTraslated("Accounts loading") + "..";
+            // The reply is read first as a plain response so that Success is checked before the
+            // full account body is parsed.
+            ServiceValidateResponse response = JsonConvert.DeserializeObject<ServiceValidateResponse>(result);
+
+            if (response.Success)
+            {
+                AccountsResponse ar = JsonConvert.DeserializeObject<AccountsResponse>(result.ToString());
+                // The list, the page count and the progress bar change only when the page has
+                // accounts; an empty page leaves the previous results and page count shown.
+                if (ar.body.Accounts.Count > 0)
+                {
+                    lbAccounts.Items.Clear();
+                    accountsLoadStatusBar.Maximum = ar.body.Accounts.Count;
+
+                    DateTime startRun = DateTime.UtcNow;
+                    int i = 1;
+                    foreach (Account account in ar.body.Accounts)
+                    {
+                        // Owner-draw variable mode is what makes the list box raise MeasureItem
+                        // and DrawItem for each row.
+                        lbAccounts.DrawMode = DrawMode.OwnerDrawVariable;
+                        // The shown text joins the ID and name, e.g. ID 42 and name "North" give
+                        // "42_North".
+                        account.CustomText =
+                            account.AccountID + "_" +
+                            account.Name;
+                        lbAccounts.Items.Insert(lbAccounts.Items.Count, account);
+                        lbAccounts.DisplayMember = "CustomText";
+                        lbAccounts.ValueMember = "Key";
+                        // The value runs from 1 to the account count, so it never passes Maximum.
+                        accountsLoadStatusBar.Value = i;
+                        i++;
+                    }
+                    double executionTime = (DateTime.UtcNow - startRun).TotalMilliseconds;
+                    this.lblStatusBar.Text = $"{AddInManager.GetTraslated("Search complete with")} { accountsLoadStatusBar.Maximum} { AddInManager.GetTraslated("results in")} {executionTime} ms";
+                    AddInManager.Wait(2000);
+                    _accountPages = ar.body.Pages;
+                }
+                lblAccountPage1.Text = page.ToString();
+                lblAccountPage2.Text = _accountPages.ToString();
+                // Next is enabled only with more than one page and not on the last, e.g. disabled
+                // on page 3 of 3.
+                btnAccNext.Enabled = page != _accountPages && _accountPages > 1;
+                btnAccPrev.Enabled = page > 1;
+
+            }
+            Globals.ThisAddIn.Application.StatusBar = (AddInManager.GetTraslated("Ready") ?? "");
+        }
+
+        private void btnAccountSearch_Click(object sender, EventArgs e)
+        {
+            _accountpage = 1;
+            AccountsSearch(_accountpage);
+        }
+
+        private void lbAccounts_DrawItem(object sender, DrawItemEventArgs e)
+        {
+            e.DrawBackground();
+            e.DrawFocusRectangle();
+            e.Graphics.DrawString(((Account)lbAccounts.Items[e.Index]).CustomText, e.Font, new SolidBrush(e.ForeColor), e.Bounds);
+        }
+
+        private void lbAccounts_MeasureItem(object sender, MeasureItemEventArgs e)
+        {
+            // Measuring against the list width lets long text wrap into taller rows.
+            e.ItemHeight = (int)e.Graphics.MeasureString(((Account)lbAccounts.Items[e.Index]).CustomText, this.lbAccounts.Font, this.lbAccounts.Width).Height;
+        }
+
+        private void btnAccNext_Click(object sender, EventArgs e)
+        {
+            HandleSearchButtons("Next");
+        }
+
+        private void btnAccPrev_Click(object sender, EventArgs e)
+        {
+            HandleSearchButtons("Prev");
+        }
+
+        private void HandleSearchButtons(string action)
+        {
+            // These states come from the page before the move; the search then sets them again.
+            btnAccNext.Enabled = _accountpage != _accountPages && _accountpage < _accountPages;
+            btnAccPrev.Enabled = _accountpage > 1;
+            if (action == "Prev")
+            {
+                if (_accountpage > 1)
+                {
+                    _accountpage--;
+                    AccountsSearch(_accountpage);
+                }
+            }
+            else
+            {
+                if (_accountpage < _accountPages)
+                {
+                    _accountpage++;
+                    AccountsSearch(_accountpage);
+                }
+            }
+        }
+
+        private void btnDone_Click(object sender, EventArgs e)
+        {
+            if (lbAccounts.SelectedItem != null)
+            {
+                // The cell gets the account name alone, without the ID prefix.
+                _cell.Value2 = ((Account)lbAccounts.SelectedItem).Name;
+                this.Close();
+            }
+            else
+                System.Windows.Forms.MessageBox.Show($"Please, use search to select account");
+        }
+    }
+}

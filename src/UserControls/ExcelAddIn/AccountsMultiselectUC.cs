@@ -1,0 +1,235 @@
+using Newtonsoft.Json;
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using UserControls.ExcelAddIn;
+using WelraLix.ExcelAddIn;
+using WelraLix.ExcelAddIn.Models;
+
+namespace UserControls.ExcelAddIn
+{
+    public partial class AccountsMultiselectUC : UserControl
+    {
+        public AccountsMultiselectUC()
+        {
+            InitializeComponent();
+            LoadTraslation();
+
+            // At construction the page is 1 and the page count 0, so both paging buttons start
+            // disabled.
+            this.btnAccPrev.Enabled = _accountpage > 1 && _accountpage < _accountPages;
+            this.btnAccNext.Enabled = _accountpage > 1 && _accountpage < _accountPages;
+
+            if(this.txtAccountsSearchTerm.Text == "")
+            {
+                this.txtAccountsSearchTerm.Text = AddInManager.GetTraslated("Search Accounts");
+                this.txtAccountsSearchTerm.ForeColor = Color.LightGray;
+            }
+        }
+
+        private void LoadTraslation()
+        {
+            // Without a valid token the designer's English labels stay.
+            if (AddInManager.HaveValidateToken())
+            {
+                this.btnAccountSearch.Text = AddInManager.GetTraslated("Search");
+                this.cbIncludeChild.Text = AddInManager.GetTraslated("Include Child Accounts");
+                this.gbAccounts.Text = AddInManager.GetTraslated("Accounts");
+                OnStatusBarChanged?.Invoke(AddInManager.GetTraslated("Ready"));
+            }
+        }
+
+        private void AccountsSearch(int page)
+        {
+            // Call accounts
+            if (string.IsNullOrEmpty(txtAccountsSearchTerm.Text))
+            {
+                MessageBox.Show("Please enter some search term.", "Validation", MessageBoxButtons.OK);
+            }
+            // The placeholder text is translated, so the same translation is compared here; a
+            // field showing only the placeholder searches with an empty term.
+            string term = txtAccountsSearchTerm.Text == AddInManager.GetTraslated("Search Accounts") ? string.Empty : txtAccountsSearchTerm.Text;
+            // Pages hold 20 accounts each.
+            var json = AddInManager.GetAccountsByTerm(term, page, 20, this.cbIncludeChild.Checked);
+            Globals.ThisAddIn.Application.StatusBar = AddInManager.GetTraslated("Accounts loading") + "..";
+            OnStatusBarChanged?.Invoke(AddInManager.GetTraslated("Accounts loading") + "..");
+
+            // This first pass only reads Success; the full account body is parsed after it.
+            var serviceResponse = JsonConvert.DeserializeObject<ServiceValidateResponse>(json);
+            if (serviceResponse.Success)
+            {
+                var accountsResponse = JsonConvert.DeserializeObject<AccountsResponse>(json.ToString());
+                // With zero results the previous list and page count stay as they were; only the
+                // labels and buttons below are refreshed.
+                if (accountsResponse.body.Accounts.Count > 0)
+                {
+                    this.lbAssignableAccounts.Items.Clear();
+                    int max = accountsResponse.body.Accounts.Count;
+                    OnProgessBarChanged?.Invoke(max);
+                    var startTime = DateTime.UtcNow;
+                    int value = 1;
+                    foreach(Account acc in accountsResponse.body.Accounts)
+                    {
+                        // Variable owner drawing makes the list raise MeasureItem and DrawItem,
+                        // which render CustomText.
+                        lbAssignableAccounts.DrawMode = DrawMode.OwnerDrawVariable;
+                        // For example, AccountID 42 and Name "North" give "42_North".
+                        acc.CustomText = $"{acc.AccountID}_{acc.Name}";
+                        // Inserting at Count appends, so the list keeps the order the service
+                        // returned.
+                        lbAssignableAccounts.Items.Insert(lbAssignableAccounts.Items.Count, acc);
+                        lbAssignableAccounts.DisplayMember = "CustomText";
+                        lbAssignableAccounts.ValueMember = "Key";
+
+                        // Progress runs from 1 to max, e.g. 1 to 20 for a full page.
+                        OnProgessBarChanged?.Invoke(max, value);
+                        value++;
+                    }
+
+                    var endTime = DateTime.UtcNow;
+                    var duration = (endTime - startTime).TotalMilliseconds;
+                    OnStatusBarChanged?.Invoke($"{AddInManager.GetTraslated("Search complete with")} {max} {AddInManager.GetTraslated("results in")} {duration} ms");
+
+                    AddInManager.Wait(2000);
+
+                    _accountPages = accountsResponse.body.Pages;
+                }
+
+                lblAccountPage1.Text = page.ToString();
+                lblAccountPage2.Text = _accountPages.ToString();
+                // Next is disabled on the last page or when there is at most one page, e.g. page 3
+                // of 3.
+                btnAccNext.Enabled = page == _accountPages || _accountPages <= 1 ? false : true;
+                btnAccPrev.Enabled = page <= 1 ? false : true;
+            }
+
+            // The status reset and the finished event happen whether or not the call succeeded.
+            Globals.ThisAddIn.Application.StatusBar = AddInManager.GetTraslated("Ready");
+            OnAccountSearchFinished?.Invoke();
+        }
+
+        private void btnAccountSearch_Click(object sender, EventArgs e)
+        {
+            // A new search always restarts at the first page.
+            _accountpage = 1;
+            AccountsSearch(_accountpage); 
+        }
+
+        private void btnAddAssignedAccount_Click(object sender, EventArgs e)
+        {
+            if (lbAssignableAccounts.SelectedItems.Count > 0)
+            {
+                AddInManager.MoveOrRemoveItem(lbAssignableAccounts, lbAssignedAccounts);
+            }
+        }
+
+        private void btnRemoveAssignedAccount_Click(object sender, EventArgs e)
+        {
+            if (lbAssignedAccounts.SelectedItems.Count > 0)
+            {
+                // Same list order as adding; only the third argument differs.
+                AddInManager.MoveOrRemoveItem(lbAssignableAccounts, lbAssignedAccounts, false);
+            }
+        }
+
+        private void lbAssignableAccounts_DrawItem(object sender, DrawItemEventArgs e)
+        {
+            e.DrawBackground();
+
+            e.DrawFocusRectangle();
+
+            // DrawItem can arrive with index -1 on an empty list, so background and focus are
+            // drawn before this check.
+            if (e.Index < 0 || e.Index >= this.lbAssignableAccounts.Items.Count)
+                return;
+
+            Account acc = (Account)this.lbAssignableAccounts.Items[e.Index];
+
+            e.Graphics.DrawString(acc.CustomText, e.Font, new SolidBrush(e.ForeColor), e.Bounds);
+        }
+
+        private void lbAssignableAccounts_MeasureItem(object sender, MeasureItemEventArgs e)
+        {
+            Account acc = (Account)this.lbAssignableAccounts.Items[e.Index];
+
+            // Height wraps CustomText at the list width, so long names take several lines.
+            e.ItemHeight = (int)e.Graphics.MeasureString(acc.CustomText, this.lbAssignableAccounts.Font,
+                    lbAssignableAccounts.Width).Height;
+        }
+
+        private void lbAssignedAccounts_MeasureItem(object sender, MeasureItemEventArgs e)
+        {
+            Account acc = (Account)this.lbAssignedAccounts.Items[e.Index];
+
+            e.ItemHeight = (int)e.Graphics.MeasureString(acc.CustomText, this.lbAssignedAccounts.Font,
+                    lbAssignedAccounts.Width).Height;
+        }
+
+        private void lbAssignedAccounts_DrawItem(object sender, DrawItemEventArgs e)
+        {
+            e.DrawBackground();
+
+            e.DrawFocusRectangle();
+
+            if (e.Index < 0 || e.Index >= this.lbAssignedAccounts.Items.Count)
+                return;
+
+            Account acc = (Account)this.lbAssignedAccounts.Items[e.Index];
+
+            e.Graphics.DrawString(acc.CustomText, e.Font, new SolidBrush(e.ForeColor), e.Bounds);
+        }
+
+        private void txtAccountsSearchTerm_Enter(object sender, EventArgs e)
+        {
+            if(txtAccountsSearchTerm.Text == AddInManager.GetTraslated("Search Accounts"))
+            {
+                txtAccountsSearchTerm.Text = "";
+                txtAccountsSearchTerm.ForeColor = Color.Black;
+            }
+        }
+
+        private void txtAccountsSearchTerm_Leave(object sender, EventArgs e)
+        {
+            // LightGray marks the placeholder; Enter clears it only when the text still equals the
+            // placeholder.
+            if(txtAccountsSearchTerm.Text == "")
+            {
+                txtAccountsSearchTerm.Text = AddInManager.GetTraslated("Search Accounts");
+                txtAccountsSearchTerm.ForeColor = Color.LightGray;
+            }
+        }
+
+        private void btnAccNext_Click(object sender, EventArgs e)
+        {
+            HandleSearchButtons("Next");
+        }
+
+        private void btnAccPrev_Click(object sender, EventArgs e)
+        {
+            HandleSearchButtons("Prev");
+        }
+
+        private void HandleSearchButtons(string action) 
+        {
+            btnAccNext.Enabled = _accountpage == _accountPages || _accountpage >= _accountPages ? false : true;
+            btnAccPrev.Enabled = _accountpage <= 1 ? false : true;
+            if (action == "Prev")
+            {
+                // These bounds keep the page between 1 and the last known page count.
+                if (_accountpage > 1)
+                {
+                    _accountpage--;
+                    AccountsSearch(_accountpage);
+                }
+            }
+            else 
+            {
+                if (_accountpage < _accountPages)
+                {
+                    _accountpage++;
+                    AccountsSearch(_accountpage);
+                }
+            }
+        }
+    }
+}
