@@ -7,7 +7,6 @@ using WelraLix.ExcelAddIn.Models;
 using System.Net;
 using System.Web;
 using System.IO;
-using WelraLix.ExcelAddIn.ResponseObjects;
 using WelraLix.CentralizedLogger;
 
 namespace WelraLix.ExcelAddIn

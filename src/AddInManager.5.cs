@@ -70,7 +70,7 @@ namespace WelraLix.ExcelAddIn
                     //check if this is a 504 and we have a unique environment prefix
                     string alturl = string.Empty;
                     if (!string.IsNullOrEmpty(global::WelraLix.ExcelAddIn.Properties.Settings.Default.EnvironmentPrefix))
-                        alturl = $"https://{global::WelraLix.ExcelAddIn.Properties.Settings.Default.EnvironmentPrefix}.reports-service.example/getwfReports.ashx?{request}";
+                        alturl = $"https://{(global::WelraLix.ExcelAddIn.Properties.Settings.Default.EnvironmentPrefix)}.reports-service.example/getwfReports.ashx?{request}";
                     else //just target the default host if there is no prefix
                         alturl = $"https://reports-service.example/getwfreports.ashx?{request}";
                     if (ex.Response is System.Net.HttpWebResponse webException && webException.StatusCode == System.Net.HttpStatusCode.GatewayTimeout)

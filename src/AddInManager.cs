@@ -8,7 +8,6 @@ using Microsoft.Office.Tools.Ribbon;
 using Excel = Microsoft.Office.Interop.Excel;
 using System.Threading.Tasks;
 using System.Data;
-using Constants = WelraLix.ExcelAddIn.Classes.Constants;
 using Newtonsoft.Json;
 using System.Net;
 using System.Threading;
@@ -28,11 +27,11 @@ namespace WelraLix.ExcelAddIn
             {
                 if (string.IsNullOrEmpty(Properties.Settings.Default.EnvironmentPrefix))
                 {
-                    return "https://platform.example/api/";
+                    return Properties.Settings.Default.ApiBaseUrl;
                 }
                 else
                 {
-                    return "https://" + Properties.Settings.Default.EnvironmentPrefix + ".platform.example/api/";
+                    return Properties.Settings.Default.ApiBaseUrl.Replace("://", "://" + Properties.Settings.Default.EnvironmentPrefix + ".");
                 }
             }
         }
@@ -462,7 +461,7 @@ namespace WelraLix.ExcelAddIn
         /// target, compared by reference, are not added again, but they are still removed from the
         /// source.
         /// </summary>
-        internal static void MoveOrRemoveItem(ListBox fromListBox, ListBox toListBox, bool IsSelection, bool IsAccounts)
+        internal static void MoveOrRemoveItem(ListBox fromListBox, ListBox toListBox, bool IsSelection = true, bool IsAccounts = true)
         {
             if (IsSelection)
             {

@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using WelraLix.Worksheet.Entity.Enum;
 using Worksheet = Microsoft.Office.Tools.Excel.Worksheet;
 using Excel = Microsoft.Office.Interop.Excel;
 using System.Text.RegularExpressions;
 using WelraLix.ExcelAddIn.Models;
 using System.Windows.Forms;
-using WelraLix.ExcelAddIn.CommonUtility;
 
 namespace WelraLix.ExcelAddIn
 {
@@ -717,7 +715,7 @@ namespace WelraLix.ExcelAddIn
             var rangeLocation = sh.Range[RefFieldNameCellColumn + 2.ToString()];
             var RefFieldName = rangeLocation.Value2;
             var AssetClassDetailsModel = ExcelModels.AssetClassDetailsModel;
-            var AssetClassPositionInSheet = AddInManager.GetAssetClassPositionInSheet(int.Parse(WelraLix.ExcelAddIn.Properties.Settings.Default.BillingAccountId));
+            var AssetClassPositionInSheet = AddInManager.GetAssetClassPositionInSheet(int.Parse(global::WelraLix.ExcelAddIn.Properties.Settings.Default.BillingAccountId));
             // The asset class position is joined to the row digits, so it must hold column letters
             // for the result to be a cell address. For example, "D" plus "5" gives "D5", the asset
             // class cell of the current row.

@@ -1001,7 +1001,7 @@ namespace WelraLix.ExcelAddIn
         /// <summary>
         /// Create a new Col object
         /// </summary>    
-        public static Col CreateColumn(Row row, int index, string Name, string Value, ColType Type, ColDataType colDataType, bool isReadOnly, bool IsNew)
+        public static Col CreateColumn(Row row, int index, string Name, string Value, ColType Type, ColDataType colDataType, bool isReadOnly = false, bool IsNew = false)
         {
             Col c = new Col
             {

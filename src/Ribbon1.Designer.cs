@@ -300,6 +300,18 @@ namespace WelraLix.ExcelAddIn
         internal Microsoft.Office.Tools.Ribbon.RibbonCheckBox chkTrackChanges;
         internal Microsoft.Office.Tools.Ribbon.RibbonGroup gpHelp;
         internal Microsoft.Office.Tools.Ribbon.RibbonLabel lbUpdates;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton btnAuth;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton btnSampleAdd;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton btnUcReports;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton btnCurrentSheet;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton btnRefreshAllReports;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton btnAddUpdateGetAssetData;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton btnAddAsset;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton btnValidate;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton btnSubmitChanges;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton btnLogOut;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton btnCleanSheet;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton btnHelp;
     }
 
     partial class ThisRibbonCollection

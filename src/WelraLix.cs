@@ -7,7 +7,6 @@ using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Excel;
 using Microsoft.Office.Tools.Ribbon;
 using Newtonsoft.Json;
-using WelraLix.ExcelAddIn.ExceltModels;
 using WelraLix.ExcelAddIn.Models;
 using WelraLix.CentralizedLogger;
 using System.Net;

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using WelraLix.ExcelAddIn.Models;
-using WelraLix.ExcelAddIn.Utilities;
 using Excel = Microsoft.Office.Interop.Excel;
 
 namespace WelraLix.ExcelAddIn

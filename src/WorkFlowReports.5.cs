@@ -3,11 +3,7 @@ using Newtonsoft.Json;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using WelraLix.ExcelAddIn.DTO;
-using WelraLix.ExcelAddIn.HttpOperations;
 using WelraLix.ExcelAddIn.Models;
-using WelraLix.ExcelAddIn.Operations;
-using WelraLix.ExcelAddIn.Repositories;
 using Excel = Microsoft.Office.Interop.Excel;
 
 namespace WelraLix.ExcelAddIn

@@ -6,7 +6,6 @@ namespace WelraLix.ExcelAddIn
     using Newtonsoft.Json;
 
 
-    using WelraLix.CentralizedLogger;
     public partial class WorkFlowReports : System.Windows.Forms.Form
     {
         /// <summary>
