@@ -31,11 +31,10 @@ namespace WelraLix.ExcelAddIn
         /// </summary>
         public static Dictionary<string, string> Statuses = new Dictionary<string, string>
         {
-            { "REGISTERED", "Registered" },
-            { "RECEIVED", "Received" },
-            { "IN_PROGRESS", "In Progress" },
-            { "COMPLETED", "Completed" },
-            { "CANCELLED", "Cancelled" }
+            { "Received", "Received" },
+            { "In Lab", "In Lab" },
+            { "Reported", "Reported" },
+            { "Cancelled", "Cancelled" }
         };
 
         /// <summary>
