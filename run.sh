@@ -28,5 +28,6 @@ case "${1:-test}" in
   start)
     mono stubs/Api/bin/Debug/net48/WelraLix.Api.StandIn.exe 5080 & api=$!
     trap 'kill $api 2>/dev/null' EXIT
+    for _ in $(seq 50); do (exec 3<>/dev/tcp/127.0.0.1/5080) 2>/dev/null && break; sleep 0.2; done
     "${display[@]}" mono stubs/ExcelHost/bin/Debug/net48/ExcelHost.exe ;;
 esac

@@ -75,6 +75,7 @@ namespace WelraLix.ExcelAddIn
                 {
                     response = request.GetResponse();
                     var responseFromServer = new StreamReader(response.GetResponseStream()).ReadToEnd();
+                    response.Close();
                     return responseFromServer;
                 }
                 catch (Exception ex)
@@ -115,6 +116,7 @@ namespace WelraLix.ExcelAddIn
 
             var response = await request.GetResponseAsync();
             var responseFromServer = new StreamReader(response.GetResponseStream()).ReadToEnd();
+            response.Close();
             return responseFromServer;
         }
 
@@ -152,6 +154,7 @@ namespace WelraLix.ExcelAddIn
                 WebResponse wr = myReq.GetResponse();
 
                 responseFromServer = new StreamReader(wr.GetResponseStream()).ReadToEnd();
+                wr.Close();
 
             }
             catch (System.Net.WebException ex)
@@ -207,6 +210,7 @@ namespace WelraLix.ExcelAddIn
                 HttpWebResponse wr = (HttpWebResponse)myReq.GetResponse();
 
                 responseFromServer = new StreamReader(wr.GetResponseStream()).ReadToEnd();
+                wr.Close();
 
             }
             catch (System.Net.WebException ex)
@@ -337,6 +341,7 @@ namespace WelraLix.ExcelAddIn
 
                     var response = (HttpWebResponse)request.GetResponse();
                     var responseFromServer = new StreamReader(response.GetResponseStream()).ReadToEnd();
+                    response.Close();
                     return responseFromServer;
                 }
                 catch (Exception ex)
@@ -373,6 +378,7 @@ namespace WelraLix.ExcelAddIn
 
                     var response = (HttpWebResponse)request.GetResponse();
                     var responseFromServer = new StreamReader(response.GetResponseStream()).ReadToEnd();
+                    response.Close();
                     return responseFromServer;
                 }
                 catch (Exception ex)
@@ -396,6 +402,7 @@ namespace WelraLix.ExcelAddIn
             request.Method = "GET";
             var response = (HttpWebResponse)request.GetResponse();
             var responseFromServer = new StreamReader(response.GetResponseStream()).ReadToEnd();
+            response.Close();
             return responseFromServer;
         }
 

@@ -1,0 +1,35 @@
+using System;
+using System.Windows.Forms;
+
+namespace WelraLix.ExcelAddIn
+{
+    /// <summary>
+    /// Asks for the user name (optionally "prefix|name") and password. OK stores both as typed in
+    /// the settings; the ribbon then signs in with them, and Authenticate stores them encrypted.
+    /// </summary>
+    public partial class Login : Form
+    {
+        public Login()
+        {
+            InitializeComponent();
+            lblUserName.Text = AddInManager.GetTraslated("UserName");
+            lblPassword.Text = AddInManager.GetTraslated("Password");
+            btnLogin.Text = AddInManager.GetTraslated("LOGIN");
+            btnCancel.Text = AddInManager.GetTraslated("Cancel");
+        }
+
+        private void btnLogin_Click(object sender, EventArgs e)
+        {
+            Properties.Settings.Default.UserName = txtUserName.Text;
+            Properties.Settings.Default.Password = txtPassword.Text;
+            DialogResult = DialogResult.OK;
+            Close();
+        }
+
+        private void btnCancel_Click(object sender, EventArgs e)
+        {
+            DialogResult = DialogResult.Cancel;
+            Close();
+        }
+    }
+}
