@@ -500,13 +500,13 @@ namespace WelraLix.ExcelAddIn
                     }
                 }
 
-                // The count is captured first because each removal shrinks the selection. Index 0
-                // is removed repeatedly because the remaining selected indices shift down after
-                // every RemoveAt.
+                // The count is captured first because each removal shrinks the selection. The
+                // last selected index is removed each time, so the indices still selected keep
+                // their place (Mono does not shift the selection down after a RemoveAt).
                 int itemCount = fromListBox.SelectedItems.Count;
                 for (int i = 0; i < itemCount; i++)
                 {
-                    fromListBox.Items.RemoveAt(fromListBox.SelectedIndices[0]);
+                    fromListBox.Items.RemoveAt(fromListBox.SelectedIndices[fromListBox.SelectedIndices.Count - 1]);
                 }
             }
             else
@@ -541,7 +541,7 @@ namespace WelraLix.ExcelAddIn
                 int itemCount = toListBox.SelectedItems.Count;
                 for (int i = 0; i < itemCount; i++)
                 {
-                    toListBox.Items.RemoveAt(toListBox.SelectedIndices[0]);
+                    toListBox.Items.RemoveAt(toListBox.SelectedIndices[toListBox.SelectedIndices.Count - 1]);
                 }
             }
         }

@@ -421,8 +421,9 @@ namespace WelraLix.ExcelAddIn
 
             Globals.ThisAddIn.Application.StatusBar = $"{AddInManager.GetTraslated("Assets Loading")}..";
             this.lblStatusBar.Text = $"{AddInManager.GetTraslated("Assets Loading")}..";
-            // Requests page number "page" of the asset search at 20 assets per page.
-            var assetSearchResult = AddInManager.APIGetAssetsByTerm(txtAssetsSearchTerm.Text, 20, page, null, false, Constants.AssetSearchScopeTypes.ALL_CLIENTS, true, true);
+            // Requests page number "page" of the asset search at 20 assets per page. A box showing
+            // only the placeholder searches with an empty term, as the accounts search does.
+            var assetSearchResult = AddInManager.APIGetAssetsByTerm(txtAssetsSearchTerm.Text == AddInManager.GetTraslated("Search Assets") ? string.Empty : txtAssetsSearchTerm.Text, 20, page, null, false, Constants.AssetSearchScopeTypes.ALL_CLIENTS, true, true);
 
             var serializeAssetServiceResp = JsonConvert.DeserializeObject<ServiceValidateResponse>(assetSearchResult);
             if (serializeAssetServiceResp.Success)

@@ -131,7 +131,10 @@ namespace WelraLix.ExcelAddIn.Tests
                 if (expected.Count > 0 && expected.Peek().Key == top.GetType())
                 {
                     handled.Add(top);
-                    expected.Dequeue().Value(top);
+                    // Run after this tick: a Mono timer does not tick again inside its own Tick,
+                    // and the answer may open the next dialog.
+                    var answer = expected.Dequeue().Value;
+                    top.BeginInvoke((Action)(() => answer(top)));
                     since = DateTime.MaxValue;
                 }
                 else if (since == DateTime.MaxValue) since = DateTime.Now;
