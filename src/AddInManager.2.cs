@@ -85,9 +85,7 @@ namespace WelraLix.ExcelAddIn
                     Properties.Settings.Default.Password = Encrypt(Password);
                     Properties.Settings.Default.ApiKey = (string)jresult.UserApiKeyDetail.UserApiKey.ApiKey;
 
-                    // The update check runs only when the billing account id is exactly "46". When
-                    // the versions match there, the label and the IsExcelUptoDate flag are left as
-                    // they were.
+                    // The update check runs only when the billing account id is exactly "46".
                     if (Properties.Settings.Default.BillingAccountId == "46")
                     {
                         var currentVersion = (string)jresult.CurrentExcelVersion;
@@ -95,6 +93,11 @@ namespace WelraLix.ExcelAddIn
                         {
                             WelraLix.Instance.lbUpdates.Visible = true;
                             Properties.Settings.Default.IsExcelUptoDate = false;
+                        }
+                        else
+                        {
+                            WelraLix.Instance.lbUpdates.Visible = false;
+                            Properties.Settings.Default.IsExcelUptoDate = true;
                         }
                     }
                     else

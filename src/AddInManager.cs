@@ -441,8 +441,8 @@ namespace WelraLix.ExcelAddIn
         /// <summary>
         /// A token counts as valid for 15 minutes after AuthDateTime, measured against UtcNow, so
         /// AuthDateTime must be stored in UTC. After that, stored credentials trigger a new sign-in
-        /// and true is returned. An empty AuthDateTime always gives false, even when credentials
-        /// are saved.
+        /// and true is returned when it gives a token. An empty AuthDateTime always gives false,
+        /// even when credentials are saved.
         /// </summary>
         internal static bool HaveValidateToken()
         {
@@ -455,8 +455,7 @@ namespace WelraLix.ExcelAddIn
                 }
                 else if (Properties.Settings.Default.UserName != string.Empty && Properties.Settings.Default.Password != string.Empty)
                 {
-                    Authenticate(Decrypt(Properties.Settings.Default.UserName), Decrypt(Properties.Settings.Default.Password));
-                    return true;
+                    return !string.IsNullOrEmpty(Authenticate(Decrypt(Properties.Settings.Default.UserName), Decrypt(Properties.Settings.Default.Password)));
                 }
             }
             return false;

@@ -236,7 +236,8 @@ namespace WelraLix.Api.StandIn
         {
             string name = Str(b, "UserName"), pass = Str(b, "Password");
             var u = S.Users.FirstOrDefault(x => x.UserName.Equals(name, CI) && x.Password == pass);
-            if (u == null) return Reply.Text(403, "Invalid user name or password.");
+            // A refused sign-in answers no token, which the add-in reads as a failed sign-in.
+            if (u == null) return Reply.Text(200, "");
             string token = Guid.NewGuid().ToString("N");
             Tokens[token] = Tuple.Create(u, DateTime.UtcNow.AddMinutes(S.TokenMinutes));
             return Reply.Text(200, token);
