@@ -32,8 +32,8 @@ namespace WelraLix.ExcelAddIn
 
             // Defaults cover the last month up to now; the sheet values below replace them when
             // present.
-            dtpEndDate.Text = DateTime.Now.ToString();
-            dtpStartDate.Text = DateTime.Now.AddMonths(-1).ToString();
+            dtpEndDate.Value = DateTime.Now;
+            dtpStartDate.Value = DateTime.Now.AddMonths(-1);
 
             //First, get data for values that need to be loaded on the selects
             var app = Globals.ThisAddIn.Application.ActiveSheet;
