@@ -18,6 +18,8 @@ namespace WelraLix.ExcelAddIn
         private void btnSearch_Click(object sender, EventArgs e)
         {
             error = false;
+            // A search after one that stopped (e.g. too many assets) starts from empty columns.
+            meta.Clear();
             string searchTerm = cbOptions.SelectedIndex <= 0 ? txtSearchBox.Text : cbOptions.SelectedValue + ":" + txtSearchBox.Text;
             var searchData = new Dictionary<string, object>
             {

@@ -322,9 +322,10 @@ namespace WelraLix.ExcelAddIn
                 // 4 and 6 turns tracked row 9 into 7, while row 5 becomes 4.
                 for (int i = 0; i < currentModifiedRows.Count; i++)
                 {
+                    int trackedRow = currentModifiedRows[i];
                     foreach (var deletedRow in deletedRows)
                     {
-                        if (deletedRow < currentModifiedRows[i])
+                        if (deletedRow < trackedRow)
                         {
                             currentModifiedRows[i] = currentModifiedRows[i] - 1; //change the rows that come after this deleted row
                         }

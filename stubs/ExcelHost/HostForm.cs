@@ -65,7 +65,9 @@ namespace ExcelHost
                 if (e.RowIndex < 0 || e.ColumnIndex < 0) return;
                 bool cancel = false;
                 Act(() => cancel = Sheet.UserDoubleClick(e.RowIndex + 1, e.ColumnIndex + 1));
-                if (!cancel) grid.BeginEdit(true);
+                if (cancel) return;
+                RefreshAll(); // Excel edits what the handlers left in the cell
+                grid.BeginEdit(true);
             };
             grid.KeyDown += (s, e) => { if (e.KeyData == (Keys.Control | Keys.Delete)) DeleteRows(); };
             grid.ContextMenuStrip = new ContextMenuStrip();
