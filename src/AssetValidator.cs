@@ -277,7 +277,7 @@ namespace WelraLix.ExcelAddIn
                                 return new FieldValidationMessage
                                 {
                                     ErrorMessage = "The '" + fieldName + "' must be a number",
-                                    ValidationSucess = true,
+                                    ValidationSucess = false,
                                     ValidationErrorType = ValidationErrorType.Invalid,
                                     ColumnName = fieldName
                                 };
@@ -549,10 +549,11 @@ namespace WelraLix.ExcelAddIn
                 if (field != null)
                 {
                     string CellValue = string.Empty;
-                    if (CheckForNull(Target))
+                    if (CheckForNull(Target) || Convert.ToString(Target.Value2).Trim() == "**Required**")
                     {
                         // A required field whose visibility is conditional may stay empty. Only
                         // unconditional required fields get the placeholder and a Required error.
+                        // A cell still holding the placeholder counts as empty.
                         if (field.Required && !field.IsVisibilityConditional)
                         {
                             SetRequired(Target);

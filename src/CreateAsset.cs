@@ -138,13 +138,15 @@ namespace WelraLix.ExcelAddIn
                 ExcelManager.FreezeHeader(true);
                 sheet.Columns.AutoFit();
                 ExcelManager.AddEventOnActiveSheetChange();
-                ShowStatus(AddInManager.GetTraslated("Ready"));
                 DialogResult = DialogResult.OK;
                 Close();
             }
             catch (Exception error)
             {
                 MessageBox.Show(error.Message, "Add Asset", MessageBoxButtons.OK);
+            }
+            finally
+            {
                 ShowStatus(AddInManager.GetTraslated("Ready"));
             }
         }

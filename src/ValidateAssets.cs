@@ -62,6 +62,7 @@ namespace WelraLix.ExcelAddIn
             {
                 MessageBox.Show(error.Message, Text, MessageBoxButtons.OK);
             }
+            Globals.ThisAddIn.Application.StatusBar = AddInManager.GetTraslated("Ready");
             DialogResult = DialogResult.OK;
             Close();
         }

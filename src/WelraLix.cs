@@ -111,6 +111,9 @@ namespace WelraLix.ExcelAddIn
             }
             catch (Exception error)
             {
+                // A failed silent re-login leaves only the login group, as when signed out.
+                grpLogOff.Visible = false;
+                grpAssets.Visible = false;
                 Log.Post(error, null, DatadogStatus.Error, "WelraLix.ExcelAddIn");
             }
         }
@@ -443,7 +446,7 @@ namespace WelraLix.ExcelAddIn
             }
             else
             {
-                List<int> modifiedRows = ExcelManager.GetModifiedRows();
+                List<int> modifiedRows = ExcelManager.GetModifiedRows("Sheet1", true);
                 // With no modified rows, an empty list is returned and no dialog is shown.
                 if (modifiedRows.Count < 1)
                 {
@@ -533,7 +536,7 @@ namespace WelraLix.ExcelAddIn
         private List<int> GetAllRows()
         {
             Dictionary<int, List<string>> errors = ExcelManager.GetErrors();
-            List<int> modifiedRows = ExcelManager.GetModifiedRows();
+            List<int> modifiedRows = ExcelManager.GetModifiedRows("Sheet1", true);
             List<int> listOfErrorKeys = errors.Where(c => c.Value.Count >= 1).Select(c => c.Key).ToList(); //contains the errors
             modifiedRows.AddRange(listOfErrorKeys);
             modifiedRows = modifiedRows.Distinct().ToList();
@@ -562,7 +565,7 @@ namespace WelraLix.ExcelAddIn
             }
             else
             {
-                int rowsCount = ExcelManager.GetRowsCountForCurrentSheet();
+                int rowsCount = ExcelManager.GetRowsCountForCurrentSheet("Sheet1", true);
                 // A zero row count means there is nothing to validate, so the dialog is not
                 // opened.
                 if (rowsCount != 0)
