@@ -18,9 +18,6 @@ namespace WelraLix.ExcelAddIn.Tests
         private string Text(int row, string field) => Convert.ToString((object)Sheet.Cells[row, Column(field)].Value2);
         private static int Ole(int r, int g, int b) => ColorTranslator.ToOle(Color.FromArgb(r, g, b));
 
-        /// <summary>The column whose row 2 holds the field name.</summary>
-        internal static int Column(XL.Worksheet sheet, string field) =>
-            Enumerable.Range(1, 60).First(c => Convert.ToString(sheet.Cells[2, c].Value2) == field);
         private int Column(string field) => Column(Sheet, field);
 
         /// <summary>Signs in and runs Get Assets on the empty Sheet1 for every client: asset ids
@@ -41,11 +38,8 @@ namespace WelraLix.ExcelAddIn.Tests
             Modal.Message(DialogResult.Yes);
             Modal.On<Assets>(f =>
             {
-                Modal.Set(f, "txtAccountsSearchTerm", "Harbor Refinery");
                 Modal.Find<CheckBox>(f, "cbIncludeChild").Checked = true;
-                Modal.Click(f, "btnAccountSearch");
-                Modal.Find<ListBox>(f, "lbAssignableAccounts").SelectedIndex = 0;
-                Modal.Click(f, "btnAddAssignedAccount");
+                Modal.AssignAccount(f, "Harbor Refinery");
                 Modal.Click(f, "btnSearch");
             });
             Click(Ribbon.btnAddUpdateGetAssetData);

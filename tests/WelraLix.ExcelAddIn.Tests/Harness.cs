@@ -90,6 +90,10 @@ namespace WelraLix.ExcelAddIn.Tests
         }
 
         protected static void Click(RibbonButton button) => button.PerformClick();
+
+        /// <summary>The column whose row 2 holds the field name.</summary>
+        protected internal static int Column(Microsoft.Office.Interop.Excel.Worksheet sheet, string field) =>
+            Enumerable.Range(1, 60).First(c => Convert.ToString(sheet.Cells[2, c].Value2) == field);
     }
 
     /// <summary>Answers the modal dialogs a job opens, in order, from a timer on the test thread.</summary>
@@ -157,6 +161,15 @@ namespace WelraLix.ExcelAddIn.Tests
         public static T Find<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true).Single();
         public static void Set(Form form, string name, string text) => Find<Control>(form, name).Text = text;
         public static void Click(Form form, string name) => Find<Button>(form, name).PerformClick();
+
+        /// <summary>Searches a dialog's account picker for the term and assigns the first account found.</summary>
+        public static void AssignAccount(Form form, string term)
+        {
+            Set(form, "txtAccountsSearchTerm", term);
+            Click(form, "btnAccountSearch");
+            Find<ListBox>(form, "lbAssignableAccounts").SelectedIndex = 0;
+            Click(form, "btnAddAssignedAccount");
+        }
 
         /// <summary>Every expected dialog came, and no other stayed open unanswered.</summary>
         public static void AssertDone()

@@ -30,8 +30,7 @@ namespace WelraLix.ExcelAddIn.Tests
 
         private XL.Worksheet Sheet => (XL.Worksheet)ActiveSheet;
 
-        private int Column(string field) =>
-            Enumerable.Range(1, 60).First(c => Convert.ToString(Sheet.Cells[2, c].Value2) == field);
+        private int Column(string field) => Column(Sheet, field);
 
         private string Cell(int row, string field) => Convert.ToString(Sheet.Cells[row, Column(field)].Value2);
 
@@ -50,11 +49,8 @@ namespace WelraLix.ExcelAddIn.Tests
             if (newSheet != null) Modal.Message(newSheet.Value);
             Modal.On<Assets>(f =>
             {
-                Modal.Set(f, "txtAccountsSearchTerm", "Harbor Refinery");
                 Modal.Find<CheckBox>(f, "cbIncludeChild").Checked = true;
-                Modal.Click(f, "btnAccountSearch");
-                Modal.Find<ListBox>(f, "lbAssignableAccounts").SelectedIndex = 0;
-                Modal.Click(f, "btnAddAssignedAccount");
+                Modal.AssignAccount(f, "Harbor Refinery");
                 Modal.Find<CheckBox>(f, "cbSamplePoint").Checked = false;
                 Modal.Click(f, "btnSearch");
             });
@@ -178,10 +174,7 @@ namespace WelraLix.ExcelAddIn.Tests
             Modal.Message(DialogResult.Yes);
             Modal.On<CreateAsset>(f =>
             {
-                Modal.Set(f, "txtAccountsSearchTerm", "Harbor Refinery");
-                Modal.Click(f, "btnAccountSearch");
-                Modal.Find<ListBox>(f, "lbAssignableAccounts").SelectedIndex = 0;
-                Modal.Click(f, "btnAddAssignedAccount");
+                Modal.AssignAccount(f, "Harbor Refinery");
                 Modal.Click(f, "btnGetAssetClasses");
                 var classes = Modal.Find<CheckedListBox>(f, "clbAssetClasses");
                 classes.SetItemChecked(classes.FindStringExact("Pump"), true);

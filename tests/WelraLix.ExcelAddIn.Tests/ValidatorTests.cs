@@ -18,7 +18,7 @@ namespace WelraLix.ExcelAddIn.Tests
         }
 
         private XL.Worksheet Sheet => (XL.Worksheet)ActiveSheet;
-        private dynamic Cell(int row, string field) => Sheet.Cells[row, AssetTests.Column(Sheet, field)];
+        private dynamic Cell(int row, string field) => Sheet.Cells[row, Column(Sheet, field)];
 
         private void Load()
         {
@@ -63,7 +63,7 @@ namespace WelraLix.ExcelAddIn.Tests
             Assert.Equal(ValidationErrorType.Required, required.ValidationErrorType);
             Assert.Equal("The 'Manufacturer' value cannot be empty", required.ErrorMessage);
             Assert.Equal("**Required**", Cell(3, "Manufacturer").Value2);
-            Assert.Equal("**Required**", ExcelModels.SheetModels.Single().GetCol(3, AssetTests.Column(Sheet, "Manufacturer")).Value);
+            Assert.Equal("**Required**", ExcelModels.SheetModels.Single().GetCol(3, Column(Sheet, "Manufacturer")).Value);
         }
 
         [Fact]
@@ -92,7 +92,7 @@ namespace WelraLix.ExcelAddIn.Tests
             var foreign = Check(3, "Gear Ratio", "5");
             Assert.Equal(ValidationErrorType.AttributeDoesNotExist, foreign.ValidationErrorType);
             Assert.Null(Cell(3, "Gear Ratio").Value2);
-            Assert.Equal("", ExcelModels.SheetModels.Single().GetCol(3, AssetTests.Column(Sheet, "Gear Ratio")).Value);
+            Assert.Equal("", ExcelModels.SheetModels.Single().GetCol(3, Column(Sheet, "Gear Ratio")).Value);
             // The alternate name of the class's own field passes; on another class's row it goes.
             Assert.True(Check(3, "Service Lubricant Alternate Name", "Blend").ValidationSucess);
             Assert.Equal(ValidationErrorType.AttributeDoesNotExist, Check(4, "Service Lubricant Alternate Name", "Blend").ValidationErrorType);
