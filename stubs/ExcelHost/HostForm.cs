@@ -19,7 +19,7 @@ namespace ExcelHost
         readonly AddInLoader loader;
         readonly List<Action> ribbonUpdates = new List<Action>();
         readonly FlowLayoutPanel ribbon = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true };
-        readonly DataGridView grid = new DataGridView { Dock = DockStyle.Fill, VirtualMode = true, AllowUserToAddRows = false, AllowUserToDeleteRows = false, RowHeadersWidth = 60 };
+        readonly DataGridView grid = new SheetGrid { Dock = DockStyle.Fill, VirtualMode = true, AllowUserToAddRows = false, AllowUserToDeleteRows = false, RowHeadersWidth = 60 };
         readonly FlowLayoutPanel tabs = new FlowLayoutPanel { Dock = DockStyle.Bottom, AutoSize = true };
         readonly ToolStripStatusLabel status = new ToolStripStatusLabel();
         readonly Timer timer = new Timer { Interval = 1000 };
@@ -161,6 +161,7 @@ namespace ExcelHost
             cells = block;
             if (grid.ColumnCount != columns + 5)
             {
+                if (grid.ColumnCount > columns + 5) grid.CurrentCell = grid[0, 0]; // scrolls back: Mono paints no narrower sheet from a scrolled-off column
                 grid.ColumnCount = columns + 5;
                 for (int c = 0; c < grid.ColumnCount; c++) grid.Columns[c].HeaderText = Letters(c + 1);
             }
@@ -186,6 +187,21 @@ namespace ExcelHost
                 }
             }
             status.Text = loader.Application.StatusBar is string text ? text : "Ready";
+        }
+
+        /// <summary>Excel's cells: a click selects and takes the keyboard, and starts no edit; typing, F2
+        /// or a double-click does. Mono's grid edits the clicked cell when it is already current, and
+        /// after a dialog closes a click gives it no keyboard unless it asks for the focus itself.</summary>
+        class SheetGrid : DataGridView
+        {
+            protected override void OnMouseDown(MouseEventArgs e)
+            {
+                Focus();
+                base.OnMouseDown(e);
+            }
+
+            protected override bool SetCurrentCellAddressCore(int columnIndex, int rowIndex, bool setAnchorCellAddress, bool validateCurrentCell, bool throughMouseClick) =>
+                base.SetCurrentCellAddressCore(columnIndex, rowIndex, setAnchorCellAddress, validateCurrentCell, false);
         }
 
         static string Letters(int column) => column == 0 ? "" : Letters((column - 1) / 26) + (char)('A' + (column - 1) % 26);
