@@ -134,9 +134,12 @@ namespace ExcelHost
         void Act(Action action)
         {
             try { action(); }
-            catch (Exception e) { MessageBox.Show(this, e.ToString(), "Add-in error"); }
+            catch (Exception e) { ShowError(e); }
             BeginInvoke((Action)RefreshAll);
         }
+
+        /// <summary>Shows what the add-in threw; Program also hands it what is thrown inside the add-in's dialogs.</summary>
+        public void ShowError(Exception e) => MessageBox.Show(this, e.ToString(), "Add-in error");
 
         static string Show(object v) =>
             v is DateTime d ? d.ToString(d.TimeOfDay == TimeSpan.Zero ? "M/d/yyyy" : "M/d/yyyy H:mm", CultureInfo.InvariantCulture)

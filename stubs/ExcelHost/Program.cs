@@ -12,7 +12,9 @@ namespace ExcelHost
         {
             Application.EnableVisualStyles();
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-            Application.Run(new HostForm(new AddInLoader()));
+            var host = new HostForm(new AddInLoader());
+            Application.ThreadException += (s, e) => host.ShowError(e.Exception); // thrown inside an add-in dialog
+            Application.Run(host);
         }
     }
 }
