@@ -160,6 +160,7 @@ namespace WelraLix.ExcelAddIn
             // 
             // lbAssignableAssets
             // 
+            this.lbAssignableAssets.DisplayMember = "CustomText";
             this.lbAssignableAssets.FormattingEnabled = true;
             this.lbAssignableAssets.ItemHeight = 20;
             this.lbAssignableAssets.Location = new System.Drawing.Point(17, 91);
@@ -173,6 +174,7 @@ namespace WelraLix.ExcelAddIn
             // 
             // lbAssignedAssets
             // 
+            this.lbAssignedAssets.DisplayMember = "CustomText";
             this.lbAssignedAssets.FormattingEnabled = true;
             this.lbAssignedAssets.ItemHeight = 20;
             this.lbAssignedAssets.Location = new System.Drawing.Point(395, 91);

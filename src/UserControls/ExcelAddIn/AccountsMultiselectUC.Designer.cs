@@ -186,6 +186,7 @@ namespace UserControls.ExcelAddIn
             // 
             // lbAssignedAccounts
             // 
+            this.lbAssignedAccounts.DisplayMember = "CustomText";
             this.lbAssignedAccounts.FormattingEnabled = true;
             this.lbAssignedAccounts.ItemHeight = 16;
             this.lbAssignedAccounts.Location = new System.Drawing.Point(395, 96);
