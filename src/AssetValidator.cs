@@ -224,7 +224,7 @@ namespace WelraLix.ExcelAddIn
                                 ColumnName = fieldName
                             };
                         }
-                        else if (int.TryParse(Value, out int result))
+                        else if (int.TryParse(Convert.ToString(Value), out int result))
                         {
                             return new FieldValidationMessage
                             {
@@ -262,7 +262,7 @@ namespace WelraLix.ExcelAddIn
                         else
                         {
                             var checkValue = Target.Value2;
-                            if (double.TryParse(checkValue, out double result))
+                            if (double.TryParse(Convert.ToString(checkValue), out double result))
                             {
                                 return new FieldValidationMessage
                                 {

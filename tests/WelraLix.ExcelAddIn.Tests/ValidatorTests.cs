@@ -77,6 +77,8 @@ namespace WelraLix.ExcelAddIn.Tests
                 (3, "AssetDescription", "**Required**", false), (3, "AccountName", "Anyone", true),
                 (3, "ParentAssetKey", "", true), (3, "ParentAssetKey", "12", true), (3, "ParentAssetKey", "1.5", false),
                 (3, "Lat", "40.5", true), (3, "Lon", "west", false),
+                // Row 8, below the data, is General: a typed number is stored there as a double.
+                (8, "ParentAssetKey", "12", true), (8, "Lat", "-33.9", true), (8, "Lon", "151.2", true),
                 (3, "AssetID", "any", true), (3, "CreatedBy", "any", true), (3, "UnitID", "any", true),
                 (3, "AssetClass", " gearbox ", true), (3, "AssetClass", "", false));
 
