@@ -136,7 +136,9 @@ namespace WelraLix.ExcelAddIn
                             Excel.Range assetClassCell = activeSheet.get_Range(assetClassPosition + changedRow.Row.ToString(), Type.Missing);
                             var AssetClassName = Convert.ToString(assetClassCell.Value2);
 
-                            if (isEmptyNullCell)
+                            // A new row is set up once, on its first cell, so a paste of several
+                            // cells adds one row model and extends the table once.
+                            if (isEmptyNullCell && colIdx == 0)
                             {
                                 if (string.IsNullOrEmpty(AssetClassName))
                                 {
@@ -253,10 +255,10 @@ namespace WelraLix.ExcelAddIn
                                 // asset classes that own that field. A column whose list does not
                                 // contain the row's class is marked invalid. For example, "Laptop,
                                 // Phone" with class "Desk" is marked. Columns with an empty list
-                                // are skipped, and the loop stops before column colCount.
+                                // are skipped, and the loop runs up to column colCount.
                                 if (!string.IsNullOrEmpty(classCategory))
                                 {
-                                    for (int j = 1; j < colCount; j++)
+                                    for (int j = 1; j <= colCount; j++)
                                     {
                                         string subSection = rootRow.GetCol(j).Value?.ToString() ?? "";
 
