@@ -962,11 +962,11 @@ namespace WelraLix.ExcelAddIn
             int N = workSheet.UsedRange.Columns.Count;
             int rows = workSheet.UsedRange.Rows.Count;
 
-            string cellValue = Convert.ToString(workSheet.Cells[1, 1].Value2);
+            string cellValue = Convert.ToString(workSheet.UsedRange.Cells[1, 1].Value2);
 
             // UsedRange is at least one cell even on a blank sheet, so a 1x1 used range is empty
-            // only when A1 holds no value. A single row or column wider than one cell counts as
-            // non-empty.
+            // only when its one cell holds no value. A single row or column wider than one cell
+            // counts as non-empty.
             if (N > 1 && rows > 1)
             {
                 return false;
@@ -1056,8 +1056,14 @@ namespace WelraLix.ExcelAddIn
                     if (formatingRange != null && formatingRange.Value2 != null)
                     {
                         // Value2 of a multi-cell range comes back as a 1-based object[,]; a
-                        // one-row range returns a single value and this cast throws.
-                        object[,] attachedValues = (object[,])formatingRange.Value2;
+                        // one-row range returns a single value, which is put into a 1-based 1x1
+                        // array.
+                        object[,] attachedValues = formatingRange.Value2 as object[,];
+                        if (attachedValues == null)
+                        {
+                            attachedValues = (object[,])Array.CreateInstance(typeof(object), new[] { 1, 1 }, new[] { 1, 1 });
+                            attachedValues[1, 1] = formatingRange.Value2;
+                        }
 
                         int lbArray0 = attachedValues.GetLowerBound(0);
                         int ubArray0 = attachedValues.GetUpperBound(0);
@@ -1086,12 +1092,13 @@ namespace WelraLix.ExcelAddIn
         /// <param name="coordinates">A list of all the Item1:rows and Item2:columns <Item1 Item2> Eg A5 (100,1) </param>
         public static void ColorInvalidCells(Microsoft.Office.Interop.Excel.Worksheet sheet, List<Tuple<int, int>> coordinates)
         {
-            // Addresses are joined into one union range per batch of 40 because the text passed to
-            // Range has a length limit; one interop call per batch avoids per-cell calls.
-            for (int i = 0; i < coordinates.Count; i += 40)
+            // Addresses are joined into one union range per batch of 20 because the text passed to
+            // Range has a length limit of 255 characters: 20 of the longest addresses ("XFD1048576")
+            // and their commas take 219. One interop call per batch avoids per-cell calls.
+            for (int i = 0; i < coordinates.Count; i += 20)
             {
-                // We only highligh 40 cells at once to better handle performance
-                var batch = coordinates.Skip(i).Take(40).ToList();
+                // We only highligh 20 cells at once to better handle performance
+                var batch = coordinates.Skip(i).Take(20).ToList();
                 // Compose the ranges e.g A2,B2,C2
                 var sb = new System.Text.StringBuilder();
                 foreach (var coord in batch)
@@ -1192,8 +1199,9 @@ namespace WelraLix.ExcelAddIn
         {
             Microsoft.Office.Interop.Excel.ListObjects listObjects = worksheet.ListObjects;
 
-            // The indexer throws for a missing table name rather than returning null.
-            if (listObjects.Count > 0 && listObjects[tableName] != null)
+            // The name indexer throws for a missing table rather than returning null, so the tables
+            // are looked through by name instead.
+            if (listObjects.Count > 0 && listObjects.Cast<Microsoft.Office.Interop.Excel.ListObject>().Any(t => string.Equals(t.Name, tableName, StringComparison.OrdinalIgnoreCase)))
             {
                 ResizeTable(worksheet, tableName, range);
             }
