@@ -252,7 +252,9 @@ namespace WelraLix.ExcelAddIn
         {
             var results = new Dictionary<TKey, TResult>();
             var type = typeof(TResult);
-            var ins = (type.IsClass) ? Activator.CreateInstance<TResult>() : default(TResult);
+            // Only a class with a public parameterless constructor can be created here; string has
+            // none.
+            var ins = (type.IsClass && type.GetConstructor(Type.EmptyTypes) != null) ? Activator.CreateInstance<TResult>() : default(TResult);
 
             foreach (var kv in source)
             {
@@ -287,9 +289,9 @@ namespace WelraLix.ExcelAddIn
 
             if (!source.ContainsKey(sheetName))
             {
-                // TValue needs a public parameterless constructor or this throws. The placeholder
-                // is overwritten on the next line either way.
-                var newValue = Activator.CreateInstance<TValue>();
+                // The placeholder is overwritten on the next line, so the default value serves for
+                // any TValue, including one without a parameterless constructor such as string.
+                var newValue = default(TValue);
                 source.Add(sheetName, newValue);
             }
 
