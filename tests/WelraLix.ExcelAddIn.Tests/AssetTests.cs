@@ -77,6 +77,18 @@ namespace WelraLix.ExcelAddIn.Tests
         }
 
         [Fact]
+        public void GetAssetsAsksOnASheetWhoseOnlyValueIsNotInA1()
+        {
+            SignIn("ana.admin", "Admin#46");
+            ActiveSheet.Cells[5, 3].Value2 = "notes";
+            Modal.Message(DialogResult.Yes);
+            Modal.On<Assets>(f => Modal.Click(f, "btnSearch"));
+            Click(Ribbon.btnAddUpdateGetAssetData);
+            Modal.AssertDone();
+            Assert.Equal("notes", Convert.ToString(Excel.Application.Sheets["Sheet1"].Cells[5, 3].Value2));
+        }
+
+        [Fact]
         public void GetAssetsAgainRestoresTheSheetsSearchAndReportsNoResults()
         {
             SignIn("ana.admin", "Admin#46");
@@ -178,6 +190,28 @@ namespace WelraLix.ExcelAddIn.Tests
             Assert.Equal("Temperature|Vibration|Pressure", Text(3, "Sensors"));
             Assert.Equal("Ridge Mining", Text(4, "AccountName"));
             Assert.Equal(new[] { 3, 4, 7, 8 }, ExcelModels.ModifiedSheetsModel[Id].OrderBy(r => r));
+        }
+
+        [Fact]
+        public void APasteOnTheRowBelowTheDataAddsOneRow()
+        {
+            LoadAssets();
+            Sheet.Range[Sheet.Cells[8, Column("AssetClass")], Sheet.Cells[8, Column("AssetDescription")]].Value2 = new object[,] { { "Pump", "U-9", "Booster Pump" } };
+            Modal.AssertDone();
+            Assert.Single(ExcelModels.SheetModels.Single(s => s.Name == Id).Rows, r => r.Index == 8);
+            Assert.Equal("$A$2:$AK$8", Sheet.ListObjects["Assets"].Range.get_Address());
+        }
+
+        [Fact]
+        public void TablesAndNumberColumnsBesideOthersAndOnOneRow()
+        {
+            Sheet.ListObjects.Add(XL.XlListObjectSourceType.xlSrcRange, Sheet.Range["H1:I3"], Type.Missing, XL.XlYesNoGuess.xlYes, Type.Missing);
+            ExcelManager.FormatRangeAsTable(Sheet, Sheet.Range["A2:C4"], "Assets");
+            Assert.Equal("$A$2:$C$4", Sheet.ListObjects["Assets"].Range.get_Address());
+
+            object[,] row = { { "Feed Pump", "12" } };
+            ExcelManager.ConvertToSheet(Sheet, 6, 1, ref row, null, new System.Collections.Generic.List<int> { 2 });
+            Assert.Equal(12.0, Sheet.Cells[6, 2].Value2);
         }
 
         [Fact]
