@@ -82,13 +82,13 @@ namespace WelraLix.ExcelAddIn
                         }
                         break;
                     // A blank Is Active defaults to true, unlike the other yes/no columns, which
-                    // default to false. Only "true", "y" or "yes" in any case count as true, so
-                    // "1" gives false.
+                    // default to false. "true", "y", "yes" in any case and "1", trimmed, count as
+                    // true, as the validator accepts them.
                     case "Is Active":
                         if (!string.IsNullOrEmpty(Convert.ToString(source[key])))
                         {
-                            var txtIsActive = source[key].ToString();
-                            if (txtIsActive.ToLower() == "true" || txtIsActive.ToLower() == "y" || txtIsActive.ToLower() == "yes")
+                            var txtIsActive = source[key].ToString().Trim();
+                            if (txtIsActive.ToLower() == "true" || txtIsActive.ToLower() == "y" || txtIsActive.ToLower() == "yes" || txtIsActive == "1")
                             {
                                 Model.IsActive = true;
                             }
@@ -111,8 +111,8 @@ namespace WelraLix.ExcelAddIn
                     case "Include Lube Chart":
                         if(!string.IsNullOrEmpty(Convert.ToString(source[key])))
                         {
-                            var txtIsActive = source[key].ToString();
-                            if (txtIsActive.ToLower() == "true" || txtIsActive.ToLower() == "y" || txtIsActive.ToLower() == "yes")
+                            var txtIsActive = source[key].ToString().Trim();
+                            if (txtIsActive.ToLower() == "true" || txtIsActive.ToLower() == "y" || txtIsActive.ToLower() == "yes" || txtIsActive == "1")
                             {
                                 Model.IncludeLubeChart = true;
                             }
@@ -123,8 +123,8 @@ namespace WelraLix.ExcelAddIn
                     case "Is Configuration Approved":
                         if (!string.IsNullOrEmpty(Convert.ToString(source[key])))
                         {
-                            var txtIsActive = source[key].ToString();
-                            if (txtIsActive.ToLower() == "true" || txtIsActive.ToLower() == "y" || txtIsActive.ToLower() == "yes")
+                            var txtIsActive = source[key].ToString().Trim();
+                            if (txtIsActive.ToLower() == "true" || txtIsActive.ToLower() == "y" || txtIsActive.ToLower() == "yes" || txtIsActive == "1")
                             {
                                 Model.IsConfigurationApproved = true;
                             }
