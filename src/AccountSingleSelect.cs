@@ -16,7 +16,7 @@ namespace WelraLix.ExcelAddIn
         {
             InitializeComponent();
             _cell = cell;
-            txtAccountsSearchTerm.Text = cell.Value2;
+            txtAccountsSearchTerm.Text = Convert.ToString(cell.Value2);
             LoadTraslation();
             // Both buttons start disabled, since the page is still 1; a search sets them.
             btnAccPrev.Enabled = _accountpage > 1 && _accountpage < _accountPages;
@@ -49,6 +49,7 @@ namespace WelraLix.ExcelAddIn
                 System.Windows.Forms.MessageBox.Show(AddInManager.GetTraslated("Please enter some search term") + ".",
                                 AddInManager.GetTraslated("Validation"),
                                 System.Windows.Forms.MessageBoxButtons.OK);
+                return;
             }
             // The gray placeholder text counts as no term, so it is sent as an empty string; this
             // only works while the text matches the translation set in the constructor.
@@ -64,11 +65,12 @@ namespace WelraLix.ExcelAddIn
             if (response.Success)
             {
                 AccountsResponse ar = JsonConvert.DeserializeObject<AccountsResponse>(result.ToString());
-                // The list, the page count and the progress bar change only when the page has
-                // accounts; an empty page leaves the previous results and page count shown.
+                // The list and the page count always follow this page, so an empty page shows no
+                // accounts; the progress bar changes only when the page has accounts.
+                lbAccounts.Items.Clear();
+                _accountPages = ar.body.Pages;
                 if (ar.body.Accounts.Count > 0)
                 {
-                    lbAccounts.Items.Clear();
                     accountsLoadStatusBar.Maximum = ar.body.Accounts.Count;
 
                     DateTime startRun = DateTime.UtcNow;
@@ -93,7 +95,6 @@ namespace WelraLix.ExcelAddIn
                     double executionTime = (DateTime.UtcNow - startRun).TotalMilliseconds;
                     this.lblStatusBar.Text = $"{AddInManager.GetTraslated("Search complete with")} { accountsLoadStatusBar.Maximum} { AddInManager.GetTraslated("results in")} {executionTime} ms";
                     AddInManager.Wait(2000);
-                    _accountPages = ar.body.Pages;
                 }
                 lblAccountPage1.Text = page.ToString();
                 lblAccountPage2.Text = _accountPages.ToString();
@@ -102,6 +103,11 @@ namespace WelraLix.ExcelAddIn
                 btnAccNext.Enabled = page != _accountPages && _accountPages > 1;
                 btnAccPrev.Enabled = page > 1;
 
+            }
+            else
+            {
+                this.lblStatusBar.Text = AddInManager.GetTraslated("Ready");
+                System.Windows.Forms.MessageBox.Show(response.ErrorMessage, "Response", System.Windows.Forms.MessageBoxButtons.OK);
             }
             Globals.ThisAddIn.Application.StatusBar = (AddInManager.GetTraslated("Ready") ?? "");
         }
@@ -116,7 +122,8 @@ namespace WelraLix.ExcelAddIn
         {
             e.DrawBackground();
             e.DrawFocusRectangle();
-            e.Graphics.DrawString(((Account)lbAccounts.Items[e.Index]).CustomText, e.Font, new SolidBrush(e.ForeColor), e.Bounds);
+            using (var brush = new SolidBrush(e.ForeColor))
+                e.Graphics.DrawString(((Account)lbAccounts.Items[e.Index]).CustomText, e.Font, brush, e.Bounds);
         }
 
         private void lbAccounts_MeasureItem(object sender, MeasureItemEventArgs e)

@@ -215,6 +215,48 @@ namespace WelraLix.ExcelAddIn.Tests
         }
 
         [Fact]
+        public void ANewAccountSearchWithoutMatchesEmptiesTheAssignableList()
+        {
+            SignIn("ana.admin", "Admin#46");
+            string shown = null;
+            Modal.On<Assets>(f =>
+            {
+                Modal.Set(f, "txtAccountsSearchTerm", "Harbor");
+                Modal.Click(f, "btnAccountSearch");
+                Modal.Set(f, "txtAccountsSearchTerm", "zzz");
+                Modal.Click(f, "btnAccountSearch");
+                shown = $"{Modal.Find<ListBox>(f, "lbAssignableAccounts").Items.Count} of {Modal.Find<Label>(f, "lblAccountPage2").Text}";
+                f.Close();
+            });
+            Click(Ribbon.btnAddUpdateGetAssetData);
+            Modal.AssertDone();
+            Assert.Equal("0 of 0", shown);
+        }
+
+        [Fact]
+        public void TheAccountPickerOpensOnANumberAndANewSearchWithoutMatchesEmptiesIt()
+        {
+            LoadAssets();
+            // A number pasted with its own format stays a number.
+            Sheet.Cells[4, Column("AccountName")].NumberFormat = "General";
+            Sheet.Cells[4, Column("AccountName")].Value2 = 101;
+            string shown = null;
+            Modal.On<AccountSingleSelect>(f =>
+            {
+                shown = Modal.Find<TextBox>(f, "txtAccountsSearchTerm").Text;
+                Modal.Set(f, "txtAccountsSearchTerm", "Ridge");
+                Modal.Click(f, "btnAccountSearch");
+                Modal.Set(f, "txtAccountsSearchTerm", "zzz");
+                Modal.Click(f, "btnAccountSearch");
+                shown += $" {Modal.Find<ListBox>(f, "lbAccounts").Items.Count} of {Modal.Find<Label>(f, "lblAccountPage2").Text}";
+                f.Close();
+            });
+            Sheet.UserDoubleClick(4, Column("AccountName"));
+            Modal.AssertDone();
+            Assert.Equal("101 0 of 0", shown);
+        }
+
+        [Fact]
         public void SeveralErrorsGoToTheLogAndDeletedRowsShiftTrackedRows()
         {
             LoadAssets();

@@ -45,6 +45,7 @@ namespace UserControls.ExcelAddIn
             if (string.IsNullOrEmpty(txtAccountsSearchTerm.Text))
             {
                 MessageBox.Show("Please enter some search term.", "Validation", MessageBoxButtons.OK);
+                return;
             }
             // The placeholder text is translated, so the same translation is compared here; a
             // field showing only the placeholder searches with an empty term.
@@ -59,11 +60,12 @@ namespace UserControls.ExcelAddIn
             if (serviceResponse.Success)
             {
                 var accountsResponse = JsonConvert.DeserializeObject<AccountsResponse>(json.ToString());
-                // With zero results the previous list and page count stay as they were; only the
-                // labels and buttons below are refreshed.
+                // The list and page count always follow this page, so zero results show an empty
+                // list.
+                this.lbAssignableAccounts.Items.Clear();
+                _accountPages = accountsResponse.body.Pages;
                 if (accountsResponse.body.Accounts.Count > 0)
                 {
-                    this.lbAssignableAccounts.Items.Clear();
                     int max = accountsResponse.body.Accounts.Count;
                     OnProgessBarChanged?.Invoke(max);
                     var startTime = DateTime.UtcNow;
@@ -91,8 +93,6 @@ namespace UserControls.ExcelAddIn
                     OnStatusBarChanged?.Invoke($"{AddInManager.GetTraslated("Search complete with")} {max} {AddInManager.GetTraslated("results in")} {duration} ms");
 
                     AddInManager.Wait(2000);
-
-                    _accountPages = accountsResponse.body.Pages;
                 }
 
                 lblAccountPage1.Text = page.ToString();
@@ -145,7 +145,8 @@ namespace UserControls.ExcelAddIn
 
             Account acc = (Account)this.lbAssignableAccounts.Items[e.Index];
 
-            e.Graphics.DrawString(acc.CustomText, e.Font, new SolidBrush(e.ForeColor), e.Bounds);
+            using (var brush = new SolidBrush(e.ForeColor))
+                e.Graphics.DrawString(acc.CustomText, e.Font, brush, e.Bounds);
         }
 
         private void lbAssignableAccounts_MeasureItem(object sender, MeasureItemEventArgs e)
@@ -176,7 +177,8 @@ namespace UserControls.ExcelAddIn
 
             Account acc = (Account)this.lbAssignedAccounts.Items[e.Index];
 
-            e.Graphics.DrawString(acc.CustomText, e.Font, new SolidBrush(e.ForeColor), e.Bounds);
+            using (var brush = new SolidBrush(e.ForeColor))
+                e.Graphics.DrawString(acc.CustomText, e.Font, brush, e.Bounds);
         }
 
         private void txtAccountsSearchTerm_Enter(object sender, EventArgs e)
