@@ -225,9 +225,6 @@ namespace WelraLix.ExcelAddIn
         private void btnSubmit_Click(object sender, EventArgs e)
         {
 
-            // This runs before validation and before the request, so the sheet is emptied even
-            // when the request is refused or returns no rows.
-            Globals.ThisAddIn.Application.ActiveSheet.Cells.Clear();
             if (!ValidateSetup())
             {
 
@@ -241,6 +238,9 @@ namespace WelraLix.ExcelAddIn
                 return;
             }
 
+            // This runs after validation and the token check, before the request, so the sheet is
+            // emptied only when a request is made, even when it returns no rows.
+            Globals.ThisAddIn.Application.ActiveSheet.Cells.Clear();
 
             var URL = Constants.Environment + @"samplereport/getsampledata";
             var httpRequest = (HttpWebRequest)WebRequest.Create(URL);
@@ -266,10 +266,10 @@ namespace WelraLix.ExcelAddIn
 
                 var billingAssetclasses = JsonConvert.DeserializeObject<List<ClassObject>>(Properties.Settings.Default.AssetClasessBillingAccount);
 
-                // The list items carry translated text from LoadAssetClass. The service is sent
-                // the billing-account values looked up by ID, so every selected ID other than 0
-                // must exist in the stored list, or First throws.
-                lbassetClass.ForEach(s => s.Value = billingAssetclasses.First(b => s.ID == b.ID).Value);
+                // The list items carry translated text from LoadAssetClass and keep it. The service
+                // is sent the billing-account values looked up by ID, so every selected ID other
+                // than 0 must exist in the stored list, or First throws.
+                lbassetClass = lbassetClass.Select(s => new ClassObject { ID = s.ID, Value = billingAssetclasses.First(b => s.ID == b.ID).Value }).ToList();
 
                 payloadC.AssetClasses = lbassetClass.Select(s => s.Value).ToList();
             }
@@ -417,6 +417,7 @@ namespace WelraLix.ExcelAddIn
             if (string.IsNullOrEmpty(txtAssetsSearchTerm.Text))
             {
                 MessageBox.Show($"{AddInManager.GetTraslated("Please enter some search term")}.", AddInManager.GetTraslated("Validation"), MessageBoxButtons.OK);
+                return;
             }
 
             Globals.ThisAddIn.Application.StatusBar = $"{AddInManager.GetTraslated("Assets Loading")}..";
@@ -430,9 +431,10 @@ namespace WelraLix.ExcelAddIn
             {
                 var index = 1;
                 var assets = JsonConvert.DeserializeObject<AssetSearchResponse>(assetSearchResult.ToString());
+                lbAssignableAssets.Items.Clear();
+                this.assetPages = assets.body.Pages;
                 if (assets.body.assets.Count > 0)
                 {
-                    lbAssignableAssets.Items.Clear();
                     pbData.Maximum = assets.body.assets.Count;
                     var currentDate = DateTime.UtcNow;
                     foreach (APIAsset item in assets.body.assets)
@@ -453,8 +455,6 @@ namespace WelraLix.ExcelAddIn
 
                     this.lblStatusBar.Text = $"{AddInManager.GetTraslated("Search complete with")} {this.pbData.Maximum} {AddInManager.GetTraslated("results in")} {diff} ms";
                     AddInManager.Wait(2000);
-                    // The page count is only updated when the search returned assets.
-                    this.assetPages = assets.body.Pages;
                 }
                 this.lblAssetPage1.Text = page.ToString();
                 this.lblAssetPage2.Text = assetPages.ToString();
@@ -543,7 +543,8 @@ namespace WelraLix.ExcelAddIn
         {
             e.DrawBackground();
             e.DrawFocusRectangle();
-            e.Graphics.DrawString(((Account)this.accountsMultiselectUC.LbAssignedAccounts.Items[e.Index]).CustomText, e.Font, (Brush)new SolidBrush(e.ForeColor), e.Bounds);
+            using (var brush = new SolidBrush(e.ForeColor))
+                e.Graphics.DrawString(((Account)this.accountsMultiselectUC.LbAssignedAccounts.Items[e.Index]).CustomText, e.Font, brush, e.Bounds);
         }
 
         private void lbAssignedAccounts_MeasureItem(object sender, MeasureItemEventArgs e)
@@ -556,7 +557,8 @@ namespace WelraLix.ExcelAddIn
         {
             e.DrawBackground();
             e.DrawFocusRectangle();
-            e.Graphics.DrawString(((Account)this.accountsMultiselectUC.LbAssignedAccounts.Items[e.Index]).CustomText, e.Font, (Brush)new SolidBrush(e.ForeColor), e.Bounds);
+            using (var brush = new SolidBrush(e.ForeColor))
+                e.Graphics.DrawString(((Account)this.accountsMultiselectUC.LbAssignedAccounts.Items[e.Index]).CustomText, e.Font, brush, e.Bounds);
         }
 
         private void lbAssignableAssets_MeasureItem(object sender, MeasureItemEventArgs e)
@@ -569,7 +571,8 @@ namespace WelraLix.ExcelAddIn
         {
             e.DrawBackground();
             e.DrawFocusRectangle();
-            e.Graphics.DrawString(((APIAsset)this.lbAssignableAssets.Items[e.Index]).CustomText, e.Font, (Brush)new SolidBrush(e.ForeColor), e.Bounds);
+            using (var brush = new SolidBrush(e.ForeColor))
+                e.Graphics.DrawString(((APIAsset)this.lbAssignableAssets.Items[e.Index]).CustomText, e.Font, brush, e.Bounds);
         }
 
         private void lbAssignedAssets_MeasureItem(object sender, MeasureItemEventArgs e)
@@ -581,7 +584,8 @@ namespace WelraLix.ExcelAddIn
         {
             e.DrawBackground();
             e.DrawFocusRectangle();
-            e.Graphics.DrawString(((APIAsset)this.lbAssignedAssets.Items[e.Index]).CustomText, e.Font, (Brush)new SolidBrush(e.ForeColor), e.Bounds);
+            using (var brush = new SolidBrush(e.ForeColor))
+                e.Graphics.DrawString(((APIAsset)this.lbAssignedAssets.Items[e.Index]).CustomText, e.Font, brush, e.Bounds);
         }
 
 

@@ -110,6 +110,24 @@ namespace WelraLix.ExcelAddIn.Tests
         }
 
         [Fact]
+        public void GetDataWithNothingAssignedLeavesTheSheetAsItWas()
+        {
+            SignIn("ana.admin", "Admin#46");
+            ActiveSheet.Cells[3, 3].Value2 = "notes";
+            InDialog(f =>
+            {
+                Modal.Message();
+                Modal.Click(f, "btnGetData");
+                Modal.Click(f, "btnCancel");
+            });
+            using (var dialog = new SampleData()) dialog.ShowDialog();
+            Assert.Null(failure);
+            Modal.AssertDone();
+            Assert.Equal(new[] { "Validation: At least one account or asset is mandatory" }, Modal.Messages);
+            Assert.Equal("notes", Cell(3, 3));
+        }
+
+        [Fact]
         public void ClassesAreShownTranslatedAndSentByTheirOwnNames()
         {
             SignIn("bo.viewer", "Viewer#47");
@@ -122,7 +140,7 @@ namespace WelraLix.ExcelAddIn.Tests
                 Assert.Equal(3, Texts(f, "lbAssignableAccounts").Length);
                 Pick(f, "lbAssignableAccounts", "201_Cedar City Water");
                 Modal.Click(f, "btnAddAssignedAccount");
-                // An empty box warns, and the search still runs without a term.
+                // An empty box warns, and no search runs.
                 Modal.Set(f, "txtAssetsSearchTerm", "");
                 Modal.Message();
                 Modal.Click(f, "btnAssetsSearch");
