@@ -112,7 +112,7 @@ namespace WelraLix.ExcelAddIn
         {
             txtSearchBox.Text = string.Empty;
             cbActive.Checked = true;
-            cbOptions.SelectedIndex = cbOptions.Items.IndexOf("All");
+            cbOptions.SelectedValue = "All";
         }
 
         private void PopulateAssetFacetOptions()
@@ -421,7 +421,7 @@ namespace WelraLix.ExcelAddIn
             Dictionary<string, Col> cols = mappedData.FromKeys<string, string, Col>();
             int index = 0;
 
-            string assetClassName = string.Empty;
+            string assetClassName = asset.AssetClass ?? string.Empty;
             for (int i = 0; i < mappedData.Count; i++)
             {
                 var kv = mappedData.ElementAt(i);
