@@ -248,9 +248,9 @@ namespace WelraLix.ExcelAddIn
 
         private void btnSearch_Click(object sender, EventArgs e)
         {
-            // Only empty text is rejected, so the placeholder "Search term" passes this check and
-            // is sent as the query if the box never got focus.
-            if (String.IsNullOrEmpty(txtAssetSearchTerm.Text))
+            // Empty text and the placeholder "Search term" (the box never got focus) are both
+            // rejected.
+            if (String.IsNullOrEmpty(txtAssetSearchTerm.Text) || txtAssetSearchTerm.Text == "Search term")
             {
                 MessageBox.Show("Please enter some search term.", "Validation", MessageBoxButtons.OK);
                 return;

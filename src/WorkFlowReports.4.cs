@@ -20,6 +20,7 @@ namespace WelraLix.ExcelAddIn
             if (!AddInManager.HaveValidateToken())
             {
                 MessageBox.Show("Your token expired please Aunthenticate first", "Token",MessageBoxButtons.OK);
+                return;
             }
             if (ValidateSetup())
             {

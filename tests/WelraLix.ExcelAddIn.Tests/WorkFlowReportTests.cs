@@ -113,6 +113,26 @@ namespace WelraLix.ExcelAddIn.Tests
         }
 
         [Fact]
+        public void SaveConfigWithAnExpiredTokenOnlySaysSo()
+        {
+            SignIn("ana.admin", "Admin#46");
+            Answer(f =>
+            {
+                Pick(f, "cbWorkFlows", "Lubrication Route");
+                // Signed in 20 minutes ago, with no stored password to sign in again.
+                Properties.Settings.Default.AuthDateTime = DateTime.UtcNow.AddMinutes(-20).ToString();
+                Properties.Settings.Default.Password = string.Empty;
+                Modal.Click(f, "btnSaveConfig");
+                f.Close();
+            });
+            Modal.Message();
+            Click(Ribbon.btnUcReports);
+            Modal.AssertDone();
+            Assert.Equal(new[] { "Token: Your token expired please Aunthenticate first" }, Modal.Messages);
+            Assert.Null(ActiveSheet.Cells[2, 1].Value);
+        }
+
+        [Fact]
         public void RefreshCurrentSheetReloadsFromItsConfigOrOffersTheDialog()
         {
             SignIn("ana.admin", "Admin#46");
