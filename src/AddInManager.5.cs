@@ -53,7 +53,7 @@ namespace WelraLix.ExcelAddIn
             string resp = "";
             if (!string.IsNullOrEmpty(global::WelraLix.ExcelAddIn.Properties.Settings.Default.ApiKey))
             {
-                string request = "sr=0&k=" + global::WelraLix.ExcelAddIn.Properties.Settings.Default.ApiKey + "&c=" + accountID + "&ac=" + assetClass + "&wf=" + workFlowClass + "&a=" + asset + "&wfr=" + workFlowReport + "&s=" + StartDate + "&e=" + EndDate;
+                string request = "sr=0&k=" + global::WelraLix.ExcelAddIn.Properties.Settings.Default.ApiKey + "&c=" + HttpUtility.UrlEncode(accountID) + "&ac=" + assetClass + "&wf=" + workFlowClass + "&a=" + asset + "&wfr=" + workFlowReport + "&s=" + StartDate + "&e=" + EndDate;
 
 
 
@@ -94,7 +94,8 @@ namespace WelraLix.ExcelAddIn
                 int lastColumn = Globals.ThisAddIn.Application.Sheets[sheet.Index].UsedRange.Columns.Count + 2;
                 var clearRange = sheet.Range[sheet.Cells[9, 1], sheet.Cells[lastRow, lastColumn]];
                 clearRange.ClearContents();
-                sheet.Cells[10, 1].Value2 = url;
+                // The cell is saved with the workbook, so it shows the URL without the API key.
+                sheet.Cells[10, 1].Value2 = url.Replace("&k=" + global::WelraLix.ExcelAddIn.Properties.Settings.Default.ApiKey + "&", "&");
 
                 //simple code to detemine the number of elements in the response
                 XDocument x = XDocument.Parse(rsp);
