@@ -90,8 +90,8 @@ namespace WelraLix.ExcelAddIn
                     String qu_workflowReportId = workflowReportValue.Value != null ? Convert.ToString((int)workflowReportValue.Value) : String.Empty;
                     // A date cell arrives as DateTime, so the value is formatted month first with
                     // a 24-hour clock, for example "03/07/2024 14:05:00".
-                    String qu_startDate = startDateValue.Value != null ? startDateValue.Value.ToString("MM/dd/yyyy HH:mm:ss") : String.Empty;
-                    String qu_endDate = endDateValue.Value != null ? endDateValue.Value.ToString("MM/dd/yyyy HH:mm:ss") : String.Empty;
+                    String qu_startDate = startDateValue.Value != null ? startDateValue.Value.ToString("MM/dd/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) : String.Empty;
+                    String qu_endDate = endDateValue.Value != null ? endDateValue.Value.ToString("MM/dd/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) : String.Empty;
 
                     Globals.ThisAddIn.Application.StatusBar = "Loading " + sheet.Name;
                     var validateResult = UCReportsData(sheet, "0", qu_accountName, qu_assetClassId, qu_assetId, qu_workflowClassId, qu_workflowReportId, qu_startDate, qu_endDate);
