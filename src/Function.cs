@@ -31,9 +31,8 @@ namespace WelraLix.ExcelAddIn
         }
 
         /// <summary>
-        /// Returns after the first call that does not throw. After maxRetries failures it returns
-        /// without throwing, so callers cannot tell success from failure. Waits sleep milliseconds
-        /// after each failed call.
+        /// Returns after the first call that does not throw. After maxRetries failures it rethrows
+        /// the last exception. Waits sleep milliseconds after each failed call.
         /// </summary>
         public static void Try(Action function, int maxRetries = 1, int sleep = 0)
         {
@@ -45,6 +44,7 @@ namespace WelraLix.ExcelAddIn
                 try
                 {
                     function.Invoke();
+                    return;
                 }
                 catch (System.Runtime.InteropServices.COMException ce)
                 {
@@ -61,6 +61,7 @@ namespace WelraLix.ExcelAddIn
                     ex = e;
                 }
             } while (error && count < maxRetries);
+            throw ex;
         }
     }
 }
