@@ -78,6 +78,7 @@ namespace WelraLix.ExcelAddIn.Tests
             Assert.IsType<DateTime>(ActiveSheet.Cells[8, 2].Value);
             Assert.Equal("Lubrication Route", ActiveSheet.Cells[4, 3].Value);
             AssertReport(ActiveSheet, 7003, 7004, 7005);
+            Assert.StartsWith(Properties.Settings.Default.ReportsUrl + "sr=0&c=&ac=&wf=2&a=&wfr=&s=01-01-2024-00-00-00&e=", ActiveSheet.Cells[10, 1].Value);
             Assert.Equal(new object[] { "Reading", 0.5, 1.2, 0.0 }, Column(ActiveSheet, 11, 17, 20));
             Assert.Equal("Ridge Mining - Conveyor Line", ActiveSheet.Cells[19, 3].Value);
 
@@ -141,6 +142,12 @@ namespace WelraLix.ExcelAddIn.Tests
             sheet.UserEdit(7, 2, "03/03/2024");
             Click(Ribbon.btnCurrentSheet);
             AssertReport(ActiveSheet, 7004, 7005);
+            // A culture that writes dates with dots sends the same dates.
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try { Click(Ribbon.btnCurrentSheet); }
+            finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
+            AssertReport(ActiveSheet, 7004, 7005);
 
             Excel.Application.ActiveWorkbook.Sheets.Add();
             Modal.Message(DialogResult.OK);
@@ -151,6 +158,15 @@ namespace WelraLix.ExcelAddIn.Tests
             Click(Ribbon.btnCurrentSheet);
             Modal.AssertDone();
             Assert.Equal(new[] { "On - Sheet3: No Config, would you like to set config now?", "On - Sheet3: You have old Config, would you like to set config now?" }, Modal.Messages);
+        }
+
+        [Fact]
+        public void SheetStepsStopAtTheFirstSuccessAndAFinalFailureReachesTheCaller()
+        {
+            int calls = 0;
+            Function.Try(() => { if (++calls != 2) throw new InvalidOperationException(); }, 3);
+            Assert.Equal(2, calls);
+            Assert.Throws<InvalidOperationException>(() => Function.Try(() => throw new InvalidOperationException(), 3));
         }
 
         [Fact]
