@@ -52,6 +52,7 @@ namespace WelraLix.ExcelAddIn
             else
             {
                 request.Headers.Add("Accept-Encoding", "gzip, deflate, br");
+                request.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
             }
             request.Headers.Add("Accept-Language", "en-US,en;q=0.8");
             request.Accept = "*/*";
@@ -103,6 +104,7 @@ namespace WelraLix.ExcelAddIn
             else
             {
                 request.Headers.Add("Accept-Encoding", "gzip, deflate, br");
+                request.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
             }
             request.Headers.Add("Accept-Language", "en-US,en;q=0.8");
             request.Accept = "*/*";
@@ -139,6 +141,7 @@ namespace WelraLix.ExcelAddIn
                 else
                 {
                     myReq.Headers.Add("Accept-Encoding", "gzip, deflate, br");
+                myReq.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
                 }
                 myReq.Headers.Add("Accept-Language", "en-US,en;q=0.8");
                 myReq.Accept = "*/*";
@@ -192,6 +195,7 @@ namespace WelraLix.ExcelAddIn
                 else
                 {
                     myReq.Headers.Add("Accept-Encoding", "gzip, deflate, br");
+                myReq.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
                 }
                 myReq.Headers.Add("Accept-Language", "en-US,en;q=0.8");
                 myReq.Accept = "*/*";
@@ -236,9 +240,6 @@ namespace WelraLix.ExcelAddIn
         internal static string LoadBalancerAuthToken()
         {
             Stopwatch sw = Stopwatch.StartNew();
-            // The URL is built before the prefix below is read, so a prefix taken from the user
-            // name only affects later calls to LbBaseUrl.
-            var url = LbBaseUrl + "authentication";
 
             var username = Decrypt(Properties.Settings.Default.UserName);
             var password = Decrypt(Properties.Settings.Default.Password);
@@ -252,6 +253,9 @@ namespace WelraLix.ExcelAddIn
                 Properties.Settings.Default.EnvironmentPrefix = username.Substring(0, indexOfBangOfUserName);
                 username = username.Substring(indexOfBangOfUserName + 1);
             }
+            // The URL is built after the prefix above is applied, so a prefix taken from the user
+            // name already picks the host of this call.
+            var url = LbBaseUrl + "authentication";
 
             var serverResult = PostInvoke(JsonConvert.SerializeObject(new Authenticate
             {
@@ -549,7 +553,7 @@ namespace WelraLix.ExcelAddIn
         #region AssetClasses
         internal static string GetAssetClassByTerm(string searchTerm)
         {
-            var url = Constants.Environment + "assetclass/getassetclassbyterm?searchterm=" + searchTerm;
+            var url = Constants.Environment + "assetclass/getassetclassbyterm?searchterm=" + System.Web.HttpUtility.UrlEncode(searchTerm);
             var token = Properties.Settings.Default.Token;
             return APIGetInvoke(url, token);
         }
@@ -622,12 +626,12 @@ namespace WelraLix.ExcelAddIn
 
         /// <summary>
         /// Paging is added only when both page and count are non-zero, so page 0 or count 0
-        /// requests the unpaged result. The search term is appended to the query as given. A true
+        /// requests the unpaged result. The search term is URL-encoded into the query. A true
         /// includeChildren is formatted as "True".
         /// </summary>
         internal static string GetAccountsByTerm(string accountSearchTerm, int page = 0, int count = 0, bool includeChildren = false)
         {
-            var url = Constants.Environment + "account/getaccountsbysearchterm?searchterm=" + accountSearchTerm;
+            var url = Constants.Environment + "account/getaccountsbysearchterm?searchterm=" + System.Web.HttpUtility.UrlEncode(accountSearchTerm);
             if (page != 0 && count != 0)
             {
                 url += string.Format("&page={0}&count={1}", page, count);
@@ -645,8 +649,7 @@ namespace WelraLix.ExcelAddIn
 
         #region Asset Search
         /// <summary>
-        /// Searches through the Constants.Environment host with the stored token. The
-        /// samplePointAssetsOnly value sent is the literal true.
+        /// Searches through the Constants.Environment host with the stored token.
         /// </summary>
         internal static string APIGetAssetsByTerm(string searchTerm, int count = 50, int page = 1, List<Guid> accountIds = null,
             bool isExcel = false, Constants.AssetSearchScopeTypes scope = Constants.AssetSearchScopeTypes.ALL_CLIENTS,
@@ -663,7 +666,7 @@ namespace WelraLix.ExcelAddIn
                 accountIds = accountIds,
                 isExcel = isExcel,
                 scope = scope,
-                samplePointAssetsOnly = true
+                samplePointAssetsOnly = samplePointAssetsOnly
             });
             var token = Properties.Settings.Default.Token;
             return APIPostInvoke(json, url, token);
@@ -755,7 +758,7 @@ namespace WelraLix.ExcelAddIn
 
         internal static string GetAssetClassesByAccount(string AccountID)
         {
-            var url = Constants.Environment + "assetclass/getassetclassbyaccount?accountkey=" + AccountID + "&isexceladdin=1";
+            var url = Constants.Environment + "assetclass/getassetclassbyaccount?accountkey=" + System.Web.HttpUtility.UrlEncode(AccountID) + "&isexceladdin=1";
             var token = Properties.Settings.Default.Token;
             return APIGetInvoke(url, token);
         }
@@ -789,8 +792,7 @@ namespace WelraLix.ExcelAddIn
 
         internal static string GetUserDetails(string userName)
         {
-            // The user name is URL-encoded here, unlike the search terms in the other query
-            // strings.
+            // The user name is URL-encoded here, like the search terms in the other query strings.
             var url = Constants.Environment + "user/details?un=" + System.Web.HttpUtility.UrlEncode(userName);
             var token = Properties.Settings.Default.Token;
             return APIGetInvoke(url, token);
@@ -803,7 +805,7 @@ namespace WelraLix.ExcelAddIn
         /// </summary>
         internal static void SaveToContext(string sheetName, string value)
         {
-            Properties.Settings.Default.Context.Add("Sheet_Sample_" + sheetName, value);
+            Properties.Settings.Default.Context["Sheet_Sample_" + sheetName] = value;
         }
         /// <summary>
         /// A key that is absent or holds null gives an empty string rather than null.
