@@ -207,11 +207,11 @@ namespace WelraLix.ExcelAddIn
 
                     TranslateRibbonControls();
                 }
-                catch (WebException error)
+                catch (Exception error)
                 {
-                    // Only a 403 reply shows a message. Other web failures end the login without
-                    // one.
-                    HttpWebResponse errorResponse = error.Response as HttpWebResponse;
+                    // A 403 reply says the sign-in was refused. Any other failure, such as a
+                    // timeout, a server error or no reply, shows its own message.
+                    HttpWebResponse errorResponse = (error as WebException)?.Response as HttpWebResponse;
                     if (errorResponse != null)
                     {
                         if (errorResponse.StatusCode == HttpStatusCode.Forbidden)
@@ -220,6 +220,8 @@ namespace WelraLix.ExcelAddIn
 
                         }
                     }
+                    if (errorResponse == null || errorResponse.StatusCode != HttpStatusCode.Forbidden)
+                        MessageBox.Show(error.Message, AddInManager.GetTraslated("Security"), MessageBoxButtons.OK);
                 }
 
             }
