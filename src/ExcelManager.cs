@@ -1072,7 +1072,7 @@ namespace WelraLix.ExcelAddIn
                         {
                             // Cells that parse as double are stored as numbers so that switching
                             // the column to General shows them as numeric, not text.
-                            if (attachedValues[j, 1] != null && double.TryParse(attachedValues[j, 1].ToString(), out double numberValue))
+                            if (attachedValues[j, 1] != null && double.TryParse(attachedValues[j, 1].ToString(), System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out double numberValue))
                             {
                                 attachedValues[j, 1] = numberValue;
                             }

@@ -142,12 +142,13 @@ namespace WelraLix.ExcelAddIn.Tests
             sheet.UserEdit(7, 2, "03/03/2024");
             Click(Ribbon.btnCurrentSheet);
             AssertReport(ActiveSheet, 7004, 7005);
-            // A culture that writes dates with dots sends the same dates.
+            // A culture that writes dates with dots sends the same dates and reads the same numbers.
             var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
             System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
             try { Click(Ribbon.btnCurrentSheet); }
             finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
             AssertReport(ActiveSheet, 7004, 7005);
+            Assert.Equal(new object[] { "Reading", 1.2, 0.0 }, Column(ActiveSheet, 11, 17, 19));
 
             Excel.Application.ActiveWorkbook.Sheets.Add();
             Modal.Message(DialogResult.OK);
