@@ -141,7 +141,7 @@ namespace WelraLix.ExcelAddIn
                 else
                 {
                     myReq.Headers.Add("Accept-Encoding", "gzip, deflate, br");
-                myReq.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
+                    myReq.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
                 }
                 myReq.Headers.Add("Accept-Language", "en-US,en;q=0.8");
                 myReq.Accept = "*/*";
@@ -195,7 +195,7 @@ namespace WelraLix.ExcelAddIn
                 else
                 {
                     myReq.Headers.Add("Accept-Encoding", "gzip, deflate, br");
-                myReq.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
+                    myReq.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
                 }
                 myReq.Headers.Add("Accept-Language", "en-US,en;q=0.8");
                 myReq.Accept = "*/*";
