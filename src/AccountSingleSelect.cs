@@ -17,27 +17,27 @@ namespace WelraLix.ExcelAddIn
             InitializeComponent();
             _cell = cell;
             txtAccountsSearchTerm.Text = Convert.ToString(cell.Value2);
-            LoadTraslation();
+            LoadTranslation();
             // Both buttons start disabled, since the page is still 1; a search sets them.
             btnAccPrev.Enabled = _accountpage > 1 && _accountpage < _accountPages;
             btnAccNext.Enabled = _accountpage > 1 && _accountpage < _accountPages;
             if (txtAccountsSearchTerm.Text == "")
             {
-                txtAccountsSearchTerm.Text = AddInManager.GetTraslated("Search Accounts");
+                txtAccountsSearchTerm.Text = AddInManager.GetTranslated("Search Accounts");
                 txtAccountsSearchTerm.ForeColor = Color.LightGray;
             }
         }
 
-        private void LoadTraslation()
+        private void LoadTranslation()
         {
             if (AddInManager.HaveValidateToken())
             {
-                this.btnAccountSearch.Text = AddInManager.GetTraslated("Search");
+                this.btnAccountSearch.Text = AddInManager.GetTranslated("Search");
 
                 //Accounts
-                this.gbAccounts.Text = AddInManager.GetTraslated("Accounts");
-                this.lblStatusBar.Text = AddInManager.GetTraslated(lblStatusBar.Text == "" ? "Ready" : lblStatusBar.Text);
-                this.lblStatusLabel1.Text = AddInManager.GetTraslated("Status");
+                this.gbAccounts.Text = AddInManager.GetTranslated("Accounts");
+                this.lblStatusBar.Text = AddInManager.GetTranslated(lblStatusBar.Text == "" ? "Ready" : lblStatusBar.Text);
+                this.lblStatusLabel1.Text = AddInManager.GetTranslated("Status");
 
             }
         }
@@ -46,18 +46,18 @@ namespace WelraLix.ExcelAddIn
         {
             if (string.IsNullOrEmpty(txtAccountsSearchTerm.Text))
             {
-                System.Windows.Forms.MessageBox.Show(AddInManager.GetTraslated("Please enter some search term") + ".",
-                                AddInManager.GetTraslated("Validation"),
+                System.Windows.Forms.MessageBox.Show(AddInManager.GetTranslated("Please enter some search term") + ".",
+                                AddInManager.GetTranslated("Validation"),
                                 System.Windows.Forms.MessageBoxButtons.OK);
                 return;
             }
             // The gray placeholder text counts as no term, so it is sent as an empty string; this
             // only works while the text matches the translation set in the constructor.
-            var term = txtAccountsSearchTerm.Text == AddInManager.GetTraslated("Search Accounts") ? string.Empty : txtAccountsSearchTerm.Text;
+            var term = txtAccountsSearchTerm.Text == AddInManager.GetTranslated("Search Accounts") ? string.Empty : txtAccountsSearchTerm.Text;
             var result = AddInManager.GetAccountsByTerm(term,
                              page, 20, false);
-            Globals.ThisAddIn.Application.StatusBar = AddInManager.GetTraslated("Accounts loading") + "..";
-            this.lblStatusBar.Text = AddInManager.GetTraslated("Accounts loading") + "..";
+            Globals.ThisAddIn.Application.StatusBar = AddInManager.GetTranslated("Accounts loading") + "..";
+            this.lblStatusBar.Text = AddInManager.GetTranslated("Accounts loading") + "..";
             // The reply is read first as a plain response so that Success is checked before the
             // full account body is parsed.
             ServiceValidateResponse response = JsonConvert.DeserializeObject<ServiceValidateResponse>(result);
@@ -93,7 +93,7 @@ namespace WelraLix.ExcelAddIn
                         i++;
                     }
                     double executionTime = (DateTime.UtcNow - startRun).TotalMilliseconds;
-                    this.lblStatusBar.Text = $"{AddInManager.GetTraslated("Search complete with")} { accountsLoadStatusBar.Maximum} { AddInManager.GetTraslated("results in")} {executionTime} ms";
+                    this.lblStatusBar.Text = $"{AddInManager.GetTranslated("Search complete with")} { accountsLoadStatusBar.Maximum} { AddInManager.GetTranslated("results in")} {executionTime} ms";
                     AddInManager.Wait(2000);
                 }
                 lblAccountPage1.Text = page.ToString();
@@ -106,10 +106,10 @@ namespace WelraLix.ExcelAddIn
             }
             else
             {
-                this.lblStatusBar.Text = AddInManager.GetTraslated("Ready");
+                this.lblStatusBar.Text = AddInManager.GetTranslated("Ready");
                 System.Windows.Forms.MessageBox.Show(response.ErrorMessage, "Response", System.Windows.Forms.MessageBoxButtons.OK);
             }
-            Globals.ThisAddIn.Application.StatusBar = (AddInManager.GetTraslated("Ready") ?? "");
+            Globals.ThisAddIn.Application.StatusBar = (AddInManager.GetTranslated("Ready") ?? "");
         }
 
         private void btnAccountSearch_Click(object sender, EventArgs e)

@@ -18,11 +18,11 @@ namespace WelraLix.ExcelAddIn
             // A username shaped like "prefix|name" sets the environment prefix and keeps only the
             // part after the first bar. A bar at index 0 is left in the name, because the check
             // needs index > 0.
-            int environemntSeparatorIndex = Username.IndexOf('|');
-            if (environemntSeparatorIndex > 0)
+            int environmentSeparatorIndex = Username.IndexOf('|');
+            if (environmentSeparatorIndex > 0)
             {
-                Properties.Settings.Default.EnvironmentPrefix = Username.Substring(0, environemntSeparatorIndex);
-                Username = Username.Substring(environemntSeparatorIndex + 1);
+                Properties.Settings.Default.EnvironmentPrefix = Username.Substring(0, environmentSeparatorIndex);
+                Username = Username.Substring(environmentSeparatorIndex + 1);
             }
 
             var authenticationUrl = String.Format(Constants.Environment + "authentication");

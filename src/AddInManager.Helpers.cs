@@ -317,7 +317,7 @@ namespace WelraLix.ExcelAddIn
 
 
 
-        public static int GetColumnPostionInSheet(int billingAccountId, string Name)
+        public static int GetColumnPositionInSheet(int billingAccountId, string Name)
         {
 
             var colList = getAssetClassMetaDataByBillingAccount(billingAccountId);
@@ -357,7 +357,7 @@ namespace WelraLix.ExcelAddIn
 
 
 
-        public class emailResponse
+        public class EmailMessage
         {
             public string To { get; set; }
             public string Subject { get; set; }

@@ -247,11 +247,11 @@ namespace WelraLix.ExcelAddIn
             // A user name of the form "prefix|name" carries the environment. For example,
             // "abc|user" stores "abc" as EnvironmentPrefix and signs in as "user". The index must
             // be greater than 0, so a leading '|' or no '|' at all leaves the name unchanged.
-            int indexOfBangOfUserName = username.IndexOf('|');
-            if (indexOfBangOfUserName > 0)
+            int environmentSeparatorIndex = username.IndexOf('|');
+            if (environmentSeparatorIndex > 0)
             {
-                Properties.Settings.Default.EnvironmentPrefix = username.Substring(0, indexOfBangOfUserName);
-                username = username.Substring(indexOfBangOfUserName + 1);
+                Properties.Settings.Default.EnvironmentPrefix = username.Substring(0, environmentSeparatorIndex);
+                username = username.Substring(environmentSeparatorIndex + 1);
             }
             // The URL is built after the prefix above is applied, so a prefix taken from the user
             // name already picks the host of this call.
@@ -295,7 +295,7 @@ namespace WelraLix.ExcelAddIn
         /// Deserializes the stored labels again on every call. A word with no entry is returned
         /// unchanged, so callers always get a displayable string.
         /// </summary>
-        internal static string GetTraslated(string word)
+        internal static string GetTranslated(string word)
         {
             var labels = Getlabels();
 
@@ -475,12 +475,12 @@ namespace WelraLix.ExcelAddIn
         {
             if (IsSelection)
             {
-                ListBox.SelectedObjectCollection selectedifld = fromListBox.SelectedItems;
-                foreach (var element in selectedifld)
+                ListBox.SelectedObjectCollection selectedItems = fromListBox.SelectedItems;
+                foreach (var element in selectedItems)
                 {
                     bool isElementFound = false;
-                    ListBox.ObjectCollection availableifld = toListBox.Items;
-                    foreach (var inItem in availableifld)
+                    ListBox.ObjectCollection availableItems = toListBox.Items;
+                    foreach (var inItem in availableItems)
                     {
                         if (inItem == element)
                             isElementFound = true;
@@ -514,12 +514,12 @@ namespace WelraLix.ExcelAddIn
             }
             else
             {
-                ListBox.SelectedObjectCollection selectedifld = toListBox.SelectedItems;
-                foreach (var element in selectedifld)
+                ListBox.SelectedObjectCollection selectedItems = toListBox.SelectedItems;
+                foreach (var element in selectedItems)
                 {
                     bool isElementFound = false;
-                    ListBox.ObjectCollection availableifld = fromListBox.Items;
-                    foreach (var inItem in availableifld)
+                    ListBox.ObjectCollection availableItems = fromListBox.Items;
+                    foreach (var inItem in availableItems)
                     {
                         if (inItem == element)
                             isElementFound = true;
@@ -601,7 +601,7 @@ namespace WelraLix.ExcelAddIn
             // in the order of the log.
             List<String> body = log.Select(c => (c.ErroredAssetID + " : " + c.ErrorMessage)).ToList();
             // The address is passed in its stored, encrypted form and is decrypted here.
-            var json = JsonConvert.SerializeObject(new emailResponse() { To = Decrypt(email), Subject = subject, Body = body });
+            var json = JsonConvert.SerializeObject(new EmailMessage() { To = Decrypt(email), Subject = subject, Body = body });
             var token = Properties.Settings.Default.Token;
             return APIPostInvoke(json, url, token);
         }

@@ -65,9 +65,9 @@ namespace WelraLix.ExcelAddIn
             {
                 // The row is validated from column 1 up to the sheet's column count. One message
                 // is produced per cell, in column order.
-                int columnstoValidate = ExcelManager.GetColumnsCountForCurrentSheet(sheetID, useCurrentSheet);
+                int columnsToValidate = ExcelManager.GetColumnsCountForCurrentSheet(sheetID, useCurrentSheet);
 
-                dynamic rowRange = sh.Range[sh.Cells[rowNumber, 1], sh.Cells[rowNumber, columnstoValidate]];
+                dynamic rowRange = sh.Range[sh.Cells[rowNumber, 1], sh.Cells[rowNumber, columnsToValidate]];
                 RowValidationMessage rowValidationMessage = new RowValidationMessage
                 {
                     RowNumber = rowNumber,
@@ -120,7 +120,7 @@ namespace WelraLix.ExcelAddIn
                     return new FieldValidationMessage
                     {
                         ErrorMessage = "The '" + fieldName + "' field can not be edited",
-                        ValidationSucess = false,
+                        ValidationSuccess = false,
                         ValidationErrorType = ValidationErrorType.NotEdit,
                         ColumnName = fieldName
                     };
@@ -128,7 +128,7 @@ namespace WelraLix.ExcelAddIn
                     return new FieldValidationMessage
                     {
                         ErrorMessage = string.Empty,
-                        ValidationSucess = true,
+                        ValidationSuccess = true,
                         ValidationErrorType = ValidationErrorType.None,
                         ColumnName = fieldName
                     };
@@ -180,7 +180,7 @@ namespace WelraLix.ExcelAddIn
                         return new FieldValidationMessage
                         {
                             ErrorMessage = string.Empty,
-                            ValidationSucess = true,
+                            ValidationSuccess = true,
                             ValidationErrorType = ValidationErrorType.Success,
                             ColumnName = fieldName
                         };
@@ -200,7 +200,7 @@ namespace WelraLix.ExcelAddIn
                         return new FieldValidationMessage
                         {
                             ErrorMessage = string.Empty,
-                            ValidationSucess = true,
+                            ValidationSuccess = true,
                             ValidationErrorType = ValidationErrorType.None,
                             ColumnName = fieldName
                         };
@@ -219,7 +219,7 @@ namespace WelraLix.ExcelAddIn
                             return new FieldValidationMessage
                             {
                                 ErrorMessage = string.Empty,
-                                ValidationSucess = true,
+                                ValidationSuccess = true,
                                 ValidationErrorType = ValidationErrorType.Success,
                                 ColumnName = fieldName
                             };
@@ -229,7 +229,7 @@ namespace WelraLix.ExcelAddIn
                             return new FieldValidationMessage
                             {
                                 ErrorMessage = string.Empty,
-                                ValidationSucess = true,
+                                ValidationSuccess = true,
                                 ValidationErrorType = ValidationErrorType.Success,
                                 ColumnName = fieldName
                             };
@@ -239,7 +239,7 @@ namespace WelraLix.ExcelAddIn
                             return new FieldValidationMessage
                             {
                                 ErrorMessage = "The '" + fieldName + "' must be a number",
-                                ValidationSucess = false,
+                                ValidationSuccess = false,
                                 ValidationErrorType = ValidationErrorType.Invalid,
                                 ColumnName = fieldName
                             };
@@ -254,7 +254,7 @@ namespace WelraLix.ExcelAddIn
                             return new FieldValidationMessage
                             {
                                 ErrorMessage = string.Empty,
-                                ValidationSucess = true,
+                                ValidationSuccess = true,
                                 ValidationErrorType = ValidationErrorType.Success,
                                 ColumnName = fieldName
                             };
@@ -267,7 +267,7 @@ namespace WelraLix.ExcelAddIn
                                 return new FieldValidationMessage
                                 {
                                     ErrorMessage = string.Empty,
-                                    ValidationSucess = true,
+                                    ValidationSuccess = true,
                                     ValidationErrorType = ValidationErrorType.Success,
                                     ColumnName = fieldName
                                 };
@@ -277,7 +277,7 @@ namespace WelraLix.ExcelAddIn
                                 return new FieldValidationMessage
                                 {
                                     ErrorMessage = "The '" + fieldName + "' must be a number",
-                                    ValidationSucess = false,
+                                    ValidationSuccess = false,
                                     ValidationErrorType = ValidationErrorType.Invalid,
                                     ColumnName = fieldName
                                 };
@@ -297,7 +297,7 @@ namespace WelraLix.ExcelAddIn
                             return new FieldValidationMessage
                             {
                                 ErrorMessage = string.Empty,
-                                ValidationSucess = true,
+                                ValidationSuccess = true,
                                 ValidationErrorType = ValidationErrorType.Success,
                                 ColumnName = fieldName
                             };
@@ -308,7 +308,7 @@ namespace WelraLix.ExcelAddIn
                             return new FieldValidationMessage
                             {
                                 ErrorMessage = string.Empty,
-                                ValidationSucess = true,
+                                ValidationSuccess = true,
                                 ValidationErrorType = ValidationErrorType.Success,
                                 ColumnName = fieldName
                             };
@@ -327,7 +327,7 @@ namespace WelraLix.ExcelAddIn
                             return new FieldValidationMessage
                             {
                                 ErrorMessage = "The '" + fieldName + "' value cannot be empty",
-                                ValidationSucess = false,
+                                ValidationSuccess = false,
                                 ValidationErrorType = ValidationErrorType.Required,
                                 ColumnName = fieldName
                             };
@@ -342,7 +342,7 @@ namespace WelraLix.ExcelAddIn
                                 return new FieldValidationMessage
                                 {
                                     ErrorMessage = string.Empty,
-                                    ValidationSucess = true,
+                                    ValidationSuccess = true,
                                     ValidationErrorType = ValidationErrorType.Success,
                                     ColumnName = fieldName
                                 };
@@ -350,7 +350,7 @@ namespace WelraLix.ExcelAddIn
                                 return new FieldValidationMessage
                                 {
                                     ErrorMessage = "The '" + fieldName + "' value must be one of the following " + ExcelAssetExtension.Join(BooleanTypeEntries, ","),
-                                    ValidationSucess = false,
+                                    ValidationSuccess = false,
                                     ValidationErrorType = ValidationErrorType.Invalid,
                                     ColumnName = fieldName
                                 };
@@ -367,7 +367,7 @@ namespace WelraLix.ExcelAddIn
                             return new FieldValidationMessage
                             {
                                 ErrorMessage = string.Empty,
-                                ValidationSucess = true,
+                                ValidationSuccess = true,
                                 ValidationErrorType = ValidationErrorType.Success,
                                 ColumnName = fieldName
                             };
@@ -379,7 +379,7 @@ namespace WelraLix.ExcelAddIn
                                 return new FieldValidationMessage
                                 {
                                     ErrorMessage = string.Empty,
-                                    ValidationSucess = true,
+                                    ValidationSuccess = true,
                                     ValidationErrorType = ValidationErrorType.Success,
                                     ColumnName = fieldName
                                 };
@@ -387,7 +387,7 @@ namespace WelraLix.ExcelAddIn
                                 return new FieldValidationMessage
                                 {
                                     ErrorMessage = "The '" + fieldName + "' value must be one of the following " + ExcelAssetExtension.Join(BooleanTypeEntries, ","),
-                                    ValidationSucess = false,
+                                    ValidationSuccess = false,
                                     ValidationErrorType = ValidationErrorType.Invalid,
                                     ColumnName = fieldName
                                 };
@@ -407,7 +407,7 @@ namespace WelraLix.ExcelAddIn
                             return new FieldValidationMessage
                             {
                                 ErrorMessage = "The '" + fieldName + "' value cannot be empty",
-                                ValidationSucess = false,
+                                ValidationSuccess = false,
                                 ValidationErrorType = ValidationErrorType.Required,
                                 ColumnName = fieldName
                             };
@@ -423,7 +423,7 @@ namespace WelraLix.ExcelAddIn
                             return new FieldValidationMessage
                             {
                                 ErrorMessage = "The '" + fieldName + "' value cannot be **Required**",
-                                ValidationSucess = false,
+                                ValidationSuccess = false,
                                 ValidationErrorType = ValidationErrorType.Required,
                                 ColumnName = fieldName
                             };
@@ -432,7 +432,7 @@ namespace WelraLix.ExcelAddIn
                             return new FieldValidationMessage
                             {
                                 ErrorMessage = string.Empty,
-                                ValidationSucess = true,
+                                ValidationSuccess = true,
                                 ValidationErrorType = ValidationErrorType.Success,
                                 ColumnName = fieldName
                             };                            
@@ -449,7 +449,7 @@ namespace WelraLix.ExcelAddIn
                             return new FieldValidationMessage
                             {
                                 ErrorMessage = "The '" + fieldName + "' value cannot be empty",
-                                ValidationSucess = false,
+                                ValidationSuccess = false,
                                 ValidationErrorType = ValidationErrorType.Required,
                                 ColumnName = fieldName
                             };
@@ -464,7 +464,7 @@ namespace WelraLix.ExcelAddIn
                                 return new FieldValidationMessage
                                 {
                                     ErrorMessage = string.Empty,
-                                    ValidationSucess = true,
+                                    ValidationSuccess = true,
                                     ValidationErrorType = ValidationErrorType.Success,
                                     ColumnName = fieldName
                                 };
@@ -475,7 +475,7 @@ namespace WelraLix.ExcelAddIn
 
                                         + ExcelAssetExtension.Join(AssetClassDetailsModels.Select(c => c.Name).ToList(), ",")
                                         + ".\nTo include additional asset classes use add asset function.",
-                                    ValidationSucess = false,
+                                    ValidationSuccess = false,
                                     ValidationErrorType = ValidationErrorType.Invalid,
                                     ColumnName = fieldName
                                 };
@@ -491,7 +491,7 @@ namespace WelraLix.ExcelAddIn
                             return new FieldValidationMessage
                             {
                                 ErrorMessage = string.Empty,
-                                ValidationSucess = true,
+                                ValidationSuccess = true,
                                 ValidationErrorType = ValidationErrorType.Success,
                                 ColumnName = fieldName
                             };
@@ -518,7 +518,7 @@ namespace WelraLix.ExcelAddIn
                         return new FieldValidationMessage
                         {
                             ErrorMessage = "Select an asset class before editing attributes",
-                            ValidationSucess = false,
+                            ValidationSuccess = false,
                             ValidationErrorType = ValidationErrorType.Required,
                             ColumnName = "Asset Class"
                         };
@@ -561,7 +561,7 @@ namespace WelraLix.ExcelAddIn
                             return new FieldValidationMessage
                             {
                                 ErrorMessage = "The '" + field.FieldTitle + "' value cannot be empty",
-                                ValidationSucess = false,
+                                ValidationSuccess = false,
                                 ValidationErrorType = ValidationErrorType.Required,
                                 ColumnName = fieldName
                             };
@@ -572,7 +572,7 @@ namespace WelraLix.ExcelAddIn
                             return new FieldValidationMessage
                             {
                                 ErrorMessage = string.Empty,
-                                ValidationSucess = true,
+                                ValidationSuccess = true,
                                 ValidationErrorType = ValidationErrorType.Success,
                                 ColumnName = fieldName
                             };
@@ -595,7 +595,7 @@ namespace WelraLix.ExcelAddIn
                         return new FieldValidationMessage
                         {
                             ErrorMessage = string.Empty,
-                            ValidationSucess = true,
+                            ValidationSuccess = true,
                             ValidationErrorType = ValidationErrorType.Success,
                             ColumnName = fieldName
                         };
@@ -615,7 +615,7 @@ namespace WelraLix.ExcelAddIn
                                 return new FieldValidationMessage
                                 {
                                     ErrorMessage = string.Empty,
-                                    ValidationSucess = true,
+                                    ValidationSuccess = true,
                                     ValidationErrorType = ValidationErrorType.Success,
                                     ColumnName = fieldName
                                 };
@@ -655,7 +655,7 @@ namespace WelraLix.ExcelAddIn
                             return new FieldValidationMessage
                             {
                                 ErrorMessage = "'" + fieldName + "' does not belong to asset class '" + CurrentRowAssetClassName + "'",
-                                ValidationSucess = false,
+                                ValidationSuccess = false,
                                 ValidationErrorType = ValidationErrorType.AttributeDoesNotExist,
                                 ColumnName = fieldName
                             };
@@ -665,7 +665,7 @@ namespace WelraLix.ExcelAddIn
                             return new FieldValidationMessage
                             {
                                 ErrorMessage = string.Empty,
-                                ValidationSucess = true,
+                                ValidationSuccess = true,
                                 ValidationErrorType = ValidationErrorType.None,
                                 ColumnName = fieldName
                             };
@@ -682,7 +682,7 @@ namespace WelraLix.ExcelAddIn
                 return new FieldValidationMessage
                 {
                     ErrorMessage = string.Empty,
-                    ValidationSucess = true,
+                    ValidationSuccess = true,
                     ValidationErrorType = ValidationErrorType.None,
                     ColumnName = fieldName
                 };
@@ -726,12 +726,12 @@ namespace WelraLix.ExcelAddIn
             var AssetClassDetailsModels = ExcelManager.GetAssetClassMetaForCurrentSheet(SheetID, false);
             // The class name match trims and ignores case on both sides. When there is no match,
             // the field list stays empty and the caller treats the class as having no attributes.
-            var AssetClassDetailsModel1 = AssetClassDetailsModels.FirstOrDefault(c => c.Name.Trim().ToLower() == AssetClass?.Trim().ToLower());
+            var MatchingAssetClass = AssetClassDetailsModels.FirstOrDefault(c => c.Name.Trim().ToLower() == AssetClass?.Trim().ToLower());
 
 
-            if (AssetClassDetailsModel1 != null)
+            if (MatchingAssetClass != null)
             {
-                AssetClassFields = AssetClassDetailsModel1.Attributes;
+                AssetClassFields = MatchingAssetClass.Attributes;
             }
 
             // This names list only controls whether attribute checks run at all; an empty list
@@ -818,7 +818,7 @@ namespace WelraLix.ExcelAddIn
                     {
                         return new FieldValidationMessage
                         {
-                            ValidationSucess = true,
+                            ValidationSuccess = true,
                             ErrorMessage = string.Empty,
                             ValidationErrorType = ValidationErrorType.Success,
                             ColumnName = field.FieldTitle
@@ -868,7 +868,7 @@ namespace WelraLix.ExcelAddIn
                         // Return a validation error message if not in appropriate steps
                         return new FieldValidationMessage
                         {
-                            ValidationSucess = false,
+                            ValidationSuccess = false,
                             ErrorMessage = $"Invalid step: the value should be in increments of {stepValue}.",
                             ValidationErrorType = ValidationErrorType.Invalid,
                             ColumnName = FieldTitle
@@ -879,7 +879,7 @@ namespace WelraLix.ExcelAddIn
                 {
                     return new FieldValidationMessage
                     {
-                        ValidationSucess = false,
+                        ValidationSuccess = false,
                         ErrorMessage = "Please enter a Valid Number",
                         ValidationErrorType = ValidationErrorType.Invalid,
                         ColumnName = FieldTitle
@@ -915,7 +915,7 @@ namespace WelraLix.ExcelAddIn
                 {
                     return new FieldValidationMessage
                     {
-                        ValidationSucess = false,
+                        ValidationSuccess = false,
                         ErrorMessage = "The '" + FieldTitle + "' must be between " + minValue.ToString() + " and " + maxValue.ToString(),
                         ValidationErrorType = ValidationErrorType.Invalid,
                         ColumnName = FieldTitle
@@ -925,7 +925,7 @@ namespace WelraLix.ExcelAddIn
                 {
                     return new FieldValidationMessage
                     {
-                        ValidationSucess = true,
+                        ValidationSuccess = true,
                         ErrorMessage = string.Empty,
                         ValidationErrorType = ValidationErrorType.Success,
                         ColumnName = FieldTitle
@@ -936,7 +936,7 @@ namespace WelraLix.ExcelAddIn
             {
                 return new FieldValidationMessage
                 {
-                    ValidationSucess = false,
+                    ValidationSuccess = false,
                     ErrorMessage = "Please enter a Valid Number",
                     ValidationErrorType = ValidationErrorType.Invalid,
                     ColumnName = FieldTitle
@@ -960,7 +960,7 @@ namespace WelraLix.ExcelAddIn
             {
                 return new FieldValidationMessage
                 {
-                    ValidationSucess = true,
+                    ValidationSuccess = true,
                     ErrorMessage = string.Empty,
                     ValidationErrorType = ValidationErrorType.Success,
                     ColumnName = FieldTitle
@@ -970,7 +970,7 @@ namespace WelraLix.ExcelAddIn
             {
                 return new FieldValidationMessage
                 {
-                    ValidationSucess = false,
+                    ValidationSuccess = false,
                     ErrorMessage = cellFieldValue + " is not a valid list option for field '" + FieldTitle + "'",
                     ValidationErrorType = ValidationErrorType.Invalid,
                     ColumnName = FieldTitle
@@ -999,7 +999,7 @@ namespace WelraLix.ExcelAddIn
             {
                 return new FieldValidationMessage
                 {
-                    ValidationSucess = false,
+                    ValidationSuccess = false,
                     ErrorMessage = ExcelAssetExtension.Join(differenceQuery, ",") + " is not a valid list option for field '" + FieldTitle + "'",
                     ValidationErrorType = ValidationErrorType.Invalid,
                     ColumnName = FieldTitle
@@ -1009,7 +1009,7 @@ namespace WelraLix.ExcelAddIn
             {
                 return new FieldValidationMessage
                 {
-                    ValidationSucess = true,
+                    ValidationSuccess = true,
                     ErrorMessage = string.Empty,
                     ValidationErrorType = ValidationErrorType.Success,
                     ColumnName = FieldTitle
@@ -1035,7 +1035,7 @@ namespace WelraLix.ExcelAddIn
                     return new FieldValidationMessage
                     {
                         ErrorMessage = string.Empty,
-                        ValidationSucess = true,
+                        ValidationSuccess = true,
                         ValidationErrorType = ValidationErrorType.Success,
                         ColumnName = FieldTitle
                     };
@@ -1043,7 +1043,7 @@ namespace WelraLix.ExcelAddIn
                     return new FieldValidationMessage
                     {
                         ErrorMessage = "The '" + FieldTitle + "' value must be one of the following " + ExcelAssetExtension.Join(BooleanTypeEntries, ", "),
-                        ValidationSucess = false,
+                        ValidationSuccess = false,
                         ValidationErrorType = ValidationErrorType.Invalid,
                         ColumnName = FieldTitle
                     };
@@ -1055,7 +1055,7 @@ namespace WelraLix.ExcelAddIn
             {
                 return new FieldValidationMessage
                 {
-                    ValidationSucess = true,
+                    ValidationSuccess = true,
                     ErrorMessage = string.Empty,
                     ValidationErrorType = ValidationErrorType.Success,
                     ColumnName = FieldTitle
@@ -1065,7 +1065,7 @@ namespace WelraLix.ExcelAddIn
             {
                 return new FieldValidationMessage
                 {
-                    ValidationSucess = false,
+                    ValidationSuccess = false,
                     ErrorMessage = "Valid input for true is '1' and for false is '0'",
                     ValidationErrorType = ValidationErrorType.Invalid,
                     ColumnName = FieldTitle
@@ -1087,7 +1087,7 @@ namespace WelraLix.ExcelAddIn
             {
                 return new FieldValidationMessage
                 {
-                    ValidationSucess = false,
+                    ValidationSuccess = false,
                     ErrorMessage = "Please enter a Valid Email Address",
                     ValidationErrorType = ValidationErrorType.Invalid,
                     ColumnName = FieldTitle
@@ -1097,7 +1097,7 @@ namespace WelraLix.ExcelAddIn
             {
                 return new FieldValidationMessage
                 {
-                    ValidationSucess = true,
+                    ValidationSuccess = true,
                     ErrorMessage = string.Empty,
                     ValidationErrorType = ValidationErrorType.Success,
                     ColumnName = FieldTitle
@@ -1117,7 +1117,7 @@ namespace WelraLix.ExcelAddIn
             {
                 return new FieldValidationMessage
                 {
-                    ValidationSucess = true,
+                    ValidationSuccess = true,
                     ErrorMessage = string.Empty,
                     ValidationErrorType = ValidationErrorType.Success,
                     ColumnName = FieldTitle
@@ -1127,7 +1127,7 @@ namespace WelraLix.ExcelAddIn
             {
                 return new FieldValidationMessage
                 {
-                    ValidationSucess = false,
+                    ValidationSuccess = false,
                     ErrorMessage = "Invalid DateTime",
                     ValidationErrorType = ValidationErrorType.Invalid,
                     ColumnName = FieldTitle
@@ -1147,7 +1147,7 @@ namespace WelraLix.ExcelAddIn
             {
                 return new FieldValidationMessage
                 {
-                    ValidationSucess = true,
+                    ValidationSuccess = true,
                     ErrorMessage = string.Empty,
                     ValidationErrorType = ValidationErrorType.Success,
                     ColumnName = FieldTitle
@@ -1157,7 +1157,7 @@ namespace WelraLix.ExcelAddIn
             {
                 return new FieldValidationMessage
                 {
-                    ValidationSucess = true,
+                    ValidationSuccess = true,
                     ErrorMessage = string.Empty,
                     ValidationErrorType = ValidationErrorType.Success,
                     ColumnName = FieldTitle
@@ -1168,7 +1168,7 @@ namespace WelraLix.ExcelAddIn
 
                 return new FieldValidationMessage
                 {
-                    ValidationSucess = false,
+                    ValidationSuccess = false,
                     ErrorMessage = "Invalid DateTime",
                     ValidationErrorType = ValidationErrorType.Invalid,
                     ColumnName = FieldTitle
@@ -1191,7 +1191,7 @@ namespace WelraLix.ExcelAddIn
             {
                 return new FieldValidationMessage
                 {
-                    ValidationSucess = true,
+                    ValidationSuccess = true,
                     ErrorMessage = string.Empty,
                     ValidationErrorType = ValidationErrorType.Success,
                     ColumnName = FieldTitle
@@ -1201,7 +1201,7 @@ namespace WelraLix.ExcelAddIn
             {
                 return new FieldValidationMessage
                 {
-                    ValidationSucess = false,
+                    ValidationSuccess = false,
                     ErrorMessage = "Invalid Time",
                     ValidationErrorType = ValidationErrorType.Invalid,
                     ColumnName = FieldTitle

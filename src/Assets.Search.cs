@@ -52,8 +52,8 @@ namespace WelraLix.ExcelAddIn
                 MessageBox.Show(e.Error.Message, "Error Loading Assets", MessageBoxButtons.OK);
             }
 
-            lblStatusBar.Text = AddInManager.GetTraslated("Ready");
-            Globals.ThisAddIn.Application.StatusBar = AddInManager.GetTraslated("Ready");
+            lblStatusBar.Text = AddInManager.GetTranslated("Ready");
+            Globals.ThisAddIn.Application.StatusBar = AddInManager.GetTranslated("Ready");
             assetsLoadStatusBar.Value = 0;
             btnSearch.Enabled = true;
             ExcelManager.AddEventOnActiveSheetChange();

@@ -61,7 +61,7 @@ namespace WelraLix.ExcelAddIn
                 lblStatusBar.Text = message;
             };
 
-            accountsMultiselectUC.OnProgessBarChanged += (max, value) =>
+            accountsMultiselectUC.OnProgressBarChanged += (max, value) =>
             {
                 assetsLoadStatusBar.Maximum = max;
                 // A null value keeps the current position while the maximum still changes.
@@ -218,14 +218,14 @@ namespace WelraLix.ExcelAddIn
 
             if (ControlStructureResponse == null)
             {
-                MessageBox.Show($"{AddInManager.GetTraslated("No search results")}.", "Assets", MessageBoxButtons.OK);
+                MessageBox.Show($"{AddInManager.GetTranslated("No search results")}.", "Assets", MessageBoxButtons.OK);
                 return;
             }
             var assetClasses = ControlStructureResponse.controlstructures;
 
             // Models are keyed by sheet id, falling back to "Sheet1" when no id is returned.
             ExcelModels.AssetClassDetailsModel[ExcelManager.GetSheetID() ?? "Sheet1"] = ControlStructureResponse.controlstructures;
-            ExcelModels.SeletedAccounts[ExcelManager.GetSheetID() ?? "Sheet1"] = ControlStructureResponse.Clients;
+            ExcelModels.SelectedAccounts[ExcelManager.GetSheetID() ?? "Sheet1"] = ControlStructureResponse.Clients;
 
 
 
@@ -233,12 +233,12 @@ namespace WelraLix.ExcelAddIn
             {
                 if (!assetClasses.Any())
                 {
-                    MessageBox.Show($"{AddInManager.GetTraslated("No search results")}.", "Assets", MessageBoxButtons.OK);
+                    MessageBox.Show($"{AddInManager.GetTranslated("No search results")}.", "Assets", MessageBoxButtons.OK);
                     return;
                 }
 
                 backgroundWorkerAssets.ReportProgress(8, "Writing Header Information...");
-                var assetClassHeader = ExcelManager.GetAssetClassFieldsFromDeinition(ControlStructureResponse, assetClassValues, ref meta);
+                var assetClassHeader = ExcelManager.GetAssetClassFieldsFromDefinition(ControlStructureResponse, assetClassValues, ref meta);
                 var sheetModel = ExcelModels.SheetModels
                                  .FirstOrDefault(c => c.Name == ExcelManager.GetSheetID());
                 if (sheetModel == null)
@@ -364,7 +364,7 @@ namespace WelraLix.ExcelAddIn
         /// Converts one page into a rectangular array sized assets × fields for a single bulk
         /// write. count advances by one per asset so it carries over to the next page.
         /// </summary>
-        private object[,] MapAssetModelToDictionary(List<AssetClassDetail> assetclassDefintion,
+        private object[,] MapAssetModelToDictionary(List<AssetClassDetail> assetClassDefinition,
                                                          List<ExcelAsset> assets,
                                                          Sheet sheetModel,
                                                          List<string> fieldNames,
@@ -383,7 +383,7 @@ namespace WelraLix.ExcelAddIn
                 backgroundWorkerAssets.ReportProgress((count * 90 / totalAssets) + 10, $"Loading {count} of {totalAssets} assets");
                 // count starts at 1 and runs across all pages, so count + 2 is the sheet row. The
                 // first asset lands on row 3, the same row ConvertToSheet writes it to.
-                mappedAsset = MapAssetModelToDictionary(asset, meta, assetclassDefintion, sheetModel, (count + 2));
+                mappedAsset = MapAssetModelToDictionary(asset, meta, assetClassDefinition, sheetModel, (count + 2));
                 var row = mappedAsset.Select(kv => kv.Value).ToList();
                 for (int i = 0; i < row.Count; i++)
                 {

@@ -53,7 +53,7 @@ namespace WelraLix.ExcelAddIn
         };
 
         /// <summary>
-        /// Every text the add-in looks up with AddInManager.GetTraslated, plus the status labels.
+        /// Every text the add-in looks up with AddInManager.GetTranslated, plus the status labels.
         /// </summary>
         public static IEnumerable<string> Translations
         {

@@ -63,7 +63,7 @@ namespace WelraLix.ExcelAddIn
             {
                 clbAssetClasses.Items.Add(assetClass);
             }
-            ShowStatus(AddInManager.GetTraslated(clbAssetClasses.Items.Count == 0 ? "No search results" : "Ready"));
+            ShowStatus(AddInManager.GetTranslated(clbAssetClasses.Items.Count == 0 ? "No search results" : "Ready"));
         }
 
         /// <summary>
@@ -95,7 +95,7 @@ namespace WelraLix.ExcelAddIn
                 var controlStructureResponse = JsonConvert.DeserializeObject<AssetClassMetaResponse>(searchResult);
                 if (controlStructureResponse?.controlstructures == null)
                 {
-                    MessageBox.Show($"{AddInManager.GetTraslated("No search results")}.", "Add Asset", MessageBoxButtons.OK);
+                    MessageBox.Show($"{AddInManager.GetTranslated("No search results")}.", "Add Asset", MessageBoxButtons.OK);
                     return;
                 }
                 controlStructureResponse.controlstructures = controlStructureResponse.controlstructures.Where(c => pickedClasses.Any(p => p.ID == c.ClassId)).ToList();
@@ -106,17 +106,17 @@ namespace WelraLix.ExcelAddIn
                 });
                 if (!controlStructureResponse.controlstructures.Any())
                 {
-                    MessageBox.Show($"{AddInManager.GetTraslated("No search results")}.", "Add Asset", MessageBoxButtons.OK);
+                    MessageBox.Show($"{AddInManager.GetTranslated("No search results")}.", "Add Asset", MessageBoxButtons.OK);
                     return;
                 }
 
                 ExcelModels.AssetClassDetailsModel[sheetID] = controlStructureResponse.controlstructures;
-                ExcelModels.SeletedAccounts[sheetID] = controlStructureResponse.Clients;
+                ExcelModels.SelectedAccounts[sheetID] = controlStructureResponse.Clients;
 
                 ShowStatus("Writing Header Information...");
                 var meta = new Dictionary<string, string>();
                 var assetClassValues = AddInManager.getAssetClassMetaDataByBillingAccount(int.Parse(Properties.Settings.Default.BillingAccountId));
-                var assetClassHeader = ExcelManager.GetAssetClassFieldsFromDeinition(controlStructureResponse, assetClassValues, ref meta);
+                var assetClassHeader = ExcelManager.GetAssetClassFieldsFromDefinition(controlStructureResponse, assetClassValues, ref meta);
                 var sheetModel = ExcelModels.SheetModels.FirstOrDefault(c => c.Name == sheetID);
                 if (sheetModel == null)
                 {
@@ -147,7 +147,7 @@ namespace WelraLix.ExcelAddIn
             }
             finally
             {
-                ShowStatus(AddInManager.GetTraslated("Ready"));
+                ShowStatus(AddInManager.GetTranslated("Ready"));
             }
         }
 

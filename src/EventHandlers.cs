@@ -81,10 +81,10 @@ namespace WelraLix.ExcelAddIn
             }
             else
             {
-                bool isEmptyNullCell = false;
+                bool isNewRow = false;
                 List<RowValidationMessage> rowValidationMessages = new List<RowValidationMessage>();
 
-                bool isAnyNonEmptyNullCellValid = false;
+                bool lockedCellReverted = false;
                 
                 int totalChangedRows = Target.Rows.Count;
                 int processedRows = 0;
@@ -106,10 +106,10 @@ namespace WelraLix.ExcelAddIn
                         Sheet sheetModel = ExcelModels.SheetModels.FirstOrDefault(c => c.Name == ExcelManager.GetSheetID());
 
                         // Signifying this is a new row
-                        isEmptyNullCell = changedRow.Row > rowCount;
+                        isNewRow = changedRow.Row > rowCount;
                         // A row below the stored row count is a new asset row. It gets text format
                         // and fresh borders before its cells are read.
-                        if (isEmptyNullCell)
+                        if (isNewRow)
                         {
                             var target = activeSheet.Range[activeSheet.Cells[changedRow.Row, 1], activeSheet.Cells[changedRow.Row, colCount]];
                             target.NumberFormat = "@";
@@ -138,7 +138,7 @@ namespace WelraLix.ExcelAddIn
 
                             // A new row is set up once, on its first cell, so a paste of several
                             // cells adds one row model and extends the table once.
-                            if (isEmptyNullCell && colIdx == 0)
+                            if (isNewRow && colIdx == 0)
                             {
                                 if (string.IsNullOrEmpty(AssetClassName))
                                 {
@@ -200,7 +200,7 @@ namespace WelraLix.ExcelAddIn
                             // A cell is processed when its value differs from the model. A cell
                             // that was empty and is still empty counts as unchanged. Cells on a
                             // new row are always processed.
-                            if ((previousValue != Convert.ToString(changedCell.Value2) && !IsEmptyNull(changedCell.Value2, previousValue)) || isEmptyNullCell)
+                            if ((previousValue != Convert.ToString(changedCell.Value2) && !IsEmptyNull(changedCell.Value2, previousValue)) || isNewRow)
                             {
                                 if ((fieldName == "AssetClass" || fieldName == "AccountName") && !string.IsNullOrEmpty(Convert.ToString(changedCell.Value2)))
                                 {
@@ -295,7 +295,7 @@ namespace WelraLix.ExcelAddIn
                                     ExcelManager.AddEventOnActiveSheetChange();
                                     // This flag only triggers the locked-cells message after all
                                     // rows have been processed.
-                                    isAnyNonEmptyNullCellValid = true;
+                                    lockedCellReverted = true;
                                 }
                                 else
                                 {
@@ -305,7 +305,7 @@ namespace WelraLix.ExcelAddIn
                                     FieldValidationMessage validationResult = AssetValidator.ValidateAssetCell(activeSheet, changedCell, sheetID, false);
                                     // A cell counts as valid only when the success flag and the
                                     // Success error type agree.
-                                    if (validationResult.ValidationSucess && validationResult.ValidationErrorType == ValidationErrorType.Success)
+                                    if (validationResult.ValidationSuccess && validationResult.ValidationErrorType == ValidationErrorType.Success)
                                     {
                                         // A new row is added to the stored count once one of its
                                         // cells validates. The row below it then becomes the next
@@ -323,7 +323,7 @@ namespace WelraLix.ExcelAddIn
                                         editedCellModel.ColumnState = State.Success;
                                     }
 
-                                    if (!validationResult.ValidationSucess)
+                                    if (!validationResult.ValidationSuccess)
                                     {
                                         if (validationResult.ValidationErrorType == ValidationErrorType.Invalid ||
                                             validationResult.ValidationErrorType == ValidationErrorType.Required)
@@ -362,7 +362,7 @@ namespace WelraLix.ExcelAddIn
                                     }
 
                                     // Add Current sheet modifications to editable
-                                    if (isEmptyNullCell)
+                                    if (isNewRow)
                                     {
                                         // On a new row the first value entered also becomes the
                                         // initial value, so a later revert returns to it.
@@ -420,7 +420,7 @@ namespace WelraLix.ExcelAddIn
 
                 // The locked-cells message depends on whether the last processed row was new.
                 // Reverts on new rows are not reported.
-                if (isAnyNonEmptyNullCellValid && !isEmptyNullCell)
+                if (lockedCellReverted && !isNewRow)
                 {
                     MessageBox.Show($"Locked cells cannot be edited.The following cells are locked: {ExcelAssetExtension.Join(AddInManager.GetLockedCells(), ",")}.");
                 }

@@ -240,12 +240,12 @@ namespace WelraLix.ExcelAddIn
         /// Converts any List into a seperated string .eg ("1,2,3,4")
         /// </summary>
         /// <param name="values"></param>
-        /// <param name="seperator"></param>
+        /// <param name="separator"></param>
         /// <returns></returns>
-        public static string Join(this IEnumerable<string> values, string seperator = ",")
+        public static string Join(this IEnumerable<string> values, string separator = ",")
         {
             // Null entries become empty text, so ["1", null, "3"] gives "1,,3".
-            return string.Join(seperator, values);
+            return string.Join(separator, values);
         }
 
         public static Dictionary<TKey, TResult> FromKeys<TKey, TValue, TResult>(this IDictionary<TKey, TValue> source)

@@ -19,13 +19,13 @@ namespace WelraLix.ExcelAddIn
         /// returns a parallel array giving, per column, the comma-joined names of the asset classes
         /// that own it. The caller's field-name list is mutated.
         /// </summary>
-        public static string[] GetAssetClassFieldsFromDeinition(AssetClassMetaResponse assetResultsStringResponse, List<string> assetMetaFieddNames, ref Dictionary<string, string> meta)
+        public static string[] GetAssetClassFieldsFromDefinition(AssetClassMetaResponse assetResultsStringResponse, List<string> assetMetaFieldNames, ref Dictionary<string, string> meta)
         {
             List<AssetClassDetail> responseContent = assetResultsStringResponse.controlstructures;
             if (!assetResultsStringResponse.showUnitID)
             {
-                assetMetaFieddNames.Remove("UnitID");
-                assetMetaFieddNames.Remove("ParentUnitID");
+                assetMetaFieldNames.Remove("UnitID");
+                assetMetaFieldNames.Remove("ParentUnitID");
             }
 
             // All() returns true for an empty controlstructures list, so with no classes Lat and
@@ -34,11 +34,11 @@ namespace WelraLix.ExcelAddIn
 
             if (!AllTypesShowLatLon)
             {
-                assetMetaFieddNames.Add("Lat");
-                assetMetaFieddNames.Add("Lon");
+                assetMetaFieldNames.Add("Lat");
+                assetMetaFieldNames.Add("Lon");
             }
 
-            foreach (var field in assetMetaFieddNames)
+            foreach (var field in assetMetaFieldNames)
             {
                 try
                 {
@@ -602,7 +602,7 @@ namespace WelraLix.ExcelAddIn
         /// <returns>List of ExcelAccount</returns>
         public static List<ExcelAccount> GetSelectedAccountForCurrentSheet(string sheetName = "Sheet1", bool useCurrentSheet = true)
         {
-            Dictionary<string, List<ExcelAccount>> selectedAccounts = ExcelModels.SeletedAccounts;
+            Dictionary<string, List<ExcelAccount>> selectedAccounts = ExcelModels.SelectedAccounts;
             sheetName = !useCurrentSheet ? sheetName : GetSheetID() ?? sheetName;
             return selectedAccounts.GetValueOrDefault(sheetName, new List<ExcelAccount>());
         }
@@ -680,15 +680,15 @@ namespace WelraLix.ExcelAddIn
         /// <summary>
         /// Set the current sheet custom ID
         /// </summary>  
-        public static void SetSheetID(dynamic workshhet)
+        public static void SetSheetID(dynamic worksheet)
         {
             // The SheetID custom property keeps tracker keys stable when the sheet's visible name
             // changes later; it is seeded from the name at first sight.
             string SheetID = string.Empty;
 
-            if (workshhet.CustomProperties != null)
+            if (worksheet.CustomProperties != null)
             {
-                foreach (var item in workshhet.CustomProperties)
+                foreach (var item in worksheet.CustomProperties)
                 {
                     if (item.Name == "SheetID")
                     {
@@ -698,7 +698,7 @@ namespace WelraLix.ExcelAddIn
 
                 if (string.IsNullOrEmpty(SheetID))
                 {
-                    workshhet.CustomProperties.Add("SheetID", workshhet.Name);
+                    worksheet.CustomProperties.Add("SheetID", worksheet.Name);
                 }
             }
         }
@@ -710,14 +710,14 @@ namespace WelraLix.ExcelAddIn
         {
             // Reading the ID of the active sheet also creates the property if absent, but this
             // call still returns an empty string on that first read.
-            dynamic workshhet = Globals.ThisAddIn.Application.ActiveSheet;
+            dynamic worksheet = Globals.ThisAddIn.Application.ActiveSheet;
             string SheetID = string.Empty;
 
-            if (workshhet != null)
+            if (worksheet != null)
             {
-                if (workshhet.CustomProperties != null)
+                if (worksheet.CustomProperties != null)
                 {
-                    foreach (var item in workshhet.CustomProperties)
+                    foreach (var item in worksheet.CustomProperties)
                     {
                         if (item.Name == "SheetID")
                         {
@@ -726,7 +726,7 @@ namespace WelraLix.ExcelAddIn
                     }
                     if (string.IsNullOrEmpty(SheetID))
                     {
-                        workshhet.CustomProperties.Add("SheetID", workshhet.Name);
+                        worksheet.CustomProperties.Add("SheetID", worksheet.Name);
                     }
                 }
             }
@@ -959,7 +959,7 @@ namespace WelraLix.ExcelAddIn
         public static bool IsCurrentSheetEmpty()
         {
             Microsoft.Office.Tools.Excel.Worksheet workSheet = GetActiveSheet();
-            int N = workSheet.UsedRange.Columns.Count;
+            int columns = workSheet.UsedRange.Columns.Count;
             int rows = workSheet.UsedRange.Rows.Count;
 
             string cellValue = Convert.ToString(workSheet.UsedRange.Cells[1, 1].Value2);
@@ -967,11 +967,11 @@ namespace WelraLix.ExcelAddIn
             // UsedRange is at least one cell even on a blank sheet, so a 1x1 used range is empty
             // only when its one cell holds no value. A single row or column wider than one cell
             // counts as non-empty.
-            if (N > 1 && rows > 1)
+            if (columns > 1 && rows > 1)
             {
                 return false;
             }
-            else if (N == 1 && rows == 1)
+            else if (columns == 1 && rows == 1)
             {
                 if (string.IsNullOrEmpty(cellValue)) return true;
                 else return false;
@@ -1030,18 +1030,18 @@ namespace WelraLix.ExcelAddIn
             int endRow = startRow + m - 1;
             int endCol = startColumn + n - 1;
 
-            dynamic formatingRange = theSheet.Range[theSheet.Cells[startRow, startColumn], theSheet.Cells[endRow, endCol]];
+            dynamic formattingRange = theSheet.Range[theSheet.Cells[startRow, startColumn], theSheet.Cells[endRow, endCol]];
 
             #region set all formating to string value (text)
 
             // Text format is set before writing so Excel keeps values as typed (leading zeros, IDs
             // that look like dates or numbers).
-            formatingRange.NumberFormat = "@";
+            formattingRange.NumberFormat = "@";
 
             #endregion
 
             // Writing the whole array at once is one interop call instead of one per cell.
-            formatingRange.Value2 = outputArray;
+            formattingRange.Value2 = outputArray;
 
             #region set the remmaining fields as float (number) and not literals (text)
 
@@ -1051,18 +1051,18 @@ namespace WelraLix.ExcelAddIn
                 {
                     // numberFields holds absolute sheet column numbers, not offsets into
                     // outputArray.
-                    int plusOne = numberFields[i];
-                    formatingRange = theSheet.Range[theSheet.Cells[startRow, plusOne], theSheet.Cells[endRow, plusOne]];
-                    if (formatingRange != null && formatingRange.Value2 != null)
+                    int column = numberFields[i];
+                    formattingRange = theSheet.Range[theSheet.Cells[startRow, column], theSheet.Cells[endRow, column]];
+                    if (formattingRange != null && formattingRange.Value2 != null)
                     {
                         // Value2 of a multi-cell range comes back as a 1-based object[,]; a
                         // one-row range returns a single value, which is put into a 1-based 1x1
                         // array.
-                        object[,] attachedValues = formatingRange.Value2 as object[,];
+                        object[,] attachedValues = formattingRange.Value2 as object[,];
                         if (attachedValues == null)
                         {
                             attachedValues = (object[,])Array.CreateInstance(typeof(object), new[] { 1, 1 }, new[] { 1, 1 });
-                            attachedValues[1, 1] = formatingRange.Value2;
+                            attachedValues[1, 1] = formattingRange.Value2;
                         }
 
                         int lbArray0 = attachedValues.GetLowerBound(0);
@@ -1077,9 +1077,9 @@ namespace WelraLix.ExcelAddIn
                                 attachedValues[j, 1] = numberValue;
                             }
                         }
-                        formatingRange.Value2 = attachedValues;
+                        formattingRange.Value2 = attachedValues;
                     }
-                    formatingRange.NumberFormat = "General";
+                    formattingRange.NumberFormat = "General";
                 }
             }
             #endregion
@@ -1135,13 +1135,13 @@ namespace WelraLix.ExcelAddIn
         /// </summary>  
         public static void FreezeHeader(bool freeze)
         {
-            dynamic workshhet = Globals.ThisAddIn.Application.ActiveSheet;
+            dynamic worksheet = Globals.ThisAddIn.Application.ActiveSheet;
             int row = 3; //start of headers
             int column = 1;
 
             // Freeze panes split above and left of the active cell, so selecting row 3 column 1
             // keeps rows 1 and 2 in view.
-            workshhet.Cells[row, column].Select();
+            worksheet.Cells[row, column].Select();
 
             Globals.ThisAddIn.Application.ActiveWindow.FreezePanes = freeze;
         }

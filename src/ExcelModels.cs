@@ -27,7 +27,7 @@ namespace WelraLix.ExcelAddIn
         /// Keyed by sheet name, then by row index, giving the list of messages for that row.
         /// </summary>
         public static Dictionary<string, Dictionary<int, List<string>>> SheetErrorsModel = new Dictionary<string, Dictionary<int, List<string>>>();
-        public static Dictionary<string, List<ExcelAccount>> SeletedAccounts = new Dictionary<string, List<ExcelAccount>>();
+        public static Dictionary<string, List<ExcelAccount>> SelectedAccounts = new Dictionary<string, List<ExcelAccount>>();
 
     }
 }

@@ -9,7 +9,7 @@ namespace WelraLix.ExcelAddIn
     /// </summary>
     public class FieldValidationMessage
     {
-        public Boolean ValidationSucess { get; set; }
+        public Boolean ValidationSuccess { get; set; }
         public string ErrorMessage { get; set; }
         public string ColumnName { get; set; }
         public Excel.Range CellRange { get; set; }

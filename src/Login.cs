@@ -12,10 +12,10 @@ namespace WelraLix.ExcelAddIn
         public Login()
         {
             InitializeComponent();
-            lblUserName.Text = AddInManager.GetTraslated("UserName");
-            lblPassword.Text = AddInManager.GetTraslated("Password");
-            btnLogin.Text = AddInManager.GetTraslated("LOGIN");
-            btnCancel.Text = AddInManager.GetTraslated("Cancel");
+            lblUserName.Text = AddInManager.GetTranslated("UserName");
+            lblPassword.Text = AddInManager.GetTranslated("Password");
+            btnLogin.Text = AddInManager.GetTranslated("LOGIN");
+            btnCancel.Text = AddInManager.GetTranslated("Cancel");
         }
 
         private void btnLogin_Click(object sender, EventArgs e)

@@ -32,8 +32,8 @@ namespace WelraLix.ExcelAddIn
             cmbPickAccount.ValueMember = "ID";
             cmbPickAccount.AutoCompleteMode = AutoCompleteMode.SuggestAppend;
 
-            dynamic A = Convert.ToString(Accountcell.Value2);
-            if (string.IsNullOrEmpty(A))
+            dynamic cellText = Convert.ToString(Accountcell.Value2);
+            if (string.IsNullOrEmpty(cellText))
             {
                 // This throws if the option list is empty, so a blank cell needs at least one
                 // option.
@@ -45,7 +45,7 @@ namespace WelraLix.ExcelAddIn
                 // this loop leaves the selection unchanged.
                 for (int i = 0; i < accountOptions.Count; i++)
                 {
-                    if (A == accountOptions[i].Value)
+                    if (cellText == accountOptions[i].Value)
                     {
                         cmbPickAccount.SelectedIndex = i;
                         break;
@@ -60,9 +60,9 @@ namespace WelraLix.ExcelAddIn
             cmbPickAssetClass.DisplayMember = "Value";
             cmbPickAssetClass.ValueMember = "ID";
 
-            // A is reused here, with the same matching rules as the account cell.
-            A = Convert.ToString(AssetClasscell.Value2);
-            if (string.IsNullOrEmpty(A))
+            // cellText is reused here, with the same matching rules as the account cell.
+            cellText = Convert.ToString(AssetClasscell.Value2);
+            if (string.IsNullOrEmpty(cellText))
             {
                 cmbPickAssetClass.SelectedIndex = 0;
             }
@@ -70,7 +70,7 @@ namespace WelraLix.ExcelAddIn
             {
                 for(int i = 0; i < assetclassOptions.Count; i++)
                 {
-                    if(A == assetclassOptions[i].Value)
+                    if(cellText == assetclassOptions[i].Value)
                     {
                         cmbPickAssetClass.SelectedIndex = i;
                         break;

@@ -35,7 +35,7 @@ namespace WelraLix.ExcelAddIn
                 
             InitializeComponent();
 
-            LoadTraslation();
+            LoadTranslation();
 
             // With assetpage at 1, both conditions are false, so paging stays disabled until a
             // search sets the page count.
@@ -46,7 +46,7 @@ namespace WelraLix.ExcelAddIn
 
             if (this.txtAssetsSearchTerm.Text == "")
             {
-                this.txtAssetsSearchTerm.Text = AddInManager.GetTraslated("Search Assets");
+                this.txtAssetsSearchTerm.Text = AddInManager.GetTranslated("Search Assets");
                 this.txtAssetsSearchTerm.ForeColor = Color.LightGray;
             }
 
@@ -56,8 +56,8 @@ namespace WelraLix.ExcelAddIn
             this.lbStatus.Items.Clear();
             foreach (var item in Constants.Statuses)
             {
-                var valueTraslated = AddInManager.GetTraslated(item.Value);
-                lbStatus.Items.Insert(lbStatus.Items.Count, new KeyValuePair<string, string>(item.Key, valueTraslated));
+                var valueTranslated = AddInManager.GetTranslated(item.Value);
+                lbStatus.Items.Insert(lbStatus.Items.Count, new KeyValuePair<string, string>(item.Key, valueTranslated));
                 lbStatus.DisplayMember = "Value";
                 lbStatus.ValueMember = "Key";
             }
@@ -136,32 +136,32 @@ namespace WelraLix.ExcelAddIn
             }
         }
 
-        void LoadTraslation()
+        void LoadTranslation()
         {
             // Without a valid token, the designer's English captions stay in place.
             if (AddInManager.HaveValidateToken())
             {
-                this.btnAssetsSearch.Text = AddInManager.GetTraslated("Search");
-                this.gbAssets.Text = AddInManager.GetTraslated("Assets");
+                this.btnAssetsSearch.Text = AddInManager.GetTranslated("Search");
+                this.gbAssets.Text = AddInManager.GetTranslated("Assets");
 
                 // This translates whatever the label currently shows, falling back to Ready when
                 // it is empty.
-                this.lblStatusBar.Text = AddInManager.GetTraslated(this.lblStatusBar.Text == "" ? "Ready" : this.lblStatusBar.Text);
-                this.lblStatusLabel1.Text = AddInManager.GetTraslated("Status");
+                this.lblStatusBar.Text = AddInManager.GetTranslated(this.lblStatusBar.Text == "" ? "Ready" : this.lblStatusBar.Text);
+                this.lblStatusLabel1.Text = AddInManager.GetTranslated("Status");
 
-                this.gbDateReported.Text = AddInManager.GetTraslated("Date Reported");
-                this.lblStart.Text = AddInManager.GetTraslated("Start");
-                this.lblEnd.Text = AddInManager.GetTraslated("End");
+                this.gbDateReported.Text = AddInManager.GetTranslated("Date Reported");
+                this.lblStart.Text = AddInManager.GetTranslated("Start");
+                this.lblEnd.Text = AddInManager.GetTranslated("End");
 
-                this.gbAdvancedCriteria.Text = AddInManager.GetTraslated("Advanced Criteria");
-                this.lblStatusLabel2.Text = AddInManager.GetTraslated("Status");
-                this.lblLubricant.Text = AddInManager.GetTraslated("Tested Lubricant");
-                this.lblAssetClass.Text = AddInManager.GetTraslated("Asset Class");
-                this.cbIncludeData.Text = AddInManager.GetTraslated("Include Test Results");
-                this.cblIncludeComments.Text = AddInManager.GetTraslated("Include Comments");
+                this.gbAdvancedCriteria.Text = AddInManager.GetTranslated("Advanced Criteria");
+                this.lblStatusLabel2.Text = AddInManager.GetTranslated("Status");
+                this.lblLubricant.Text = AddInManager.GetTranslated("Tested Lubricant");
+                this.lblAssetClass.Text = AddInManager.GetTranslated("Asset Class");
+                this.cbIncludeData.Text = AddInManager.GetTranslated("Include Test Results");
+                this.cblIncludeComments.Text = AddInManager.GetTranslated("Include Comments");
 
-                this.btnGetData.Text = AddInManager.GetTraslated("Get Data");
-                this.btnCancel.Text = AddInManager.GetTraslated("Cancel");
+                this.btnGetData.Text = AddInManager.GetTranslated("Get Data");
+                this.btnCancel.Text = AddInManager.GetTranslated("Cancel");
             }
         }
 
@@ -177,7 +177,7 @@ namespace WelraLix.ExcelAddIn
             items.Add(new ClassObject
             {
                 ID = 0,
-                Value = AddInManager.GetTraslated( "All")
+                Value = AddInManager.GetTranslated( "All")
             });
             List<ClassObject> assetclasses = JsonConvert.DeserializeObject<List<ClassObject>>(billingAssetclasses);
             items.AddRange(assetclasses);
@@ -186,7 +186,7 @@ namespace WelraLix.ExcelAddIn
             var newclasses = AddInManager.APIPostInvoke(JsonConvert.SerializeObject(items.Select(s => s.Value)), endPoint, Properties.Settings.Default.Token, false);
             Properties.Settings.Default.AssetClassesTranslationJson = newclasses;
             Properties.Settings.Default.Save();
-            items.ForEach(s => s.Value = AddInManager.GetTraslated(s.Value));
+            items.ForEach(s => s.Value = AddInManager.GetTranslated(s.Value));
 
             // DataSource is cleared first because WinForms will not let Items be changed while the
             // list is data-bound.
@@ -201,7 +201,7 @@ namespace WelraLix.ExcelAddIn
         {
             // The box is cleared only while it shows the translated placeholder, so text the user
             // typed is kept.
-            if (this.txtAssetsSearchTerm.Text == AddInManager.GetTraslated("Search Assets"))
+            if (this.txtAssetsSearchTerm.Text == AddInManager.GetTranslated("Search Assets"))
             {
                 this.txtAssetsSearchTerm.Text = "";
                 this.txtAssetsSearchTerm.ForeColor = Color.Black;
@@ -214,7 +214,7 @@ namespace WelraLix.ExcelAddIn
             // The gray placeholder is restored only when the box is left empty.
             if (this.txtAssetsSearchTerm.Text == "")
             {
-                this.txtAssetsSearchTerm.Text = AddInManager.GetTraslated("Search Assets");
+                this.txtAssetsSearchTerm.Text = AddInManager.GetTranslated("Search Assets");
                 this.txtAssetsSearchTerm.ForeColor = Color.LightGray;
             }
 
@@ -228,7 +228,7 @@ namespace WelraLix.ExcelAddIn
             if (!ValidateSetup())
             {
 
-                MessageBox.Show(AddInManager.GetTraslated("At least one account or asset is mandatory"), AddInManager.GetTraslated("Validation"), MessageBoxButtons.OK);
+                MessageBox.Show(AddInManager.GetTranslated("At least one account or asset is mandatory"), AddInManager.GetTranslated("Validation"), MessageBoxButtons.OK);
                 return;
             }
 
@@ -254,7 +254,7 @@ namespace WelraLix.ExcelAddIn
 
             // When only All is selected, AssetClasses is left unset and no class filter is sent.
             // Any other selection drops the All entry (ID 0) and sends only the real classes.
-            if (lbassetClass.Count == 1 && lbassetClass.First().Value == AddInManager.GetTraslated("All"))
+            if (lbassetClass.Count == 1 && lbassetClass.First().Value == AddInManager.GetTranslated("All"))
             {
                 if (lbassetClass.Exists(c => c.ID == 0))
                     lbassetClass.Remove(lbassetClass.First(c => c.ID == 0));
@@ -306,8 +306,8 @@ namespace WelraLix.ExcelAddIn
 
             string asstoken = Properties.Settings.Default.Token;
 
-            Globals.ThisAddIn.Application.StatusBar = $"{AddInManager.GetTraslated("Getting data")}..";
-            this.lblStatusBar.Text = $"{AddInManager.GetTraslated("Getting data")}..";
+            Globals.ThisAddIn.Application.StatusBar = $"{AddInManager.GetTranslated("Getting data")}..";
+            this.lblStatusBar.Text = $"{AddInManager.GetTranslated("Getting data")}..";
             var CurrentSearchResult = AddInManager.APIPostInvoke(JsonConvert.SerializeObject(payloadC), URL, asstoken, false);
             var searchResult = JsonConvert.DeserializeObject<SampleDataResponse>(CurrentSearchResult);
 
@@ -330,8 +330,8 @@ namespace WelraLix.ExcelAddIn
             // least one result.
             if (!string.IsNullOrEmpty(CurrentSearchResult) && searchResult != null && searchResult.Results.Count > 0)
             {
-                Globals.ThisAddIn.Application.StatusBar = $"{AddInManager.GetTraslated("Loading")}..";
-                this.lblStatusBar.Text = $"{AddInManager.GetTraslated("Loading")}..";
+                Globals.ThisAddIn.Application.StatusBar = $"{AddInManager.GetTranslated("Loading")}..";
+                this.lblStatusBar.Text = $"{AddInManager.GetTranslated("Loading")}..";
                 pbData.Maximum = searchResult.Results.Count;
 
                 // One row more than there are results, because row 0 holds the column headers and
@@ -357,7 +357,7 @@ namespace WelraLix.ExcelAddIn
                     // This runs from 0 on the header row up to Results.Count on the last row,
                     // which matches the Maximum set above.
                     this.pbData.Value = index1 - 1;
-                    this.lblStatusBar.Text = $"{AddInManager.GetTraslated("Loading")} {this.pbData.Value} of {this.pbData.Maximum}";
+                    this.lblStatusBar.Text = $"{AddInManager.GetTranslated("Loading")} {this.pbData.Value} of {this.pbData.Maximum}";
                     index1++;
                 }
 
@@ -368,7 +368,7 @@ namespace WelraLix.ExcelAddIn
             }
             else
             {
-                MessageBox.Show($"{AddInManager.GetTraslated("No search results")}.", AddInManager.GetTraslated("Sample Data"), MessageBoxButtons.OK);
+                MessageBox.Show($"{AddInManager.GetTranslated("No search results")}.", AddInManager.GetTranslated("Sample Data"), MessageBoxButtons.OK);
             }
 
             var currentSheet = $"Sheet_Sample_{Globals.ThisAddIn.Application.ActiveWorkbook.ActiveSheet.Index}";
@@ -388,8 +388,8 @@ namespace WelraLix.ExcelAddIn
             settings.SampleSettings.Add(sampleSettings);
             AddInManager.SaveSettings(settings);
 
-            Globals.ThisAddIn.Application.StatusBar = AddInManager.GetTraslated("Ready") ?? "";
-            this.lblStatusBar.Text = AddInManager.GetTraslated("Ready") ?? "";
+            Globals.ThisAddIn.Application.StatusBar = AddInManager.GetTranslated("Ready") ?? "";
+            this.lblStatusBar.Text = AddInManager.GetTranslated("Ready") ?? "";
         }
 
         private bool ValidateSetup()
@@ -416,15 +416,15 @@ namespace WelraLix.ExcelAddIn
         {
             if (string.IsNullOrEmpty(txtAssetsSearchTerm.Text))
             {
-                MessageBox.Show($"{AddInManager.GetTraslated("Please enter some search term")}.", AddInManager.GetTraslated("Validation"), MessageBoxButtons.OK);
+                MessageBox.Show($"{AddInManager.GetTranslated("Please enter some search term")}.", AddInManager.GetTranslated("Validation"), MessageBoxButtons.OK);
                 return;
             }
 
-            Globals.ThisAddIn.Application.StatusBar = $"{AddInManager.GetTraslated("Assets Loading")}..";
-            this.lblStatusBar.Text = $"{AddInManager.GetTraslated("Assets Loading")}..";
+            Globals.ThisAddIn.Application.StatusBar = $"{AddInManager.GetTranslated("Assets Loading")}..";
+            this.lblStatusBar.Text = $"{AddInManager.GetTranslated("Assets Loading")}..";
             // Requests page number "page" of the asset search at 20 assets per page. A box showing
             // only the placeholder searches with an empty term, as the accounts search does.
-            var assetSearchResult = AddInManager.APIGetAssetsByTerm(txtAssetsSearchTerm.Text == AddInManager.GetTraslated("Search Assets") ? string.Empty : txtAssetsSearchTerm.Text, 20, page, null, false, Constants.AssetSearchScopeTypes.ALL_CLIENTS, true, true);
+            var assetSearchResult = AddInManager.APIGetAssetsByTerm(txtAssetsSearchTerm.Text == AddInManager.GetTranslated("Search Assets") ? string.Empty : txtAssetsSearchTerm.Text, 20, page, null, false, Constants.AssetSearchScopeTypes.ALL_CLIENTS, true, true);
 
             var serializeAssetServiceResp = JsonConvert.DeserializeObject<ServiceValidateResponse>(assetSearchResult);
             if (serializeAssetServiceResp.Success)
@@ -453,7 +453,7 @@ namespace WelraLix.ExcelAddIn
 
                     var diff = (endDate - currentDate).TotalMilliseconds;
 
-                    this.lblStatusBar.Text = $"{AddInManager.GetTraslated("Search complete with")} {this.pbData.Maximum} {AddInManager.GetTraslated("results in")} {diff} ms";
+                    this.lblStatusBar.Text = $"{AddInManager.GetTranslated("Search complete with")} {this.pbData.Maximum} {AddInManager.GetTranslated("results in")} {diff} ms";
                     AddInManager.Wait(2000);
                 }
                 this.lblAssetPage1.Text = page.ToString();
@@ -464,7 +464,7 @@ namespace WelraLix.ExcelAddIn
                 this.btnAssetPrev.Enabled = page > 1;
             }
 
-            Globals.ThisAddIn.Application.StatusBar = AddInManager.GetTraslated("Ready") ?? "";
+            Globals.ThisAddIn.Application.StatusBar = AddInManager.GetTranslated("Ready") ?? "";
 
 
 

@@ -62,7 +62,7 @@ namespace WelraLix.ExcelAddIn
             {
                 MessageBox.Show(error.Message, Text, MessageBoxButtons.OK);
             }
-            Globals.ThisAddIn.Application.StatusBar = AddInManager.GetTraslated("Ready");
+            Globals.ThisAddIn.Application.StatusBar = AddInManager.GetTranslated("Ready");
             DialogResult = DialogResult.OK;
             Close();
         }
@@ -95,7 +95,7 @@ namespace WelraLix.ExcelAddIn
                 int errorCount = 0;
                 foreach (var field in result.AssetFieldValidationMessage.Where(f => !string.IsNullOrEmpty(f.ColumnName)))
                 {
-                    bool failed = !field.ValidationSucess && (field.ValidationErrorType == ValidationErrorType.Invalid || field.ValidationErrorType == ValidationErrorType.Required);
+                    bool failed = !field.ValidationSuccess && (field.ValidationErrorType == ValidationErrorType.Invalid || field.ValidationErrorType == ValidationErrorType.Required);
                     ExcelManager.LogErrorColumn(row, ref errorCount, field.ColumnName, failed, sheetID, false);
                     if (failed)
                     {

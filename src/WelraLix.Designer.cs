@@ -183,7 +183,7 @@ namespace WelraLix.ExcelAddIn
             // 
             // btnAddAsset
             // 
-            this.btnAddAsset.Image = global::WelraLix.ExcelAddIn.Properties.Resources.ererererere;
+            this.btnAddAsset.Image = global::WelraLix.ExcelAddIn.Properties.Resources.add_asset;
             this.btnAddAsset.Label = "Add Asset";
             this.btnAddAsset.Name = "btnAddAsset";
             this.btnAddAsset.ShowImage = true;

@@ -124,14 +124,14 @@ namespace WelraLix.ExcelAddIn
         /// </summary>
         private void TranslateRibbonControls()
         {
-            txtUser.Label = AddInManager.GetTraslated("UserName");
-            txtPassword.Label = AddInManager.GetTraslated("Password");
-            btnAuth.Label = AddInManager.GetTraslated("LOGIN");
-            grpAuth.Label = AddInManager.GetTraslated("Welcome");
-            grpLogOff.Label = AddInManager.GetTraslated("Log Out");
-            grpSample.Label = AddInManager.GetTraslated("Sample Data");
-            btnSampleAdd.Label = AddInManager.GetTraslated("Get Data");
-            grpAssets.Label = AddInManager.GetTraslated("Assets");
+            txtUser.Label = AddInManager.GetTranslated("UserName");
+            txtPassword.Label = AddInManager.GetTranslated("Password");
+            btnAuth.Label = AddInManager.GetTranslated("LOGIN");
+            grpAuth.Label = AddInManager.GetTranslated("Welcome");
+            grpLogOff.Label = AddInManager.GetTranslated("Log Out");
+            grpSample.Label = AddInManager.GetTranslated("Sample Data");
+            btnSampleAdd.Label = AddInManager.GetTranslated("Get Data");
+            grpAssets.Label = AddInManager.GetTranslated("Assets");
         }
 
         private void btnAuth_Click(object sender, RibbonControlEventArgs e)
@@ -170,7 +170,7 @@ namespace WelraLix.ExcelAddIn
                     // non-empty token reveals the ribbon groups.
                     if (string.IsNullOrEmpty(Properties.Settings.Default.Token))
                     {
-                        MessageBox.Show(AddInManager.GetTraslated("Please verify you user name, password, and security rights with your administrator") + @".", AddInManager.GetTraslated("Security"), MessageBoxButtons.OK);
+                        MessageBox.Show(AddInManager.GetTranslated("Please verify you user name, password, and security rights with your administrator") + @".", AddInManager.GetTranslated("Security"), MessageBoxButtons.OK);
                     }
                     else
                     {
@@ -201,7 +201,7 @@ namespace WelraLix.ExcelAddIn
                         {
                             // The translation may be null, and the ?? keeps MessageBox from
                             // receiving it.
-                            MessageBox.Show(AddInManager.GetTraslated("You are missing the right 'Access Excel AddIn'. Please contact administrator to grant you this missing security right.") ?? "", AddInManager.GetTraslated("Security Alert"), MessageBoxButtons.OK);
+                            MessageBox.Show(AddInManager.GetTranslated("You are missing the right 'Access Excel AddIn'. Please contact administrator to grant you this missing security right.") ?? "", AddInManager.GetTranslated("Security Alert"), MessageBoxButtons.OK);
                         }
                     }
 
@@ -216,12 +216,12 @@ namespace WelraLix.ExcelAddIn
                     {
                         if (errorResponse.StatusCode == HttpStatusCode.Forbidden)
                         {
-                            MessageBox.Show(@"Your login attempt was not successful. Please try again.", AddInManager.GetTraslated("Security"), MessageBoxButtons.OK);
+                            MessageBox.Show(@"Your login attempt was not successful. Please try again.", AddInManager.GetTranslated("Security"), MessageBoxButtons.OK);
 
                         }
                     }
                     if (errorResponse == null || errorResponse.StatusCode != HttpStatusCode.Forbidden)
-                        MessageBox.Show(error.Message, AddInManager.GetTraslated("Security"), MessageBoxButtons.OK);
+                        MessageBox.Show(error.Message, AddInManager.GetTranslated("Security"), MessageBoxButtons.OK);
                 }
 
             }
@@ -233,7 +233,7 @@ namespace WelraLix.ExcelAddIn
             // dialog opens only after a Yes or No.
             if (!ExcelManager.IsCurrentSheetEmpty())
             {
-                var response = MessageBox.Show(AddInManager.GetTraslated("Do you want to open a new sheet?"), @"Alert", MessageBoxButtons.YesNoCancel);
+                var response = MessageBox.Show(AddInManager.GetTranslated("Do you want to open a new sheet?"), @"Alert", MessageBoxButtons.YesNoCancel);
                 if (response == DialogResult.Yes)
                 {
                     ExcelManager.CreateNewSheet("Sample Data");
@@ -321,7 +321,7 @@ namespace WelraLix.ExcelAddIn
             // Same Yes/No/Cancel choice as Get Data, with the new sheet named "Report".
             if (!ExcelManager.IsCurrentSheetEmpty())
             {
-                var response = MessageBox.Show(AddInManager.GetTraslated("Do you want to open a new sheet?"), @"Alert", MessageBoxButtons.YesNoCancel);
+                var response = MessageBox.Show(AddInManager.GetTranslated("Do you want to open a new sheet?"), @"Alert", MessageBoxButtons.YesNoCancel);
                 if (response == DialogResult.Yes)
                 {
                     ExcelManager.CreateNewSheet("Report");
@@ -393,7 +393,7 @@ namespace WelraLix.ExcelAddIn
         {
             if (!ExcelManager.IsCurrentSheetEmpty())
             {
-                var response = MessageBox.Show(AddInManager.GetTraslated("Do you want to open a new sheet?"), @"Alert", MessageBoxButtons.YesNoCancel);
+                var response = MessageBox.Show(AddInManager.GetTranslated("Do you want to open a new sheet?"), @"Alert", MessageBoxButtons.YesNoCancel);
                 if (response == DialogResult.Yes)
                 {
                     ExcelManager.CreateNewSheet("Get Assets");
@@ -432,7 +432,7 @@ namespace WelraLix.ExcelAddIn
 
         private List<CreateAssetResponse> SubmitAssetChanges()
         {
-            List<CreateAssetResponse> postAssetReposnes = new List<CreateAssetResponse>();
+            List<CreateAssetResponse> postAssetResponses = new List<CreateAssetResponse>();
 
 
             Dictionary<int, List<string>> errors = ExcelManager.GetErrors();
@@ -444,7 +444,7 @@ namespace WelraLix.ExcelAddIn
             if (listOfErrorKeys.Any())
             {
                 MessageBox.Show("Please fix all hightlighted errors below", "Alert", MessageBoxButtons.OK);
-                return postAssetReposnes;
+                return postAssetResponses;
             }
             else
             {
@@ -453,7 +453,7 @@ namespace WelraLix.ExcelAddIn
                 if (modifiedRows.Count < 1)
                 {
 
-                    return postAssetReposnes;
+                    return postAssetResponses;
                 }
                 else
                 {
@@ -464,13 +464,13 @@ namespace WelraLix.ExcelAddIn
                         // They hold whatever the dialog's post run left there.
                         ValidateAssets v = new ValidateAssets(0, 0, modifiedRows, false, true);
                         v.ShowDialog();
-                        postAssetReposnes = Progress.PostAssetResponses;
-                        return postAssetReposnes;
+                        postAssetResponses = Progress.PostAssetResponses;
+                        return postAssetResponses;
 
                     }
                     else
                     {
-                        return postAssetReposnes;
+                        return postAssetResponses;
                     }
                 }
             }
@@ -485,7 +485,7 @@ namespace WelraLix.ExcelAddIn
 
         public static void DisplayAssetPostsLog(List<CreateAssetResponse> log)
         {
-            PostAssetReposneLog v = new PostAssetReposneLog(log);
+            PostAssetResponseLog v = new PostAssetResponseLog(log);
             v.ShowDialog();
         }
 
@@ -606,7 +606,7 @@ namespace WelraLix.ExcelAddIn
         {
             if (!ExcelManager.IsCurrentSheetEmpty())
             {
-                var response = MessageBox.Show(AddInManager.GetTraslated("Do you want to open a new sheet?"), @"Alert", MessageBoxButtons.YesNoCancel);
+                var response = MessageBox.Show(AddInManager.GetTranslated("Do you want to open a new sheet?"), @"Alert", MessageBoxButtons.YesNoCancel);
                 if (response == DialogResult.Yes)
                 {
                     ExcelManager.CreateNewSheet("Add Asset");

@@ -27,7 +27,7 @@ namespace WelraLix.ExcelAddIn
 
             if(AddInManager.HaveValidateToken())
             {
-                this.LoadworkFlows();
+                this.LoadWorkFlows();
             }            
 
             // Defaults cover the last month up to now; the sheet values below replace them when
@@ -36,22 +36,22 @@ namespace WelraLix.ExcelAddIn
             dtpStartDate.Value = DateTime.Now.AddMonths(-1);
 
             //First, get data for values that need to be loaded on the selects
-            var app = Globals.ThisAddIn.Application.ActiveSheet;
+            var sheet = Globals.ThisAddIn.Application.ActiveSheet;
 
-            Excel.Range ass = app.Range["A3", Type.Missing];
-            if (ass.Value != null && ass.Value.ToString() != "Domain")
+            Excel.Range assetClassLabel = sheet.Range["A3", Type.Missing];
+            if (assetClassLabel.Value != null && assetClassLabel.Value.ToString() != "Domain")
             {
-                Excel.Range accountKey = app.Range["B2", Type.Missing];
-                Excel.Range accountName = app.Range["C2", Type.Missing];
-                Excel.Range assetClassFlag = app.Range["B3", Type.Missing];
-                Excel.Range assetClassName = app.Range["C3", Type.Missing];
-                Excel.Range workFlowFlag = app.Range["B4", Type.Missing];
-                Excel.Range workFlowName = app.Range["C4", Type.Missing];
-                Excel.Range assetId = app.Range["B5", Type.Missing];
-                Excel.Range assetDescription = app.Range["C5", Type.Missing];
-                Excel.Range workFlowReport = app.Range["B6", Type.Missing];
-                Excel.Range startDate = app.Range["B7", Type.Missing];
-                Excel.Range endDate = app.Range["B8", Type.Missing];
+                Excel.Range accountKey = sheet.Range["B2", Type.Missing];
+                Excel.Range accountName = sheet.Range["C2", Type.Missing];
+                Excel.Range assetClassFlag = sheet.Range["B3", Type.Missing];
+                Excel.Range assetClassName = sheet.Range["C3", Type.Missing];
+                Excel.Range workFlowFlag = sheet.Range["B4", Type.Missing];
+                Excel.Range workFlowName = sheet.Range["C4", Type.Missing];
+                Excel.Range assetId = sheet.Range["B5", Type.Missing];
+                Excel.Range assetDescription = sheet.Range["C5", Type.Missing];
+                Excel.Range workFlowReport = sheet.Range["B6", Type.Missing];
+                Excel.Range startDate = sheet.Range["B7", Type.Missing];
+                Excel.Range endDate = sheet.Range["B8", Type.Missing];
 
                 if (startDate.Value != null)
                 {

@@ -79,7 +79,7 @@ namespace WelraLix.ExcelAddIn
             this.gbfields = new GroupBox();
             this.cbAccountPicker = new ComboBox();
             this.btnAccountSearch = new Button();
-            this.txtAccountSeachTerm = new TextBox();
+            this.txtAccountSearchTerm = new TextBox();
             this.label1 = new Label();
             this.cbLimitAccount = new CheckBox();
             this.cbFilters = new ComboBox();
@@ -125,7 +125,7 @@ namespace WelraLix.ExcelAddIn
             // 
             this.gbfields.Controls.Add(this.cbAccountPicker);
             this.gbfields.Controls.Add(this.btnAccountSearch);
-            this.gbfields.Controls.Add(this.txtAccountSeachTerm);
+            this.gbfields.Controls.Add(this.txtAccountSearchTerm);
             this.gbfields.Controls.Add(this.label1);
             this.gbfields.Controls.Add(this.cbLimitAccount);
             this.gbfields.Controls.Add(this.cbFilters);
@@ -170,14 +170,14 @@ namespace WelraLix.ExcelAddIn
             this.btnAccountSearch.UseVisualStyleBackColor = true;
             this.btnAccountSearch.Click += new EventHandler(this.btnAccountSearch_Click);
             // 
-            // txtAccountSeachTerm
+            // txtAccountSearchTerm
             // 
-            this.txtAccountSeachTerm.Enabled = false;
-            this.txtAccountSeachTerm.Location = new Point(24, 251);
-            this.txtAccountSeachTerm.Margin = new Padding(4);
-            this.txtAccountSeachTerm.Name = "txtAccountSeachTerm";
-            this.txtAccountSeachTerm.Size = new Size(220, 23);
-            this.txtAccountSeachTerm.TabIndex = 25;
+            this.txtAccountSearchTerm.Enabled = false;
+            this.txtAccountSearchTerm.Location = new Point(24, 251);
+            this.txtAccountSearchTerm.Margin = new Padding(4);
+            this.txtAccountSearchTerm.Name = "txtAccountSearchTerm";
+            this.txtAccountSearchTerm.Size = new Size(220, 23);
+            this.txtAccountSearchTerm.TabIndex = 25;
             // 
             // label1
             // 

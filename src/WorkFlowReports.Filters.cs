@@ -34,7 +34,7 @@ namespace WelraLix.ExcelAddIn
         /// <summary>
         /// Load the Drop down with WorkFlow types
         /// </summary>
-        private void LoadworkFlows()
+        private void LoadWorkFlows()
         {
             // DropDownList keeps users from typing a value, so the selection always comes from the
             // loaded list.
@@ -70,7 +70,7 @@ namespace WelraLix.ExcelAddIn
         {
             // All three account controls follow the checkbox, so they can only be used while the
             // limit is switched on.
-            this.txtAccountSeachTerm.Enabled = cbLimitAccount.Checked;
+            this.txtAccountSearchTerm.Enabled = cbLimitAccount.Checked;
             this.cbAccountPicker.Enabled = cbLimitAccount.Checked;
             this.btnAccountSearch.Enabled = cbLimitAccount.Checked;
 
@@ -186,14 +186,14 @@ namespace WelraLix.ExcelAddIn
         }
         private void btnAccountSearch_Click(object sender, EventArgs e)
         {
-            if (String.IsNullOrEmpty(txtAccountSeachTerm.Text))
+            if (String.IsNullOrEmpty(txtAccountSearchTerm.Text))
             {
                 MessageBox.Show("Please enter some search term.", "Validation", MessageBoxButtons.OK);
                 return;
             }
             // The search text is sent as typed and is not trimmed, so an entry made only of spaces
             // passes the empty check.
-            var response = AddInManager.GetAccountsByTerm(txtAccountSeachTerm.Text, 0, 0, false);
+            var response = AddInManager.GetAccountsByTerm(txtAccountSearchTerm.Text, 0, 0, false);
             var apiResponse = JsonConvert.DeserializeObject<ServiceValidateResponse>(response);
             if (apiResponse.Success)
             {

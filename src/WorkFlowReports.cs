@@ -26,7 +26,7 @@ namespace WelraLix.ExcelAddIn
         private System.Windows.Forms.CheckBox cbLimitAccount;
         private System.Windows.Forms.ComboBox cbAssetResults;
         private System.Windows.Forms.Button btnAccountSearch;
-        private System.Windows.Forms.TextBox txtAccountSeachTerm;
+        private System.Windows.Forms.TextBox txtAccountSearchTerm;
         private System.Windows.Forms.Label label1;
         private System.Windows.Forms.ComboBox cbAccountPicker;
         private System.Windows.Forms.Label label2;

@@ -37,9 +37,9 @@ namespace WelraLix.ExcelAddIn.Properties {
         /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
-        internal static System.Drawing.Bitmap ererererere {
+        internal static System.Drawing.Bitmap add_asset {
             get {
-                object obj = ResourceManager.GetObject("ererererere");
+                object obj = ResourceManager.GetObject("add_asset");
                 return ((System.Drawing.Bitmap)(obj));
             }
         }

@@ -69,7 +69,7 @@ namespace WelraLix.ExcelAddIn.Tests
             Assert.True(Excel.Application.ActiveWindow.FreezePanes);
             // The sheet's models under its id.
             Assert.Equal(new[] { "Gearbox", "Pump" }, ExcelModels.AssetClassDetailsModel[Id].Select(c => c.Name));
-            Assert.Equal(3, ExcelModels.SeletedAccounts[Id].Count);
+            Assert.Equal(3, ExcelModels.SelectedAccounts[Id].Count);
             Assert.Equal(5, ExcelModels.SheetRowCountModel[Id]);
             Assert.Equal(37, ExcelModels.SheetColumnCountModel[Id]);
             Assert.Equal(37, ExcelModels.AssetClassFieldNamesModel[Id].Count);

@@ -121,7 +121,7 @@ namespace WelraLix.ExcelAddIn.Tests
 
             string[] log = null;
             Modal.Message(DialogResult.Yes);
-            Modal.On<PostAssetReposneLog>(f =>
+            Modal.On<PostAssetResponseLog>(f =>
             {
                 log = Modal.Find<ListView>(f, "lvLog").Items.Cast<ListViewItem>().Select(i => i.Text + ": " + i.SubItems[1].Text).ToArray();
                 Modal.Click(f, "btnEmail");
@@ -189,7 +189,7 @@ namespace WelraLix.ExcelAddIn.Tests
                 Assert.True(Sheet.UserEdit(3, Column(edit.Split('=')[0]), edit.Split('=')[1]));
             Modal.Reset();
             Modal.Message(DialogResult.Yes);
-            Modal.On<PostAssetReposneLog>(f => Modal.Click(f, "btnClose"));
+            Modal.On<PostAssetResponseLog>(f => Modal.Click(f, "btnClose"));
             Click(Ribbon.btnSubmitChanges);
             Modal.AssertDone();
             Assert.Empty(ExcelManager.GetModifiedRows("Sheet1", true));

@@ -40,7 +40,7 @@ namespace WelraLix.ExcelAddIn.Tests
 
         private void AssertValid(params (int Row, string Field, string Value, bool Valid)[] cases) =>
             Assert.Equal(cases.Select(c => $"{c.Field} '{c.Value}' {c.Valid}"),
-                cases.Select(c => $"{c.Field} '{c.Value}' {Check(c.Row, c.Field, c.Value).ValidationSucess}"));
+                cases.Select(c => $"{c.Field} '{c.Value}' {Check(c.Row, c.Field, c.Value).ValidationSuccess}"));
 
         [Fact]
         public void AttributesFollowTheRulesOfTheirFieldType()
@@ -96,7 +96,7 @@ namespace WelraLix.ExcelAddIn.Tests
             Assert.Null(Cell(3, "Gear Ratio").Value2);
             Assert.Equal("", ExcelModels.SheetModels.Single().GetCol(3, Column(Sheet, "Gear Ratio")).Value);
             // The alternate name of the class's own field passes; on another class's row it goes.
-            Assert.True(Check(3, "Service Lubricant Alternate Name", "Blend").ValidationSucess);
+            Assert.True(Check(3, "Service Lubricant Alternate Name", "Blend").ValidationSuccess);
             Assert.Equal(ValidationErrorType.AttributeDoesNotExist, Check(4, "Service Lubricant Alternate Name", "Blend").ValidationErrorType);
 
             // No class: attributes wait for one; an unknown class checks none.
@@ -105,7 +105,7 @@ namespace WelraLix.ExcelAddIn.Tests
             Assert.Equal("Select an asset class before editing attributes", noClass.ErrorMessage);
             Assert.Equal(ValidationErrorType.Required, noClass.ValidationErrorType);
             Cell(3, "AssetClass").Value2 = "Turbine";
-            Assert.True(Check(3, "Flow Rate", "fast").ValidationSucess);
+            Assert.True(Check(3, "Flow Rate", "fast").ValidationSuccess);
         }
     }
 }

@@ -61,7 +61,7 @@ namespace WelraLix.ExcelAddIn.Tests
         private void FeedPumpOnNewSheet() => AddData(DialogResult.Yes, f =>
         {
             Modal.Find<CheckBox>(f, "cbLimitAccount").Checked = true;
-            Search(f, "txtAccountSeachTerm", "Unit 1", "btnAccountSearch");
+            Search(f, "txtAccountSearchTerm", "Unit 1", "btnAccountSearch");
             Pick(f, "cbAccountPicker", "Harbor Refinery - Unit 1");
             Modal.Find<ComboBox>(f, "cbFilters").SelectedItem = "Asset";
             Search(f, "txtAssetSearchTerm", "Feed Pump", "btnSearch");

@@ -26,8 +26,8 @@ namespace UserControls.ExcelAddIn
         public delegate void StatusBarChanged(string message);
         public event StatusBarChanged OnStatusBarChanged = null;
 
-        public delegate void ProgessBarChanged(int max, int? value = null);
-        public event ProgessBarChanged OnProgessBarChanged = null;
+        public delegate void ProgressBarChanged(int max, int? value = null);
+        public event ProgressBarChanged OnProgressBarChanged = null;
 
         public delegate void AccountSearchFinished();
         public event AccountSearchFinished OnAccountSearchFinished = null;

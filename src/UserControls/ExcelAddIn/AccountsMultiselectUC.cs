@@ -13,7 +13,7 @@ namespace UserControls.ExcelAddIn
         public AccountsMultiselectUC()
         {
             InitializeComponent();
-            LoadTraslation();
+            LoadTranslation();
 
             // At construction the page is 1 and the page count 0, so both paging buttons start
             // disabled.
@@ -22,20 +22,20 @@ namespace UserControls.ExcelAddIn
 
             if(this.txtAccountsSearchTerm.Text == "")
             {
-                this.txtAccountsSearchTerm.Text = AddInManager.GetTraslated("Search Accounts");
+                this.txtAccountsSearchTerm.Text = AddInManager.GetTranslated("Search Accounts");
                 this.txtAccountsSearchTerm.ForeColor = Color.LightGray;
             }
         }
 
-        private void LoadTraslation()
+        private void LoadTranslation()
         {
             // Without a valid token the designer's English labels stay.
             if (AddInManager.HaveValidateToken())
             {
-                this.btnAccountSearch.Text = AddInManager.GetTraslated("Search");
-                this.cbIncludeChild.Text = AddInManager.GetTraslated("Include Child Accounts");
-                this.gbAccounts.Text = AddInManager.GetTraslated("Accounts");
-                OnStatusBarChanged?.Invoke(AddInManager.GetTraslated("Ready"));
+                this.btnAccountSearch.Text = AddInManager.GetTranslated("Search");
+                this.cbIncludeChild.Text = AddInManager.GetTranslated("Include Child Accounts");
+                this.gbAccounts.Text = AddInManager.GetTranslated("Accounts");
+                OnStatusBarChanged?.Invoke(AddInManager.GetTranslated("Ready"));
             }
         }
 
@@ -49,11 +49,11 @@ namespace UserControls.ExcelAddIn
             }
             // The placeholder text is translated, so the same translation is compared here; a
             // field showing only the placeholder searches with an empty term.
-            string term = txtAccountsSearchTerm.Text == AddInManager.GetTraslated("Search Accounts") ? string.Empty : txtAccountsSearchTerm.Text;
+            string term = txtAccountsSearchTerm.Text == AddInManager.GetTranslated("Search Accounts") ? string.Empty : txtAccountsSearchTerm.Text;
             // Pages hold 20 accounts each.
             var json = AddInManager.GetAccountsByTerm(term, page, 20, this.cbIncludeChild.Checked);
-            Globals.ThisAddIn.Application.StatusBar = AddInManager.GetTraslated("Accounts loading") + "..";
-            OnStatusBarChanged?.Invoke(AddInManager.GetTraslated("Accounts loading") + "..");
+            Globals.ThisAddIn.Application.StatusBar = AddInManager.GetTranslated("Accounts loading") + "..";
+            OnStatusBarChanged?.Invoke(AddInManager.GetTranslated("Accounts loading") + "..");
 
             // This first pass only reads Success; the full account body is parsed after it.
             var serviceResponse = JsonConvert.DeserializeObject<ServiceValidateResponse>(json);
@@ -67,7 +67,7 @@ namespace UserControls.ExcelAddIn
                 if (accountsResponse.body.Accounts.Count > 0)
                 {
                     int max = accountsResponse.body.Accounts.Count;
-                    OnProgessBarChanged?.Invoke(max);
+                    OnProgressBarChanged?.Invoke(max);
                     var startTime = DateTime.UtcNow;
                     int value = 1;
                     foreach(Account acc in accountsResponse.body.Accounts)
@@ -84,13 +84,13 @@ namespace UserControls.ExcelAddIn
                         lbAssignableAccounts.ValueMember = "Key";
 
                         // Progress runs from 1 to max, e.g. 1 to 20 for a full page.
-                        OnProgessBarChanged?.Invoke(max, value);
+                        OnProgressBarChanged?.Invoke(max, value);
                         value++;
                     }
 
                     var endTime = DateTime.UtcNow;
                     var duration = (endTime - startTime).TotalMilliseconds;
-                    OnStatusBarChanged?.Invoke($"{AddInManager.GetTraslated("Search complete with")} {max} {AddInManager.GetTraslated("results in")} {duration} ms");
+                    OnStatusBarChanged?.Invoke($"{AddInManager.GetTranslated("Search complete with")} {max} {AddInManager.GetTranslated("results in")} {duration} ms");
 
                     AddInManager.Wait(2000);
                 }
@@ -104,7 +104,7 @@ namespace UserControls.ExcelAddIn
             }
 
             // The status reset and the finished event happen whether or not the call succeeded.
-            Globals.ThisAddIn.Application.StatusBar = AddInManager.GetTraslated("Ready");
+            Globals.ThisAddIn.Application.StatusBar = AddInManager.GetTranslated("Ready");
             OnAccountSearchFinished?.Invoke();
         }
 
@@ -183,7 +183,7 @@ namespace UserControls.ExcelAddIn
 
         private void txtAccountsSearchTerm_Enter(object sender, EventArgs e)
         {
-            if(txtAccountsSearchTerm.Text == AddInManager.GetTraslated("Search Accounts"))
+            if(txtAccountsSearchTerm.Text == AddInManager.GetTranslated("Search Accounts"))
             {
                 txtAccountsSearchTerm.Text = "";
                 txtAccountsSearchTerm.ForeColor = Color.Black;
@@ -196,7 +196,7 @@ namespace UserControls.ExcelAddIn
             // placeholder.
             if(txtAccountsSearchTerm.Text == "")
             {
-                txtAccountsSearchTerm.Text = AddInManager.GetTraslated("Search Accounts");
+                txtAccountsSearchTerm.Text = AddInManager.GetTranslated("Search Accounts");
                 txtAccountsSearchTerm.ForeColor = Color.LightGray;
             }
         }

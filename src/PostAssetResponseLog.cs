@@ -11,11 +11,11 @@ namespace WelraLix.ExcelAddIn
     /// Lists the reply of every posted asset: its ID and the server's message, or "Success" when
     /// there is none. E-mail sends the same lines to the signed-in user.
     /// </summary>
-    public partial class PostAssetReposneLog : Form
+    public partial class PostAssetResponseLog : Form
     {
         private readonly List<CreateAssetResponse> _log;
 
-        public PostAssetReposneLog(List<CreateAssetResponse> log)
+        public PostAssetResponseLog(List<CreateAssetResponse> log)
         {
             InitializeComponent();
             // The lines carry the text shown, so a successful post reads "Success" in the mail too.

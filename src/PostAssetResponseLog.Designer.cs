@@ -1,6 +1,6 @@
 namespace WelraLix.ExcelAddIn
 {
-    partial class PostAssetReposneLog
+    partial class PostAssetResponseLog
     {
         /// <summary>
         /// Required designer variable.
@@ -82,7 +82,7 @@ namespace WelraLix.ExcelAddIn
             this.Margin = new System.Windows.Forms.Padding(4);
             this.MaximizeBox = false;
             this.MinimizeBox = false;
-            this.Name = "PostAssetReposneLog";
+            this.Name = "PostAssetResponseLog";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Submit Results";
             this.ResumeLayout(false);
