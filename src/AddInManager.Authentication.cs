@@ -26,7 +26,6 @@ namespace WelraLix.ExcelAddIn
             }
 
             var authenticationUrl = String.Format(Constants.Environment + "authentication");
-            HttpWebRequest authenticationRequest = (HttpWebRequest)WebRequest.Create(authenticationUrl);
             var authenticationJSON = JsonConvert.SerializeObject(new
             {
                 Username = Username,
@@ -37,12 +36,10 @@ namespace WelraLix.ExcelAddIn
             // result skips all the setup below.
             var accessToken = APIPostInvoke(authenticationJSON, authenticationUrl, "", true);
 
-            var resultset = accessToken;
             if (!string.IsNullOrEmpty(accessToken))
             {
                 string Url = Constants.Environment + "user/details?un=" + HttpUtility.UrlEncode(Username);
-                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(Url);
-                var userResponseObject = APIGetInvoke(Url, resultset);
+                var userResponseObject = APIGetInvoke(Url, accessToken);
                 if (!string.IsNullOrEmpty(userResponseObject))
                 {
                     dynamic jresult = JsonConvert.DeserializeObject(userResponseObject);
@@ -55,7 +52,7 @@ namespace WelraLix.ExcelAddIn
                     Properties.Settings.Default.PreferredLanguage = User.thisUser.Preferences.PreferredLanguage;
                     Properties.Settings.Default.TimeZone = User.thisUser.Preferences.Timezone;
 
-                    Properties.Settings.Default.Token = resultset;
+                    Properties.Settings.Default.Token = accessToken;
 
                     if (preferenceResult != null && preferenceResult.Any() && preferenceResult.Count() > 0)
                     {
@@ -73,8 +70,7 @@ namespace WelraLix.ExcelAddIn
                     string translatelistUrl = Constants.Environment + "resource/translatelist";
                     // Duplicate translation keys are removed before the list is sent. The reply is
                     // stored unparsed.
-                    var translatedResult = APIPostInvoke(JsonConvert.SerializeObject(Constants.Translations.Distinct().ToList()), translatelistUrl, resultset, false);
-                    Properties.Settings.Default.TraslationsJson = translatedResult;
+                    Properties.Settings.Default.TraslationsJson = APIPostInvoke(JsonConvert.SerializeObject(Constants.Translations.Distinct().ToList()), translatelistUrl, accessToken, false);
 
                     Properties.Settings.Default.AuthDateTime = DateTime.UtcNow.ToString();
                     Properties.Settings.Default.Fullname = (string)jresult.User.Name;
@@ -115,7 +111,7 @@ namespace WelraLix.ExcelAddIn
 
                 }
             }
-            return resultset;
+            return accessToken;
         }
 
         /// <summary>

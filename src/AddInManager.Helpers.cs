@@ -120,8 +120,6 @@ namespace WelraLix.ExcelAddIn
 
                     foreach (XElement e in x.Element("UC").Elements("data"))
                     {
-                        int counter = 0;
-
                         if (e.Elements().Count() > 1) // workaround for datatable XML bug which is returning a dupe row
                         {
 
@@ -167,8 +165,7 @@ namespace WelraLix.ExcelAddIn
 
                             for (int i = 0; i < atts.Count(); i++)
                             {
-                                data[dataCounter, i] = atts[counter].Value;
-                                counter++;
+                                data[dataCounter, i] = atts[i].Value;
                             }
                         }
 

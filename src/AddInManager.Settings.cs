@@ -17,14 +17,12 @@ namespace WelraLix.ExcelAddIn
         {
             var sheetExists = false;
             Excel.Worksheet oldActiveWorkSheet = Globals.ThisAddIn.Application.ActiveWorkbook.ActiveSheet;
-            Excel.Worksheet sheet;
             foreach (Excel.Worksheet wsheet in Globals.ThisAddIn.Application.ActiveWorkbook.Sheets)
             {
                 if (wsheet.Name == "7UCHideSheet7")
                 {
                     sheetExists = true;
-                    sheet = wsheet;
-                    sheet.Cells[1, 1].Value = JsonConvert.SerializeObject(sheetSettings);
+                    wsheet.Cells[1, 1].Value = JsonConvert.SerializeObject(sheetSettings);
                 }
             }
 
@@ -64,10 +62,8 @@ namespace WelraLix.ExcelAddIn
             {
                 if (wsheet.Name == "7UCHideSheet7")
                 {
-                    sheetExists = true;
-                    Excel.Worksheet sheet = wsheet;
                     oldActiveWorkSheet.Activate();
-                    return sheet.Cells[1, 1].Value;
+                    return wsheet.Cells[1, 1].Value;
                 }
                 else
                 {
@@ -92,11 +88,7 @@ namespace WelraLix.ExcelAddIn
         /// </summary>
         internal static string MaskString(string input)
         {
-            var inputLength = input.Length;
-            var lowX = inputLength;
-            string output = new string('*', lowX);
-
-            return output;
+            return new string('*', input.Length);
         }
 
         public static T Deserialize<T>(this string toDeserialize)

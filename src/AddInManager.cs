@@ -278,8 +278,7 @@ namespace WelraLix.ExcelAddIn
             {
                 var labels = JsonConvert.DeserializeObject<Dictionary<string, string>>(Properties.Settings.Default.TraslationsJson);
                 var assetClasses = JsonConvert.DeserializeObject<Dictionary<string, string>>(Properties.Settings.Default.AssetClassesTranslationJson);
-                IEnumerable<KeyValuePair<string, string>> concat = labels.Concat(assetClasses.Where(x => !labels.Keys.Contains(x.Key)));
-                return concat.ToDictionary(d => d.Key, d => d.Value);
+                return labels.Concat(assetClasses.Where(x => !labels.Keys.Contains(x.Key))).ToDictionary(d => d.Key, d => d.Value);
             }
             else if (!string.IsNullOrEmpty(Properties.Settings.Default.TraslationsJson))
             {

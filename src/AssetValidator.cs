@@ -261,8 +261,7 @@ namespace WelraLix.ExcelAddIn
                         }
                         else
                         {
-                            var checkValue = Target.Value2;
-                            if (double.TryParse(Convert.ToString(checkValue), out double result))
+                            if (double.TryParse(Convert.ToString(Target.Value2), out double result))
                             {
                                 return new FieldValidationMessage
                                 {
@@ -498,8 +497,7 @@ namespace WelraLix.ExcelAddIn
                         }
                         else
                         {
-                            var checkValue = Convert.ToString(Target.Value2);
-                            return ValidateTrueFalse(checkValue, fieldName, true);
+                            return ValidateTrueFalse(Convert.ToString(Target.Value2), fieldName, true);
                         }
 
                     }
@@ -582,9 +580,7 @@ namespace WelraLix.ExcelAddIn
                     {
                         CellValue = Convert.ToString(Target.Value2);
 
-                        FieldValidationMessage ValidationMessage = ValidateField(field, CellValue);
-
-                        return ValidationMessage;
+                        return ValidateField(field, CellValue);
                     }
                 }
                 else
@@ -643,7 +639,6 @@ namespace WelraLix.ExcelAddIn
 
                             var sheet = ExcelModels.SheetModels.FirstOrDefault(c => c.Name == ExcelManager.GetSheetID());
                             int index = ExcelManager.GetCellIndex((Target.Address[System.Type.Missing, System.Type.Missing, Microsoft.Office.Interop.Excel.XlReferenceStyle.xlA1, System.Type.Missing, System.Type.Missing]));
-                            var row = sheet.GetRow(Target.Row);
                             var col = sheet.GetCol(Target.Row, index);
                             // Value and InitialValue are both cleared so the in-memory sheet model
                             // matches the cleared cell. It then does not count as a pending
@@ -702,25 +697,18 @@ namespace WelraLix.ExcelAddIn
         {
             List<AssetClassField> AssetClassFields = new List<AssetClassField>();
 
-            int currentRow = Target.Row;
             string colAdd = Target.Address[System.Type.Missing, System.Type.Missing, Microsoft.Office.Interop.Excel.XlReferenceStyle.xlA1, System.Type.Missing, System.Type.Missing];
 
             // An A1 address such as "$C$5" splits on '$' into "", "C" and "5". The last element is
-            // the row digits and the one before it is the column letters.
-            string[] TargetProperties = colAdd.Split('$');
-            string ColumnLetter = TargetProperties[TargetProperties.Length - 1];
-            // As in GetFieldName, this element holds the column letters and the last element holds
             // the row digits.
-            string RefFieldNameCellColumn = TargetProperties[TargetProperties.Length - 2];
+            string[] TargetProperties = colAdd.Split('$');
+            string RowDigits = TargetProperties[TargetProperties.Length - 1];
 
-            var rangeLocation = sh.Range[RefFieldNameCellColumn + 2.ToString()];
-            var RefFieldName = rangeLocation.Value2;
-            var AssetClassDetailsModel = ExcelModels.AssetClassDetailsModel;
             var AssetClassPositionInSheet = AddInManager.GetAssetClassPositionInSheet(int.Parse(global::WelraLix.ExcelAddIn.Properties.Settings.Default.BillingAccountId));
             // The asset class position is joined to the row digits, so it must hold column letters
             // for the result to be a cell address. For example, "D" plus "5" gives "D5", the asset
             // class cell of the current row.
-            var AssetClassRangeLocation = sh.Range[AssetClassPositionInSheet + ColumnLetter];
+            var AssetClassRangeLocation = sh.Range[AssetClassPositionInSheet + RowDigits];
             dynamic AssetClass = Convert.ToString(AssetClassRangeLocation.Value2);
             string SheetID = ExcelManager.GetSheetIDFromWorkSheet(Target.Worksheet);
             var AssetClassDetailsModels = ExcelManager.GetAssetClassMetaForCurrentSheet(SheetID, false);
@@ -752,19 +740,16 @@ namespace WelraLix.ExcelAddIn
         /// <returns></returns>
         public static string GetFieldName(Excel.Range Target, Worksheet sh)
         {
-            int currentRow = Target.Row;
-
             //ref https://stackoverflow.com/a/33251263 for last 2 parameters
             string colAdd = Target.Address[System.Type.Missing, System.Type.Missing, Microsoft.Office.Interop.Excel.XlReferenceStyle.xlA1, System.Type.Missing, System.Type.Missing];
 
             string[] TargetProperties = colAdd.Split('$');
-            string ColumnLetter = TargetProperties[TargetProperties.Length - 1];
 
             //for calculating relative address
             string RefFieldNameCellColumn = TargetProperties[TargetProperties.Length - 2];
             // The field name is the header text in row 2 of the same column, so "$C$5" is looked
             // up at "C2". Header row 2 must hold the field names for every column.
-            string FieldNameCell = RefFieldNameCellColumn + 2.ToString();
+            string FieldNameCell = RefFieldNameCellColumn + Constants.AssetHeaderRows.AssetFields.ToString();
             Excel.Range rangeLocation = sh.Range[FieldNameCell];
             var RefFieldName = rangeLocation.Value2;
 
@@ -848,9 +833,6 @@ namespace WelraLix.ExcelAddIn
             bool isStepValid = decimal.TryParse(Step, out stepValue);
             bool isMaxValid = decimal.TryParse(Maximum, out maxDecimalValue);
             bool isMinValid = decimal.TryParse(Minimum, out minDecimalValue);
-
-            string CellValue = cellFieldValue;
-
 
             // Check if the step value is valid and not zero
             if (isStepValid && stepValue != decimal.Zero)
@@ -1247,7 +1229,6 @@ namespace WelraLix.ExcelAddIn
 
             var sheet = ExcelModels.SheetModels.FirstOrDefault(c => c.Name == ExcelManager.GetSheetID());
             int index = ExcelManager.GetCellIndex((Target.Address[System.Type.Missing, System.Type.Missing, Microsoft.Office.Interop.Excel.XlReferenceStyle.xlA1, System.Type.Missing, System.Type.Missing]));
-            var row = sheet.GetRow(Target.Row);
             var col = sheet.GetCol(Target.Row, index);
             col.Value = "**Required**";
             col.InitialValue = "**Required**";

@@ -95,8 +95,7 @@ namespace WelraLix.ExcelAddIn
 
         private void backgroundWorkerAssets_DoWork(object sender, DoWorkEventArgs e)
         {
-            var param = e.Argument as Dictionary<string, object>;
-            Search(param);
+            Search(e.Argument as Dictionary<string, object>);
         }
 
 
@@ -168,7 +167,7 @@ namespace WelraLix.ExcelAddIn
             dynamic range = sheet.Range[sheet.Cells[startRow, startColumn], sheet.Cells[endRow, endColumn]];
             range.Locked = true;
             dynamic missing = null;
-            ((Worksheet)sheet).Protect(missing, true, false, true, true, true, true, true, true, true, true, true, true, true, true, true);
+            sheet.Protect(missing, true, false, true, true, true, true, true, true, true, true, true, true, true, true, true);
 
         }
 
@@ -178,7 +177,7 @@ namespace WelraLix.ExcelAddIn
         public static void UnlockCells(Worksheet sheet)
         {
             sheet.Cells.Locked = false;
-            ((Worksheet)sheet).Unprotect(Type.Missing);
+            sheet.Unprotect(Type.Missing);
         }
 
         private void Search(Dictionary<string, object> searchData)
@@ -305,10 +304,10 @@ namespace WelraLix.ExcelAddIn
                 Microsoft.Office.Interop.Excel.Worksheet sheet = (Microsoft.Office.Interop.Excel.Worksheet)Globals.ThisAddIn.Application.ActiveSheet;
                 // The table starts at row 2 so the field names become its column headers. It ends
                 // at the last data row.
-                Microsoft.Office.Interop.Excel.Range datasetRange = sheet.get_Range(sheet.Cells[2, 1], sheet.Cells[assetModelRowStart, keys.Count]);
+                Microsoft.Office.Interop.Excel.Range datasetRange = sheet.get_Range(sheet.Cells[Constants.AssetHeaderRows.AssetFields, 1], sheet.Cells[assetModelRowStart, keys.Count]);
                 ExcelManager.FormatRangeAsTable(sheet, datasetRange, "Assets");
                 // Only the two header rows are locked, across every field column.
-                LockCells(sheet, 1, 2, 1, keys.Count);
+                LockCells(sheet, Constants.AssetHeaderRows.AssetClass, Constants.AssetHeaderRows.AssetFields, 1, keys.Count);
                 // Runs after all pages are written, since cells are collected while rows are
                 // mapped. The list is static and is cleared only when a dialog is constructed.
                 ExcelManager.ColorInvalidCells(Globals.ThisAddIn.Application.ActiveSheet, InvalidCellsToColor);
@@ -335,7 +334,6 @@ namespace WelraLix.ExcelAddIn
             {
                 selectedAccounts = ((List<string>)selectedItemsObject).Select(a => Guid.Parse(a)).ToList();
             }
-            var scope = (Constants.AssetSearchScopeTypes)data["Scope"];
             AssetSettings assetSettings = new AssetSettings
             {
                 AccountIds = selectedAccounts,
@@ -419,7 +417,6 @@ namespace WelraLix.ExcelAddIn
             // must match the field names in row 2 and the column count of the Data array.
             Dictionary<string, string> mappedData = new Dictionary<string, string>(metaInfo);
             Dictionary<string, Col> cols = mappedData.FromKeys<string, string, Col>();
-            int index = 0;
 
             string assetClassName = asset.AssetClass ?? string.Empty;
             for (int i = 0; i < mappedData.Count; i++)
@@ -471,7 +468,7 @@ namespace WelraLix.ExcelAddIn
                 // names. An empty cell means no restriction. Otherwise a cell whose asset class is
                 // not in the trimmed list is queued for colouring. For example, "Pump, Motor"
                 // accepts "Motor".
-                Row headerRow = sheet.GetRow(1);
+                Row headerRow = sheet.GetRow(Constants.AssetHeaderRows.AssetClass);
                 string approvedVals = headerRow.GetCol(i + 1).Value?.ToString() ?? "";
 
                 if (!string.IsNullOrEmpty(approvedVals))
@@ -489,8 +486,6 @@ namespace WelraLix.ExcelAddIn
                 }
 
                 cols[key] = col;
-
-                index = i + 1;
             }
             mappedData["Is Active"] = asset.IsActive ? "Y" : "N";
 
@@ -576,9 +571,7 @@ namespace WelraLix.ExcelAddIn
                                 var foundOption = attribute.ListOptions.Any(flp => flp.ListItemID == (assetAttribute.SelectedListItemID.Value) && flp.IsImpersonate);
                                 if (foundOption)
                                 {
-                                    var selectedMultiChoiceValue = attribute.ListOptions.First(flp => flp.ListItemID == (assetAttribute.SelectedListItemID.Value) && flp.IsImpersonate).Value;
-
-                                    mappedData[headerName] = selectedMultiChoiceValue;
+                                    mappedData[headerName] = attribute.ListOptions.First(flp => flp.ListItemID == (assetAttribute.SelectedListItemID.Value) && flp.IsImpersonate).Value;
 
                                     if (mappedData.ContainsKey(headerName + " Alternate Name"))
                                     {
@@ -695,7 +688,7 @@ namespace WelraLix.ExcelAddIn
             Row row = new Row
             {
                 Sheet = sheet,
-                Index = 1,
+                Index = Constants.AssetHeaderRows.AssetClass,
                 Type = RowType.Header,
                 Cols = new List<Col>(),
                 IsNew = false
@@ -705,7 +698,7 @@ namespace WelraLix.ExcelAddIn
             Row row2 = new Row
             {
                 Sheet = sheet,
-                Index = 2,
+                Index = Constants.AssetHeaderRows.AssetFields,
                 Type = RowType.Header,
                 Cols = new List<Col>(),
                 IsNew = false
@@ -716,7 +709,7 @@ namespace WelraLix.ExcelAddIn
 
             for (int index = 0; index < header.Length; index++)
             {
-                Globals.ThisAddIn.Application.ActiveSheet.Cells[1, index + 1].Value2 = header[index];
+                Globals.ThisAddIn.Application.ActiveSheet.Cells[Constants.AssetHeaderRows.AssetClass, index + 1].Value2 = header[index];
 
                 // add cols for header row
                 row.Cols.Add(new Col
@@ -730,12 +723,12 @@ namespace WelraLix.ExcelAddIn
                 });
             }
 
-            AddNamedRange(1, 1, 1, header.Length, "AssetClassHeader", false, true);
+            AddNamedRange(Constants.AssetHeaderRows.AssetClass, 1, Constants.AssetHeaderRows.AssetClass, header.Length, "AssetClassHeader", false, true);
 
             List<string> keys = meta.Select(kv => kv.Key).ToList();
             for (int index = 0; index < keys.Count; index++)
             {
-                Globals.ThisAddIn.Application.ActiveSheet.Cells[2, index + 1].Value2 = keys[index];
+                Globals.ThisAddIn.Application.ActiveSheet.Cells[Constants.AssetHeaderRows.AssetFields, index + 1].Value2 = keys[index];
 
                 // add cols for header row
                 row2.Cols.Add(new Col
@@ -749,7 +742,7 @@ namespace WelraLix.ExcelAddIn
                 });
             }
 
-            AddNamedRange(2, 1, 2, keys.Count, "AssetFieldNames", false, true);
+            AddNamedRange(Constants.AssetHeaderRows.AssetFields, 1, Constants.AssetHeaderRows.AssetFields, keys.Count, "AssetFieldNames", false, true);
 
         }
 

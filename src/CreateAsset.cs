@@ -133,8 +133,8 @@ namespace WelraLix.ExcelAddIn
                 ExcelManager.UndoAllModifiedRows(sheetID, false);
                 ExcelManager.ClearErrors(sheetID, false);
 
-                ExcelManager.FormatRangeAsTable(sheet, sheet.get_Range(sheet.Cells[2, 1], sheet.Cells[2, meta.Count]), "Assets");
-                Assets.LockCells(sheet, 1, 2, 1, meta.Count);
+                ExcelManager.FormatRangeAsTable(sheet, sheet.get_Range(sheet.Cells[Constants.AssetHeaderRows.AssetFields, 1], sheet.Cells[Constants.AssetHeaderRows.AssetFields, meta.Count]), "Assets");
+                Assets.LockCells(sheet, Constants.AssetHeaderRows.AssetClass, Constants.AssetHeaderRows.AssetFields, 1, meta.Count);
                 ExcelManager.FreezeHeader(true);
                 sheet.Columns.AutoFit();
                 ExcelManager.AddEventOnActiveSheetChange();

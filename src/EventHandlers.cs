@@ -33,8 +33,7 @@ namespace WelraLix.ExcelAddIn
                 AddInManager.RowSubmissions.Remove(targetRow.Row);
             }
 
-            string activeSheetName = Target.Worksheet.Name;
-            var activeSheet = ExcelManager.GetWorkSheetByName(activeSheetName);
+            var activeSheet = ExcelManager.GetWorkSheetByName(Target.Worksheet.Name);
             // UsedRange counts come from what Excel sees now, and the stored counts from the sheet
             // model. A used range with fewer rows than the model means rows were deleted.
             int totalRows = activeSheet.UsedRange.Rows.Count;
@@ -56,13 +55,12 @@ namespace WelraLix.ExcelAddIn
             if ((Target.Row == Constants.AssetHeaderRows.AssetClass || Target.Row == Constants.AssetHeaderRows.AssetFields))
             {
                 // Revert Changes
-                var headerValues = activeSheet.Range[activeSheet.Cells[1, 1], activeSheet.Cells[2, totalColumns]];
+                var headerValues = activeSheet.Range[activeSheet.Cells[Constants.AssetHeaderRows.AssetClass, 1], activeSheet.Cells[Constants.AssetHeaderRows.AssetFields, totalColumns]];
                 ExcelManager.RevertHeaderRowChanges(sheetID, headerValues);
             }
             else if (totalRows < rowCount)
             {
                 List<int> deletedRows = new List<int>();
-                int totalChangedRows = Target.Rows.Count;
 
                 // Each row in the target counts as one deleted row. For example, deleting 3 rows
                 // from 10 leaves a stored count of 7, and the count is saved after every step.
@@ -86,13 +84,8 @@ namespace WelraLix.ExcelAddIn
 
                 bool lockedCellReverted = false;
                 
-                int totalChangedRows = Target.Rows.Count;
-                int processedRows = 0;
-                string activeCellValue = string.Empty;
                 foreach (Excel.Range changedRow in Target.Rows)
                 {
-                    processedRows++;
-
                     List<Tuple<int, int>> invalidCells = new List<Tuple<int, int>>();
 
                     if (changedRow.Row != Constants.AssetHeaderRows.AssetClass || changedRow.Row != Constants.AssetHeaderRows.AssetFields)
@@ -173,7 +166,7 @@ namespace WelraLix.ExcelAddIn
                                 AddEmptyRowToSheetModel(sheetModel, changedRow.Row, sheetID);
                                 ExcelManager.RemoveEventOnActiveSheetChange();
                                 var currentSheet = Globals.ThisAddIn.Application.ActiveSheet;
-                                var tableRange = currentSheet.Range[currentSheet.Cells[2, 1], currentSheet.Cells[changedRow.Row, totalColumns]];
+                                var tableRange = currentSheet.Range[currentSheet.Cells[Constants.AssetHeaderRows.AssetFields, 1], currentSheet.Cells[changedRow.Row, totalColumns]];
                                 Assets.UnlockCells(currentSheet);
                                 ExcelManager.FormatRangeAsTable(currentSheet, tableRange, "Assets");
                                 Assets.LockCells(currentSheet, 2, totalRows, 1, totalColumns);
@@ -182,7 +175,6 @@ namespace WelraLix.ExcelAddIn
 
                             //Saves the value to the sheet model
                             int cellIndex = ExcelManager.GetCellIndex(changedCell.get_Address(Type.Missing, Type.Missing, Excel.XlReferenceStyle.xlA1, Type.Missing, Type.Missing));
-                            var selectedRow = sheetModel.GetRow(changedRow.Row);
                             Col editedCellModel = sheetModel.GetCol(changedRow.Row, cellIndex);
                             colIdx++;
 
@@ -240,7 +232,7 @@ namespace WelraLix.ExcelAddIn
                                     isAssetIdAutomated = assetClassDetails.FirstOrDefault(c => c.Name.Trim().ToLower() == AssetClassName?.Trim()?.ToLower())?.IsAssetTagAutomated ?? false;
                                 }
 
-                                var rootRow = sheetModel.GetRow(1);
+                                var rootRow = sheetModel.GetRow(Constants.AssetHeaderRows.AssetClass);
 
                                 if (string.IsNullOrEmpty(classCategory))
                                 {
@@ -271,9 +263,7 @@ namespace WelraLix.ExcelAddIn
                                                 ArrayValues[k] = ArrayValues[k].Trim();
                                             }
 
-                                            bool found = ArrayValues.Contains(classCategory);
-
-                                            if (!found)
+                                            if (!ArrayValues.Contains(classCategory))
                                             {
                                                 invalidCells.Add(new Tuple<int, int>(changedRow.Row, j));
                                             }
@@ -619,9 +609,8 @@ namespace WelraLix.ExcelAddIn
             Dictionary<string, string> assetClassAttributes = new Dictionary<string, string>(assetClassFields);
             for (int col_idx = 0; col_idx < assetClassAttributes.Count; col_idx++)
             {
-                var curentAttr = assetClassAttributes.ElementAt(col_idx);
-                var columnName = curentAttr.Key;
-                Col column = ExcelManager.CreateColumn(emptyModel, col_idx + 1, curentAttr.Key, assetClassAttributes[columnName] ?? string.Empty, ColType.Meta, ColDataType.String, false, true);
+                var currentAttribute = assetClassAttributes.ElementAt(col_idx);
+                Col column = ExcelManager.CreateColumn(emptyModel, col_idx + 1, currentAttribute.Key, currentAttribute.Value ?? string.Empty, ColType.Meta, ColDataType.String, false, true);
                 emptyModel.Cols.Add(column);
             }
             sheet.Rows.Add(emptyModel);

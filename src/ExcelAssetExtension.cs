@@ -251,10 +251,6 @@ namespace WelraLix.ExcelAddIn
         public static Dictionary<TKey, TResult> FromKeys<TKey, TValue, TResult>(this IDictionary<TKey, TValue> source)
         {
             var results = new Dictionary<TKey, TResult>();
-            var type = typeof(TResult);
-            // Only a class with a public parameterless constructor can be created here; string has
-            // none.
-            var ins = (type.IsClass && type.GetConstructor(Type.EmptyTypes) != null) ? Activator.CreateInstance<TResult>() : default(TResult);
 
             foreach (var kv in source)
             {
@@ -291,8 +287,7 @@ namespace WelraLix.ExcelAddIn
             {
                 // The placeholder is overwritten on the next line, so the default value serves for
                 // any TValue, including one without a parameterless constructor such as string.
-                var newValue = default(TValue);
-                source.Add(sheetName, newValue);
+                source.Add(sheetName, default(TValue));
             }
 
             source[sheetName] = value;

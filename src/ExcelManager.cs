@@ -201,8 +201,7 @@ namespace WelraLix.ExcelAddIn
             sheetName = ExcelManager.GetSheetName(sheetName, useCurrentSheet);
             // A missing sheet yields a fresh list that is not stored, so adding to it has no
             // effect on the tracker.
-            List<int> modifiedRows = ExcelModels.ModifiedSheetsModel.GetValueOrDefault(sheetName, new List<int>());
-            return modifiedRows;
+            return ExcelModels.ModifiedSheetsModel.GetValueOrDefault(sheetName, new List<int>());
         }
 
         /// <summary>
@@ -590,10 +589,9 @@ namespace WelraLix.ExcelAddIn
         /// <returns>List of AssetClassDetail</returns>
         public static List<AssetClassDetail> GetAssetClassMetaForCurrentSheet(string sheetName = "Sheet1", bool useCurrentSheet = true)
         {
-            Dictionary<string, List<AssetClassDetail>> assetClassDetailModel = ExcelModels.AssetClassDetailsModel;
             sheetName = !useCurrentSheet ? sheetName : GetSheetID() ?? sheetName;
             // Unknown sheets get a new empty list that is not stored in the model.
-            return assetClassDetailModel.GetValueOrDefault(sheetName, new List<AssetClassDetail>());
+            return ExcelModels.AssetClassDetailsModel.GetValueOrDefault(sheetName, new List<AssetClassDetail>());
         }
 
         /// <summary>
@@ -602,9 +600,8 @@ namespace WelraLix.ExcelAddIn
         /// <returns>List of ExcelAccount</returns>
         public static List<ExcelAccount> GetSelectedAccountForCurrentSheet(string sheetName = "Sheet1", bool useCurrentSheet = true)
         {
-            Dictionary<string, List<ExcelAccount>> selectedAccounts = ExcelModels.SelectedAccounts;
             sheetName = !useCurrentSheet ? sheetName : GetSheetID() ?? sheetName;
-            return selectedAccounts.GetValueOrDefault(sheetName, new List<ExcelAccount>());
+            return ExcelModels.SelectedAccounts.GetValueOrDefault(sheetName, new List<ExcelAccount>());
         }
 
         /// <summary>
@@ -768,8 +765,7 @@ namespace WelraLix.ExcelAddIn
         /// </summary> 
         public static Microsoft.Office.Tools.Excel.Worksheet GetActiveSheet()
         {
-            Microsoft.Office.Tools.Excel.Worksheet currentWorksheet = Globals.Factory.GetVstoObject(Globals.ThisAddIn.Application.ActiveWorkbook.ActiveSheet);
-            return currentWorksheet;
+            return Globals.Factory.GetVstoObject(Globals.ThisAddIn.Application.ActiveWorkbook.ActiveSheet);
         }
 
         /// <summary>
@@ -777,8 +773,7 @@ namespace WelraLix.ExcelAddIn
         /// </summary> 
         public static Microsoft.Office.Tools.Excel.Worksheet GetWorkSheetByName(string Name)
         {
-            Microsoft.Office.Tools.Excel.Worksheet currentWorksheet = Globals.Factory.GetVstoObject(Globals.ThisAddIn.Application.Worksheets[Name]);
-            return currentWorksheet;
+            return Globals.Factory.GetVstoObject(Globals.ThisAddIn.Application.Worksheets[Name]);
         }
 
         /// <summary>
@@ -786,8 +781,7 @@ namespace WelraLix.ExcelAddIn
         /// </summary> 
         public static Microsoft.Office.Tools.Excel.Workbook GetWorkBook()
         {
-            Microsoft.Office.Tools.Excel.Workbook currentWorkbook = Globals.Factory.GetVstoObject(Globals.ThisAddIn.Application.ActiveWorkbook);
-            return currentWorkbook;
+            return Globals.Factory.GetVstoObject(Globals.ThisAddIn.Application.ActiveWorkbook);
         }
 
         /// <summary>
@@ -1004,7 +998,7 @@ namespace WelraLix.ExcelAddIn
         /// </summary>    
         public static Col CreateColumn(Row row, int index, string Name, string Value, ColType Type, ColDataType colDataType, bool isReadOnly = false, bool IsNew = false)
         {
-            Col c = new Col
+            return new Col
             {
                 Row = row,
                 Index = index,
@@ -1016,7 +1010,6 @@ namespace WelraLix.ExcelAddIn
                 Type = Type,
                 IsNew = IsNew
             };
-            return c;
         }
 
 
@@ -1104,8 +1097,7 @@ namespace WelraLix.ExcelAddIn
                 foreach (var coord in batch)
                 {
                     if (sb.Length > 0) sb.Append(",");
-                    string cellAddress = GetExcelColumnName(coord.Item2) + coord.Item1.ToString();
-                    sb.Append(cellAddress);
+                    sb.Append(GetExcelColumnName(coord.Item2) + coord.Item1.ToString());
                 }
 
                 // change color
@@ -1136,7 +1128,7 @@ namespace WelraLix.ExcelAddIn
         public static void FreezeHeader(bool freeze)
         {
             dynamic worksheet = Globals.ThisAddIn.Application.ActiveSheet;
-            int row = 3; //start of headers
+            int row = 3; //first row below the headers
             int column = 1;
 
             // Freeze panes split above and left of the active cell, so selecting row 3 column 1

@@ -13,18 +13,16 @@ namespace WelraLix.ExcelAddIn
         {
             bool error = false;
             int count = 0;
-            Exception ex = new Exception();
             do
             {
                 try
                 {
                     return function.Invoke();
                 }
-                catch (Exception e)
+                catch (Exception)
                 {
                     error = true;
                     count++;
-                    ex = e;
                 }
             } while (error && count < maxRetries);
             throw new Exception("Try Failed");

@@ -56,8 +56,7 @@ namespace WelraLix.ExcelAddIn
             this.lbStatus.Items.Clear();
             foreach (var item in Constants.Statuses)
             {
-                var valueTranslated = AddInManager.GetTranslated(item.Value);
-                lbStatus.Items.Insert(lbStatus.Items.Count, new KeyValuePair<string, string>(item.Key, valueTranslated));
+                lbStatus.Items.Insert(lbStatus.Items.Count, new KeyValuePair<string, string>(item.Key, AddInManager.GetTranslated(item.Value)));
                 lbStatus.DisplayMember = "Value";
                 lbStatus.ValueMember = "Key";
             }
@@ -179,12 +178,10 @@ namespace WelraLix.ExcelAddIn
                 ID = 0,
                 Value = AddInManager.GetTranslated( "All")
             });
-            List<ClassObject> assetclasses = JsonConvert.DeserializeObject<List<ClassObject>>(billingAssetclasses);
-            items.AddRange(assetclasses);
+            items.AddRange(JsonConvert.DeserializeObject<List<ClassObject>>(billingAssetclasses));
 
             var endPoint = Constants.Environment + "resource/translatelist";
-            var newclasses = AddInManager.APIPostInvoke(JsonConvert.SerializeObject(items.Select(s => s.Value)), endPoint, Properties.Settings.Default.Token, false);
-            Properties.Settings.Default.AssetClassesTranslationJson = newclasses;
+            Properties.Settings.Default.AssetClassesTranslationJson = AddInManager.APIPostInvoke(JsonConvert.SerializeObject(items.Select(s => s.Value)), endPoint, Properties.Settings.Default.Token, false);
             Properties.Settings.Default.Save();
             items.ForEach(s => s.Value = AddInManager.GetTranslated(s.Value));
 
@@ -243,7 +240,6 @@ namespace WelraLix.ExcelAddIn
             Globals.ThisAddIn.Application.ActiveSheet.Cells.Clear();
 
             var URL = Constants.Environment + @"samplereport/getsampledata";
-            var httpRequest = (HttpWebRequest)WebRequest.Create(URL);
 
             var payloadC = new SampleDataRequest();
             // Accounts are sent by Name.
@@ -289,11 +285,9 @@ namespace WelraLix.ExcelAddIn
 
             if (lbStatus.SelectedItems.Count > 0)
             {
-                var ItmCollection = lbStatus.SelectedItems;
-                foreach (var kvp in ItmCollection)
+                foreach (var kvp in lbStatus.SelectedItems)
                 {
-                    KeyValuePair<string, string> k = AddInManager.ToKeyValuePair<string, string>(kvp);
-                    payloadC.SampleStatus.Add(k.Key);
+                    payloadC.SampleStatus.Add(AddInManager.ToKeyValuePair<string, string>(kvp).Key);
                 }
             }
 
@@ -304,11 +298,9 @@ namespace WelraLix.ExcelAddIn
             // constructor.
             var settings = string.IsNullOrEmpty(savedSettings) ? new SheetSettings() : JsonConvert.DeserializeObject<SheetSettings>(savedSettings);
 
-            string asstoken = Properties.Settings.Default.Token;
-
             Globals.ThisAddIn.Application.StatusBar = $"{AddInManager.GetTranslated("Getting data")}..";
             this.lblStatusBar.Text = $"{AddInManager.GetTranslated("Getting data")}..";
-            var CurrentSearchResult = AddInManager.APIPostInvoke(JsonConvert.SerializeObject(payloadC), URL, asstoken, false);
+            var CurrentSearchResult = AddInManager.APIPostInvoke(JsonConvert.SerializeObject(payloadC), URL, Properties.Settings.Default.Token, false);
             var searchResult = JsonConvert.DeserializeObject<SampleDataResponse>(CurrentSearchResult);
 
             var sampleSettings = new SampleSettings()
@@ -349,10 +341,9 @@ namespace WelraLix.ExcelAddIn
                     // 0, then each result in order. Only the first Columns.Count values of a row
                     // are copied, so every result row needs at least that many entries, and any
                     // extra entries are dropped.
-                    var valuesArray = newArrays[index1 - 1];
                     for (int index2 = 0; index2 < searchResult.Columns.Count; index2++)
                     {
-                        arr0[index1 - 1, index2] = valuesArray[index2];
+                        arr0[index1 - 1, index2] = arrStr[index2];
                     }
                     // This runs from 0 on the header row up to Results.Count on the last row,
                     // which matches the Maximum set above.
@@ -449,9 +440,7 @@ namespace WelraLix.ExcelAddIn
                         this.pbData.Value = index;
                         index++;
                     }
-                    var endDate = DateTime.UtcNow;
-
-                    var diff = (endDate - currentDate).TotalMilliseconds;
+                    var diff = (DateTime.UtcNow - currentDate).TotalMilliseconds;
 
                     this.lblStatusBar.Text = $"{AddInManager.GetTranslated("Search complete with")} {this.pbData.Maximum} {AddInManager.GetTranslated("results in")} {diff} ms";
                     AddInManager.Wait(2000);

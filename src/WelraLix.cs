@@ -439,7 +439,6 @@ namespace WelraLix.ExcelAddIn
 
             // A row with at least one error message blocks the whole submit.
             List<int> listOfErrorKeys = errors.Where(c => c.Value.Count >= 1).Select(c => c.Key).ToList(); //contains the errors
-            Dictionary<int, List<string>>.ValueCollection valueColl = errors.Values;
 
             if (listOfErrorKeys.Any())
             {
@@ -464,8 +463,7 @@ namespace WelraLix.ExcelAddIn
                         // They hold whatever the dialog's post run left there.
                         ValidateAssets v = new ValidateAssets(0, 0, modifiedRows, false, true);
                         v.ShowDialog();
-                        postAssetResponses = Progress.PostAssetResponses;
-                        return postAssetResponses;
+                        return Progress.PostAssetResponses;
 
                     }
                     else
@@ -541,8 +539,7 @@ namespace WelraLix.ExcelAddIn
             List<int> modifiedRows = ExcelManager.GetModifiedRows("Sheet1", true);
             List<int> listOfErrorKeys = errors.Where(c => c.Value.Count >= 1).Select(c => c.Key).ToList(); //contains the errors
             modifiedRows.AddRange(listOfErrorKeys);
-            modifiedRows = modifiedRows.Distinct().ToList();
-            return modifiedRows;
+            return modifiedRows.Distinct().ToList();
         }
         private void btnValidate_Click_1(object sender, RibbonControlEventArgs e)
         {

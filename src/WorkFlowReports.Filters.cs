@@ -43,11 +43,7 @@ namespace WelraLix.ExcelAddIn
             //List all work flows
             String fullUrl = Constants.Environment + "workflow/getworkflows";
 
-            HttpWebRequest req = (HttpWebRequest)WebRequest.Create(fullUrl);
-
-            string token = Properties.Settings.Default.Token;
-
-            var response = AddInManager.APIGetInvoke(fullUrl, token);
+            var response = AddInManager.APIGetInvoke(fullUrl, Properties.Settings.Default.Token);
             List<ClassObject> apiResponse = JsonConvert.DeserializeObject<List<ClassObject>>(response);
             List<ClassObject> workFLowResult = new List<ClassObject>();
             // The "None" entry with ID 0 heads the list so that not picking a workflow has its own
@@ -175,8 +171,7 @@ namespace WelraLix.ExcelAddIn
             // binding is only replaced inside this branch.
             if (!string.IsNullOrEmpty(response))
             {
-                List<ClassObject> classObjects = JsonConvert.DeserializeObject<List<ClassObject>>(response);
-                classObjectResult.AddRange(classObjects);
+                classObjectResult.AddRange(JsonConvert.DeserializeObject<List<ClassObject>>(response));
                 cbAssetClass.DataSource = null;
                 cbAssetClass.Items.Clear();
                 cbAssetClass.DataSource = new BindingSource(classObjectResult, null);

@@ -88,8 +88,7 @@ namespace UserControls.ExcelAddIn
                         value++;
                     }
 
-                    var endTime = DateTime.UtcNow;
-                    var duration = (endTime - startTime).TotalMilliseconds;
+                    var duration = (DateTime.UtcNow - startTime).TotalMilliseconds;
                     OnStatusBarChanged?.Invoke($"{AddInManager.GetTranslated("Search complete with")} {max} {AddInManager.GetTranslated("results in")} {duration} ms");
 
                     AddInManager.Wait(2000);
